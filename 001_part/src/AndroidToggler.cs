@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AndroidToggler : MonoBehaviour
+{
+    void Awake()
+    {
+	#if !UNITY_ANDROID
+	this.gameObject.SetActive(false);
+	#endif
+    }
+}

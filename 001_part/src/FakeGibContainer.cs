@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no shown members.
+/// </summary>
+public class FakeGibContainer : MonoBehaviour
+{
+}

@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+
+[Serializable]
+public class Outfit: Garment
+{
+	public Sprite sleeve;
+}

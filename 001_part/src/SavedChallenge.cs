@@ -1,0 +1,10 @@
+using UnityEngine;
+using System;
+
+[Serializable]
+public class SavedChallenge
+{
+	public ChallengeType challengeType;
+	public double timeAchieved;
+	public int highestRoomReached;
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Same data layout as WiiUDataClass.
+/// </summary>
+[System.Serializable]
+public class XboxOneDataClass : WiiUDataClass
+{
+}
