@@ -210,7 +210,7 @@ public class CombatLog : MonoBehaviour {
 		}
 	}
 
-	public CombatLogEvent AddEntryWithTextures(string description, Texture texture1, Texture texture2, Texture texture3) {
+	public CombatLogEvent AddEntryWithTextures(string description, Texture texture1, Texture texture2 = null, Texture texture3 = null) {
 		CombatLogEvent combatLogEvent = AddEntry(description);
 		if (combatLogEvent != null) {
 			combatLogEvent.texture1 = texture1;

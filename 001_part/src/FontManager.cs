@@ -63,7 +63,7 @@ public class FontManager : MonoBehaviour
 		hero = Hero.GetHero ();
 	}
 
-	public void AssignMaterialToGuiText (Material mat, GUIText gText, Hero h)
+	public void AssignMaterialToGuiText (Material mat, GUIText gText, Hero h = null)
 	{
 		// A null material clears the prompt back to plain text with the default font instead of
 		// drawing an icon.

@@ -184,10 +184,10 @@ public class HeroEquipmentText : MonoBehaviour {
 					description.text = newDescription;
 					
 					// move the description down
-					Vector2 newDescriptionPixelOffset = description.pixelOffset;
+					Vector2 shrineDescriptionPixelOffset = description.pixelOffset;
 					// Moves the description down to make room for the shrine stone icon.
-					newDescriptionPixelOffset.y = -45;
-					description.pixelOffset = newDescriptionPixelOffset;
+					shrineDescriptionPixelOffset.y = -45;
+					description.pixelOffset = shrineDescriptionPixelOffset;
 					
 					icon.texture = newShrine.currentStone.popUpIconTexture;
 				}

@@ -997,6 +997,11 @@ public class LevelCreator : MonoBehaviour
 		}
 
 		RevealRoom();
+		// Each new room past the first saves the run, so a resumed run starts at this room.
+		if (roomsCreated.Count > 1)
+		{
+			GameSaver.global.SaveGame();
+		}
 	}
 	
 	/// <summary>

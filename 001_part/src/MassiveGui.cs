@@ -1076,7 +1076,7 @@ public class MassiveGui : MonoBehaviour {
         }
     }
 
-    public void CreatePanelItemForEquippableObject(GameObject go, MassiveGuiCategory cat, Hero goBelongsToHero) {
+    public void CreatePanelItemForEquippableObject(GameObject go, MassiveGuiCategory cat, Hero goBelongsToHero = null) {
         Consumable consumable = go.GetComponent<Consumable>();
         EquipmentAttributes ea = go.GetComponent<EquipmentAttributes>();
         MassiveGuiPanelItemVars panelItemVars = go.GetComponent<MassiveGuiPanelItemVars>();

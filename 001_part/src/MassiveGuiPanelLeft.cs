@@ -823,7 +823,7 @@ public class MassiveGuiPanelLeft:MassiveGuiPanel
 	/// to a category becomes its selected item. The entry's stars are taken from the rarity of the
 	/// corresponding object's equipment attributes, and stay 0 when it has none.
 	/// </summary>
-	public MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero)
+	public MassiveGuiPanelItem CreateItem(string itemName, string itemNameColor, string detailText, GameObject correspondingObject, MassiveGuiCategory category, Hero cgoBelongsToHero = null)
 	{
 		Transform parent = category.transform;
 		MassiveGuiPanelItem goright = ((GameObject)Object.Instantiate(itemPrefab)).GetComponent<MassiveGuiPanelItem>();

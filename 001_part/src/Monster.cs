@@ -681,7 +681,7 @@ public class Monster : Creature {
 		Destroy(this.gameObject);
 	}
 	
-	public void DealDamage(int amount, DamageImpactType impactType, GameObject damageDealer, bool isCrit, Hero dealtByHero) {
+	public void DealDamage(int amount, DamageImpactType impactType, GameObject damageDealer, bool isCrit = false, Hero dealtByHero = null) {
 		
 		// if dealt by hero isn't null, make it the hero affected (multi)
 		if (dealtByHero != null) {

@@ -720,7 +720,7 @@ public class PrefabMaster : MonoBehaviour {
 		}
 	}
 	
-	public Weapon[] weapons;
+	public Weapon2[] weapons;
 	
 	public Hero actualHero;
 

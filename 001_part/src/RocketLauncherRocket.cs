@@ -67,7 +67,7 @@ public class RocketLauncherRocket : MonoBehaviour {
 		}
 	}
 
-	public void Explode (Collision2D coll) {
+	public void Explode (Collision2D coll = null) {
 		// Guards against a second collision exploding the same rocket twice.
 		if (!hasExploded) {
 			Hero hero = rocketLauncher.hero;

@@ -276,7 +276,7 @@ public class WeaponWheel : MonoBehaviour {
 	/// A null targetSlot puts the item in the first slot with no inventory item. Otherwise any
 	/// earlier slot binding of that item is removed first, so the item ends up in exactly one slot.
 	/// </summary>
-	public void AddInventoryItemToWheel(InventoryItem newInventoryItem, WeaponWheelSlot targetSlot){
+	public void AddInventoryItemToWheel(InventoryItem newInventoryItem, WeaponWheelSlot targetSlot = null){
 		
 		if ( ! allowNewItems ){ return; }
 

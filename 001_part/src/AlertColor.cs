@@ -1,0 +1,5 @@
+public enum AlertColor
+{
+	Red,
+	Green
+}

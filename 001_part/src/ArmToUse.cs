@@ -1,0 +1,5 @@
+public enum ArmToUse
+{
+	Left,
+	Right
+}

@@ -1,0 +1,6 @@
+public enum AudiophileMood
+{
+	Happy,
+	Sad,
+	Depressed
+}

@@ -1,0 +1,1 @@
+public enum BigBlackScreenOverlayState { HidingOverlay, ShowingOverlay }

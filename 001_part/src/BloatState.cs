@@ -1,0 +1,8 @@
+public enum BloatState
+{
+	Idle,
+	Patrolling,
+	Exclaiming,
+	JumpingTowardsHero,
+	Suiciding
+}

@@ -1,0 +1,5 @@
+public enum DamageImpactType {
+	Melee,
+	Ranged,
+	Explosion
+}

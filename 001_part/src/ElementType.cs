@@ -1,0 +1,7 @@
+public enum ElementType {
+	Physical,
+	Fire,
+	Lightning,
+	Acid,
+	SacrificialKittens
+}

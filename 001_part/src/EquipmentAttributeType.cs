@@ -1,0 +1,33 @@
+// Saved as ints (saved games, PlayerPrefs): keep the order.
+public enum EquipmentAttributeType
+{
+	BaseDamage,
+	CritChance,
+	MaxHealth,
+	MovementSpeed,
+	AllResistances,
+	AcidResistance,
+	FireResistance,
+	LightningResistance,
+	PhysicalResistance,
+	ExplosionDamage,
+	MeleeDamage,
+	HealthRegen,
+	ExtraCoins,
+	ExtraHealthDropChance,
+	ExtraSouls,
+	ReducedStunDuration,
+	HealthOnHit,
+	HealthOnKill,
+	AxeDamage,
+	EmeraldDaggerDamage,
+	FlamethrowerDamage,
+	GrenadeDamage,
+	IceWandDamage,
+	KatanaDamage,
+	RocketLauncherDamage,
+	SpikedClubDamage,
+	BowDamage,
+	INTERNAL_ItemRarity = 501,
+	INTERNAL_TotalAttributePoints
+}

@@ -1,0 +1,5 @@
+public enum FeelerGravityState
+{
+	GoingUp,
+	GoingDown
+}

@@ -1,0 +1,7 @@
+public enum FeelerState
+{
+	Wandering,
+	ExtendingTongue,
+	TongueIsLatched,
+	RetractingTongue
+}

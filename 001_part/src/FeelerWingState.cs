@@ -1,0 +1,5 @@
+public enum FeelerWingState
+{
+	GoingUp,
+	GoingDown
+}

@@ -1,0 +1,7 @@
+public enum FlailKnightBallSpinnerState
+{
+	IdleIn,
+	GoingOut,
+	SpinningMax,
+	GoingIn
+}

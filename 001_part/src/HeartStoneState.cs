@@ -1,0 +1,1 @@
+public enum HeartStoneState { Waiting, Expanding, Shrinking }

@@ -1,0 +1,5 @@
+public enum HydraBodyPart
+{
+	Head,
+	Body
+}

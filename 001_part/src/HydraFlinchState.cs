@@ -1,0 +1,5 @@
+public enum HydraFlinchState
+{
+	Flinching,
+	Recovering
+}

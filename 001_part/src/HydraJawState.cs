@@ -1,0 +1,5 @@
+public enum HydraJawState
+{
+	Opening,
+	Closing
+}

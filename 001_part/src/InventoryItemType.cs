@@ -1,0 +1,6 @@
+public enum InventoryItemType
+{
+	Weapon,
+	Consumable,
+	MrBigguns
+}

@@ -1,0 +1,1 @@
+public enum LevelCreatorPassageSide { Left, Right }

@@ -1,0 +1,1 @@
+public enum LevelCreatorState { Idle, CreatingLevel }

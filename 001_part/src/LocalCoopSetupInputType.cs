@@ -1,0 +1,5 @@
+public enum LocalCoopSetupInputType {
+	Keyboard,
+	Xbox,
+	PlayStation
+}

@@ -1,0 +1,8 @@
+public enum LocalCoopSetupStep
+{
+	HowManyPlayers,
+	PlayerEnterName,
+	PlayerChooseInputType,
+	PlayerMapButtons,
+	LoadingDungeon
+}

@@ -1,0 +1,5 @@
+public enum MerchantType
+{
+	Home,
+	Jail
+}

@@ -1,0 +1,19 @@
+public enum MimAction {
+	MoveUp,
+	MoveDown,
+	MoveLeft,
+	MoveRight,
+	Jump,
+	Attack,
+	Interact,
+	ShieldBlock,
+	PrevItem,
+	NextItem,
+	ShowInventory,
+	CombatLog,
+	DevConsole,
+	Confirm,
+	GoBack,
+	Pause,
+	ShowWeaponWheel
+}

@@ -1,0 +1,5 @@
+public enum MobileButtonPositionEditorMode
+{
+	Paused,
+	Unpaused
+}

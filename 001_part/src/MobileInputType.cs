@@ -1,0 +1,5 @@
+public enum MobileInputType
+{
+	Touch,
+	Controller
+}

@@ -1,0 +1,5 @@
+public enum MobileMovementTouchType
+{
+	Slider,
+	Static
+}

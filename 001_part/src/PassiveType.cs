@@ -1,0 +1,16 @@
+public enum PassiveType
+{
+	CritChance,
+	ExtraCoins,
+	ExtraHealthDropChance,
+	ExtraSouls,
+	ReducedStunDuration,
+	FireResistance,
+	LightningResistance,
+	PhysicalResistance,
+	HealthOnHit,
+	HealthRegen,
+	HealthOnKill,
+	ResistAll,
+	AcidResistance
+}

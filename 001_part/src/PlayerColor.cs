@@ -1,0 +1,10 @@
+public enum PlayerColor {
+	Green,
+	Red,
+	Blue,
+	Pink,
+	Purple,
+	Turquoise,
+	Orange,
+	Yellow
+}

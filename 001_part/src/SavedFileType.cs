@@ -1,0 +1,8 @@
+public enum SavedFileType {
+	SavedChallenges,
+	SavedLocalAchievements,
+	SavedGame,
+	HeroInput,
+	HighScoreList,
+	SavedSettings
+}

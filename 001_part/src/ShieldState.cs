@@ -1,0 +1,5 @@
+public enum ShieldState
+{
+	Lowered,
+	Raised
+}

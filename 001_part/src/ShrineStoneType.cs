@@ -1,0 +1,1 @@
+public enum ShrineStoneType { Regen, DoubleDamage, Haste, Wealth, Cold, Fire }

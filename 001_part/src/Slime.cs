@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Slime : MonoBehaviour
+{
+	public AudioClip deathSound;
+}

@@ -1,0 +1,3 @@
+public static class StringManager {
+	public const string Challenge = "Challenge";
+}

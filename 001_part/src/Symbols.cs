@@ -1,0 +1,3 @@
+public static class Symbols {
+	public const string Checkmark = "\u2713";
+}

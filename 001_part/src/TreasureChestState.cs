@@ -1,0 +1,7 @@
+public enum TreasureChestState
+{
+	Closed,
+	Opening,
+	Open,
+	Closing
+}

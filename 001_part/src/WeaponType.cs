@@ -1,0 +1,11 @@
+public enum WeaponType
+{
+	Axe,
+	BaseballGrenade,
+	EmeraldDagger,
+	Flamethrower,
+	Katana,
+	IceWand,
+	RocketLauncher,
+	SpikedClub
+}

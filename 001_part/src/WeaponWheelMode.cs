@@ -1,0 +1,5 @@
+public enum WeaponWheelMode
+{
+	Normal,
+	Edit
+}

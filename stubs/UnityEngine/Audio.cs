@@ -1,0 +1,32 @@
+// Stand-in for the UnityEngine audio API: sources hold values and count as playing for their clip's length; nothing is heard.
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+		public float length;
+	}
+
+	public class AudioListener : Behaviour
+	{
+		public static float volume = 1;
+		public static bool pause;
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1, pitch = 1;
+		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
+		bool? playing;
+		float start = Time.realtimeSinceStartup;
+
+		public bool isPlaying =>
+			(playing ?? (playOnAwake && enabled && gameObject.activeInHierarchy)) && clip != null
+			&& (loop || Time.realtimeSinceStartup - start < clip.length / System.Math.Max(System.Math.Abs(pitch), 0.01f));
+
+		public void Play() { playing = true; start = Time.realtimeSinceStartup; }
+		public void Stop() => playing = false;
+		public void Pause() => playing = false;
+		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { }
+	}
+}
