@@ -5,7 +5,6 @@ using UnityEngine;
 static class Program
 {
 	const float Frame = 1 / 60f;
-	static int reported;
 
 	static void Main(string[] args)
 	{
@@ -56,14 +55,7 @@ static class Program
 	static void Run(float seconds)
 	{
 		for (int n = Math.Max(1, (int)Math.Round(seconds / Frame)); n > 0 && !StandIn.QuitRequested; n--)
-		{
 			StandIn.RunFrame(Frame);
-			for (; reported < StandIn.Exceptions.Count; reported++)
-			{
-				Exception e = StandIn.Exceptions[reported];
-				Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + " (" + e.TargetSite?.DeclaringType?.Name + "." + e.TargetSite?.Name + ")");
-			}
-		}
 	}
 
 	static void Show()

@@ -16,13 +16,11 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public float volume = 1, pitch = 1;
-		public bool loop, mute, playOnAwake = true, ignoreListenerVolume;
-		bool? playing;
-		float start = Time.realtimeSinceStartup;
+		public bool loop, playOnAwake = true, ignoreListenerVolume;
+		bool playing;
+		float start;
 
-		public bool isPlaying =>
-			(playing ?? (playOnAwake && enabled && gameObject.activeInHierarchy)) && clip != null
-			&& (loop || Time.realtimeSinceStartup - start < clip.length / System.Math.Max(System.Math.Abs(pitch), 0.01f));
+		public bool isPlaying => playing && clip != null && (loop || Time.realtimeSinceStartup - start < clip.length / System.Math.Max(System.Math.Abs(pitch), 0.01f));
 
 		public void Play() { playing = true; start = Time.realtimeSinceStartup; }
 		public void Stop() => playing = false;

@@ -45,7 +45,7 @@ namespace UnityEngine
 		public static void LoadLevel(string name) => StandIn.pendingLevel = name;
 		public static void Quit() => StandIn.QuitRequested = true;
 
-		static string data;
+		internal static string data;
 		public static string persistentDataPath
 		{
 			get
@@ -95,7 +95,7 @@ namespace UnityEngine
 
 	public static class PlayerPrefs
 	{
-		static Dictionary<string, object> prefs;
+		internal static Dictionary<string, object> prefs;
 		static string File => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 		static Dictionary<string, object> Prefs
 		{

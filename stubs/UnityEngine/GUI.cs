@@ -38,13 +38,12 @@ namespace UnityEngine
 		public TextAnchor anchor;
 		public TextAlignment alignment;
 		public float lineSpacing = 1;
-		public bool richText = true;
 
 		// size estimate: half the font size per character, one font size per line
 		public Rect GetScreenRect(Camera camera = null)
 		{
 			float size = fontSize > 0 ? fontSize : 16;
-			string[] lines = (richText ? Regex.Replace(text ?? "", "<[^>]*>", "") : text ?? "").Split('\n');
+			string[] lines = Regex.Replace(text ?? "", "<[^>]*>", "").Split('\n');
 			int longest = 0;
 			foreach (string l in lines) longest = Math.Max(longest, l.Length);
 			float w = longest * size * 0.5f, h = lines.Length * size * lineSpacing;

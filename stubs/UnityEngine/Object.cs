@@ -29,7 +29,7 @@ namespace UnityEngine
 		public static void DontDestroyOnLoad(Object target)
 		{
 			GameObject g = target as GameObject ?? (target as Component)?.gameObject;
-			if (g != null) g.transform.root.gameObject.keep = true;
+			if (g != null && g.transform.parent == null) g.keep = true; // the engine keeps root objects only
 		}
 
 		public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }

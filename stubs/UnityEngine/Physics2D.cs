@@ -5,13 +5,10 @@ using System.Collections.Generic;
 namespace UnityEngine
 {
 	public enum ForceMode2D { Force, Impulse }
-	public enum CollisionDetectionMode2D { None = 0, Discrete = 0, Continuous = 1 }
-	[Flags] public enum RigidbodyConstraints2D { None = 0, FreezePositionX = 1, FreezePositionY = 2, FreezePosition = 3, FreezeRotation = 4, FreezeAll = 7 }
+	public enum CollisionDetectionMode2D { Discrete, Continuous }
+	[Flags] public enum RigidbodyConstraints2D { None = 0, FreezeRotation = 4 }
 
-	public class PhysicsMaterial2D : Object
-	{
-		public float friction = 0.4f, bounciness;
-	}
+	public class PhysicsMaterial2D : Object { }
 
 	public static class Physics
 	{
@@ -23,18 +20,15 @@ namespace UnityEngine
 		internal Vector2 v;
 		public Vector2 velocity { get => v; set { v = value; sleeping = false; } }
 		public Vector2 centerOfMass;
-		public float angularVelocity, mass = 1, gravityScale = 1, drag, angularDrag = 0.05f, inertia = 1;
+		public float angularVelocity, mass = 1, gravityScale = 1, angularDrag = 0.05f, inertia = 1;
 		public bool isKinematic, simulated = true;
 		public RigidbodyConstraints2D constraints;
-		public CollisionDetectionMode2D collisionDetectionMode;
 		internal bool sleeping;
 		public Vector2 position { get => transform.position; set => transform.position = new Vector3(value.x, value.y, transform.position.z); }
 		public void AddForce(Vector2 f, ForceMode2D mode = ForceMode2D.Force) { velocity += mode == ForceMode2D.Impulse ? f / mass : f / mass * Time.fixedDeltaTime; sleeping = false; }
 		public void AddForceAtPosition(Vector2 f, Vector2 p) => AddForce(f);
 		public void AddTorque(float t) { angularVelocity += t / inertia * Time.fixedDeltaTime * Mathf.Rad2Deg; sleeping = false; }
 		public void Sleep() => sleeping = true;
-		public void WakeUp() => sleeping = false;
-		public bool IsSleeping() => sleeping;
 	}
 
 	public class Collider2D : Behaviour
@@ -62,7 +56,7 @@ namespace UnityEngine
 
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2(1, 1);
 		internal override Rect LocalBox => new Rect(offset.x - size.x / 2, offset.y - size.y / 2, size.x, size.y);
 	}
 
@@ -91,16 +85,13 @@ namespace UnityEngine
 
 	public struct ContactPoint2D
 	{
-		public Vector2 point, normal;
-		public Collider2D collider, otherCollider;
+		public Vector2 point;
 	}
 
 	public class Collision2D
 	{
 		public Collider2D collider, otherCollider;
-		public Rigidbody2D rigidbody;
 		public ContactPoint2D[] contacts;
-		public Vector2 relativeVelocity;
 		public GameObject gameObject => collider.gameObject;
 		public Transform transform => collider.transform;
 	}
@@ -108,17 +99,15 @@ namespace UnityEngine
 	public struct RaycastHit2D
 	{
 		public Collider2D collider;
-		public Vector2 point, normal;
-		public float distance, fraction;
+		public Vector2 point;
+		public float distance;
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 		public static implicit operator bool(RaycastHit2D h) => h.collider != null;
 	}
 
 	public static class Physics2D
 	{
 		public const int DefaultRaycastLayers = ~4;
-		public const int AllLayers = -1;
 		public static Vector2 gravity = new Vector2(0, -9.81f);
 		public static bool queriesHitTriggers = true;
 
@@ -148,18 +137,13 @@ namespace UnityEngine
 			Rigidbody2D[] owner = new Rigidbody2D[n];
 			Rect[] box = new Rect[n];
 			HashSet<(int, int)> hit = new HashSet<(int, int)>();
+			ignored.RemoveWhere(p => p.Item1 == null || p.Item2 == null);
 			for (int i = 0; i < n; i++) { owner[i] = all[i].attachedRigidbody; box[i] = all[i].WorldBox; }
 			foreach (Rigidbody2D rb in Object.FindObjectsOfType<Rigidbody2D>())
 			{
 				if (!rb.simulated || rb.sleeping) continue;
 				Vector2 v = rb.v;
-				if (!rb.isKinematic)
-				{
-					v += gravity * rb.gravityScale * dt;
-					if (rb.drag > 0) v *= Math.Max(0, 1 - rb.drag * dt);
-				}
-				if ((rb.constraints & RigidbodyConstraints2D.FreezePositionX) != 0) v.x = 0;
-				if ((rb.constraints & RigidbodyConstraints2D.FreezePositionY) != 0) v.y = 0;
+				if (!rb.isKinematic) v += gravity * rb.gravityScale * dt;
 				List<int> mine = new List<int>();
 				for (int i = 0; i < n; i++) if (owner[i] == rb) mine.Add(i);
 				float dx = v.x * dt, dy = v.y * dt;
@@ -234,14 +218,16 @@ namespace UnityEngine
 
 		static void Send(Collider2D a, Collider2D b, bool trigger, string phase)
 		{
-			if (trigger)
-			{
-				a.gameObject.SendMessage("OnTrigger" + phase, b, SendMessageOptions.DontRequireReceiver);
-				if (b != null && b.gameObject != null) b.gameObject.SendMessage("OnTrigger" + phase, a, SendMessageOptions.DontRequireReceiver);
-				return;
-			}
-			a.gameObject.SendMessage("OnCollision" + phase, Hit(a, b), SendMessageOptions.DontRequireReceiver);
-			if (b != null && b.gameObject != null) b.gameObject.SendMessage("OnCollision" + phase, Hit(b, a), SendMessageOptions.DontRequireReceiver);
+			To(a, (trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? b : Hit(a, b));
+			To(b, (trigger ? "OnTrigger" : "OnCollision") + phase, trigger ? a : Hit(b, a));
+		}
+
+		// as the engine does, the message goes to the collider's object and to its body's object
+		static void To(Collider2D c, string message, object arg)
+		{
+			c.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
+			Rigidbody2D rb = c.attachedRigidbody;
+			if (rb != null && rb.gameObject != c.gameObject) rb.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 		}
 
 		// the Collision2D that 'self' receives about 'other'
@@ -249,16 +235,7 @@ namespace UnityEngine
 		{
 			Rect s = self.WorldBox, o = other.WorldBox;
 			Vector2 point = new Vector2((Math.Max(s.xMin, o.xMin) + Math.Min(s.xMax, o.xMax)) / 2, (Math.Max(s.yMin, o.yMin) + Math.Min(s.yMax, o.yMax)) / 2);
-			Vector2 d = s.center - o.center;
-			bool xAxis = Math.Min(s.xMax, o.xMax) - Math.Max(s.xMin, o.xMin) < Math.Min(s.yMax, o.yMax) - Math.Max(s.yMin, o.yMin);
-			Vector2 normal = xAxis ? new Vector2(Math.Sign(d.x), 0) : new Vector2(0, Math.Sign(d.y));
-			Rigidbody2D sr = self.attachedRigidbody, orb = other.attachedRigidbody;
-			return new Collision2D
-			{
-				collider = other, otherCollider = self, rigidbody = orb,
-				contacts = new[] { new ContactPoint2D { point = point, normal = normal, collider = other, otherCollider = self } },
-				relativeVelocity = (orb != null ? orb.velocity : Vector2.zero) - (sr != null ? sr.velocity : Vector2.zero)
-			};
+			return new Collision2D { collider = other, otherCollider = self, contacts = new[] { new ContactPoint2D { point = point } } };
 		}
 
 		static List<Collider2D> Query(int mask, Func<Rect, bool> test)
@@ -303,23 +280,19 @@ namespace UnityEngine
 			{
 				if (!InMask(c, mask) || (!queriesHitTriggers && c.isTrigger)) continue;
 				Rect r = c.WorldBox;
-				float x0 = r.xMin - grow, x1 = r.xMax + grow, y0 = r.yMin - grow, y1 = r.yMax + grow;
 				float tmin = 0, tmax = dist;
-				Vector2 n = -dir;
-				if (!Slab(o.x, dir.x, x0, x1, ref tmin, ref tmax, ref n, new Vector2(-1, 0)) || !Slab(o.y, dir.y, y0, y1, ref tmin, ref tmax, ref n, new Vector2(0, -1))) continue;
-				hits.Add(new RaycastHit2D { collider = c, distance = tmin, fraction = float.IsInfinity(dist) ? 0 : tmin / dist, point = o + dir * tmin, normal = n });
+				if (Slab(o.x, dir.x, r.xMin - grow, r.xMax + grow, ref tmin, ref tmax) && Slab(o.y, dir.y, r.yMin - grow, r.yMax + grow, ref tmin, ref tmax))
+					hits.Add(new RaycastHit2D { collider = c, distance = tmin, point = o + dir * tmin });
 			}
 			hits.Sort((a, b) => a.distance.CompareTo(b.distance));
 			return hits;
 		}
-		static bool Slab(float o, float d, float lo, float hi, ref float tmin, ref float tmax, ref Vector2 n, Vector2 axis)
+		static bool Slab(float o, float d, float lo, float hi, ref float tmin, ref float tmax)
 		{
 			if (Math.Abs(d) < 1e-9f) return o >= lo && o <= hi;
 			float t0 = (lo - o) / d, t1 = (hi - o) / d;
-			Vector2 an = axis;
-			if (t0 > t1) { float t = t0; t0 = t1; t1 = t; an = -axis; }
-			if (t0 > tmin) { tmin = t0; n = an; }
-			if (t1 < tmax) tmax = t1;
+			tmin = Math.Max(tmin, Math.Min(t0, t1));
+			tmax = Math.Min(tmax, Math.Max(t0, t1));
 			return tmin <= tmax;
 		}
 

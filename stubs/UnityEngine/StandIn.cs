@@ -46,6 +46,7 @@ namespace UnityEngine
 			Application.loadedLevelName = "";
 			Time.Reset();
 			Input.Reset();
+			Application.data = null; PlayerPrefs.prefs = null; // a fresh start reads GAME_DATA_DIR and the prefs file again
 		}
 
 		public static void RunFrames(float seconds, float dt = 1 / 60f)
@@ -57,6 +58,7 @@ namespace UnityEngine
 		{
 			Time.Begin(dt);
 			Input.Begin();
+			InControl.InputManager.Update();
 			Starts();
 			while (Time.fixedTime + Time.fixedDeltaTime <= Time.time + 1e-5f)
 			{
@@ -170,6 +172,7 @@ namespace UnityEngine
 			if (o is GameObject g)
 			{
 				foreach (Transform t in g.transform.children.ToArray()) Kill(t.gameObject);
+				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour b && b.on && g.live) { b.on = false; Call(b, Msgs(b).OnDisable); }
 				foreach (Component c in g.components.ToArray()) End(c);
 				g.destroyed = true;
 				g.transform._parent?.children.Remove(g.transform);
@@ -371,6 +374,7 @@ namespace UnityEngine
 		}
 		static object CopyValue(object v, Dictionary<object, object> map)
 		{
+			if (v == null) return null;
 			if (v is Object || !Needs(v.GetType())) return map.TryGetValue(v, out object c) ? c : v;
 			Type t = v.GetType();
 			if (t.IsValueType) { RemapFields(v, map); return v; }

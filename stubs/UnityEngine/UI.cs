@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine UI API (RectTransform, UnityEngine.UI Text/Image/CanvasGroup): they hold values.
+// Stand-in for the UnityEngine UI API (RectTransform, Canvas, CanvasGroup, UnityEngine.UI Text/Image): they hold values.
 namespace UnityEngine
 {
 	public class RectTransform : Transform
@@ -25,9 +25,7 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text = "";
-		public int fontSize = 14;
 		public float lineSpacing = 1;
-		public Font font;
 	}
 
 	public class Image : MaskableGraphic

@@ -5,23 +5,15 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient http = new HttpClient { Timeout = TimeSpan.FromSeconds(30) };
-		readonly Task<byte[]> task;
-		public string url { get; }
+		readonly Task<string> task;
 
-		public WWW(string url)
-		{
-			this.url = url;
-			task = Task.Run(() => http.GetByteArrayAsync(url));
-		}
+		public WWW(string url) { task = Task.Run(() => http.GetStringAsync(url)); }
 
 		public bool isDone => task.IsCompleted;
-		public float progress => isDone ? 1 : 0;
-		public string error => !isDone ? null : task.IsFaulted ? task.Exception.InnerException.Message : task.IsCanceled ? "Request timeout" : null;
-		public byte[] bytes => isDone && error == null ? task.Result : new byte[0];
-		public string text => System.Text.Encoding.UTF8.GetString(bytes);
-		public void Dispose() { }
+		public string error => !isDone || task.Status == TaskStatus.RanToCompletion ? null : task.IsFaulted ? task.Exception.InnerException.Message : "Request timeout";
+		public string text => isDone && error == null ? task.Result : "";
 	}
 }

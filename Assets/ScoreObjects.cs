@@ -1,0 +1,54 @@
+// The death screen, the high scores table, the achievement helper and the Steam objects the scoring code finds.
+using UnityEngine;
+using static GameAssets;
+
+public static class ScoreScene
+{
+	public static void AddTo(MyUI ui)
+	{
+		SteamObjects.AddTo(ui);
+		ui.achievementHelper = Add<AchievementHelper>("AchievementHelper", ui.transform).gameObject;
+		ui.combatLog.skullTexture = new Texture();
+		ui.youHaveDiedSound = Sound("YouHaveDiedSound", ui.transform);
+		ui.playerIndicatorsContainer = Obj("PlayerIndicators", ui.transform);
+		Add<CreatureShoulders>("Shoulders", GameObject.FindWithTag("Hero").transform);
+
+		YouHaveDied d = ui.youHaveDied = Add<YouHaveDied>("YouHaveDied", ui.transform, "YouHaveDied");
+		Transform t = d.transform;
+		d.blackBackground = Texture("BlackBackground", t);
+		d.detailSound = Sound("Detail", t);
+		d.quickRestartSound = Sound("QuickRestart", t);
+		Text("Title", t).text = "You have died.";
+		GUIText[] stats = { d.roomsCleared = Text("RoomsCleared", t), d.soulsAcquired = Text("SoulsAcquired", t), d.enemiesSlain = Text("EnemiesSlain", t),
+			d.eventsCompleted = Text("EventsCompleted", t), d.timePlayed = Text("TimePlayed", t), d.kittensSacrificed = Text("KittensSacrificed", t),
+			d.punishmentsActivated = Text("PunishmentsActivated", t) };
+		foreach (GUIText s in stats) s.gameObject.SetActive(false);
+		d.gameObject.SetActive(false);
+
+		HighScoresGUI h = ui.highScoresGUI = Add<HighScoresGUI>("HighScoresGUI", ui.transform);
+		t = h.transform;
+		h.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
+		h.kittens = Text("Kittens", t);
+		h.kittensFadedColor = "#808080";
+		h.rowsContainer = Obj("Rows", t);
+		h.highScoreLists = new HighScoreList[10];
+		h.rowToHighlight = -1;
+		h.highlightColor = Color.yellow;
+		h.quickRestart = Text("QuickRestart", t);
+		h.quickRestartShadow = Text("QuickRestartShadow", h.quickRestart.transform);
+		h.quickRestart.gameObject.SetActive(false);
+		HighScoreRow r = Add<HighScoreRow>("Row", h.rowsContainer.transform);
+		r.gameObject.AddComponent<GUIText>().text = "1.";
+		r.rowNumber = 1;
+		r.roomsCleared = Text("RoomsCleared", r.transform);
+		r.timePlayed = Text("TimePlayed", r.transform);
+		r.soulsAcquired = Text("SoulsAcquired", r.transform);
+		r.enemiesSlain = Text("EnemiesSlain", r.transform);
+		r.eventsCompleted = Text("EventsCompleted", r.transform);
+		r.punishmentsActivated = Text("PunishmentsActivated", r.transform);
+		r.coinsLeftover = Text("CoinsLeftover", r.transform);
+		r.dateAchieved = Text("DateAchieved", r.transform);
+		h.highScoreRows.Add(r);
+		h.gameObject.SetActive(false);
+	}
+}

@@ -1,0 +1,124 @@
+using UnityEngine;
+using Xunit;
+
+public class ItemTests
+{
+	static void Press(KeyCode key, float hold = 0f)
+	{
+		StandIn.SetKey(key, true);
+		StandIn.RunFrames(Mathf.Max(hold, 1 / 60f));
+		StandIn.SetKey(key, false);
+		StandIn.RunFrames(0.3f);
+	}
+
+	static T Give<T>(Hero hero, string path) where T : Weapon2
+	{
+		GameObject w = Object.Instantiate((GameObject)Resources.Load(path));
+		w.AddComponent<EquipmentAttributes>().AssignRandomAttributes(1, hero);
+		TreasureChest.InitLootForHero(null, w, hero, true);
+		StandIn.RunFrames(0.2f);
+		return w.GetComponent<T>();
+	}
+
+	static Monster Spawn(Hero hero, float dx)
+	{
+		Monster m = Object.Instantiate(hero.ui.prefabMaster.archer, hero.transform.position + new Vector3(dx, 0f), Quaternion.identity).GetComponent<Monster>();
+		Monster.InitMonster(m, hero, false);
+		hero.levelCreator.AddToCurrentLevel(m.gameObject);
+		return m;
+	}
+
+	// Selects the menu entry for the item in the merchant's category and confirms it, as the player does with Return.
+	static void Choose(MassiveGuiCategory cat, GameObject item)
+	{
+		cat.SetAsCurrentCategory();
+		cat.SetSelectedItem(cat.items.Find(i => i.correspondingGameObject == item));
+		Press(KeyCode.Return);
+	}
+
+	[Fact]
+	public void BuyingTakesThePriceAndPutsTheItemInTheInventoryAndSellingGivesTheReducedPriceBack()
+	{
+		Hero hero = GameStart.Run();
+		Merchant merchant = hero.homeTownMerchant;
+		hero.transform.position = merchant.conversation.transform.position;
+		for (int i = 0; i < 10 && !hero.ui.massiveGui.gameObject.activeSelf; i++) Press(KeyCode.E);
+		GameObject ware = merchant.itemsForSale.Find(g => g.GetComponent<Weapon2>() != null);
+		int price = ware.GetComponent<MerchantValue>().coins + MassiveGui.GetExtraCoinCostWhenBuyingSomething(ware.GetComponent<EquipmentAttributes>());
+		hero.coins = price - 1;
+		Choose(merchant.merchantItemsCat, ware);
+		Assert.Equal(price - 1, hero.coins);
+		hero.coins = price + 5;
+		Choose(merchant.merchantItemsCat, ware);
+		Assert.Equal(5, hero.coins);
+		Assert.Contains(ware.GetComponent<InventoryItem>(), hero.inventory.items);
+		int back = Mathf.RoundToInt(Merchant.GetPurchasePriceOfObject(ware, MerchantType.Home) * MassiveGui.MerchantSellReduction);
+		Choose(merchant.heroItemsCat, ware);
+		Assert.Equal(5 + back, hero.coins);
+		Assert.DoesNotContain(ware.GetComponent<InventoryItem>(), hero.inventory.items);
+	}
+
+	[Fact]
+	public void AChestOpenedWithAForcedRarityYieldsLootOfThatRarity()
+	{
+		Hero hero = GameStart.Run();
+		hero.ui.devConsole.forceItemRarity = 4;
+		hero.ui.devConsole.SpawnChestWithAxe();
+		Press(KeyCode.E);
+		StandIn.RunFrames(1.5f);
+		Press(KeyCode.E);
+		Assert.Contains(hero.inventory.items, i => i.CompareTag("Axe") && i.GetComponent<EquipmentAttributes>().rarity == 4);
+	}
+
+	[Fact]
+	public void AHealthPotionHealsAndIsUsedUp()
+	{
+		Hero hero = GameStart.Run();
+		HealthPotion potion = hero.inventory.items.Find(i => i is HealthPotion) as HealthPotion;
+		hero.health = 10;
+		hero.inventory.Equip(potion.gameObject);
+		Press(KeyCode.LeftArrow);
+		StandIn.RunFrames(3.5f);
+		Assert.True(hero.health >= 10 + Mathf.CeilToInt(hero.maxHealth * 0.33f), "health " + hero.health);
+		Assert.True(!hero.inventory.items.Exists(i => i is HealthPotion), string.Join(",", hero.inventory.items.ConvertAll(i => i.name + ":" + ((i as Consumable)?.quantity))) + " " + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+	}
+
+	[Fact]
+	public void AnAxeSwingHitsAMonsterInFrontOnce()
+	{
+		Hero hero = GameStart.Run();
+		Monster monster = Spawn(hero, 1.5f);
+		StandIn.RunFrames(0.2f);
+		int health = monster.health, dealt = hero.stats.damageDealt;
+		Press(KeyCode.LeftArrow, 0.3f);
+		Assert.True(monster.health < health);
+		Assert.Equal(hero.stats.damageDealt - dealt, health - monster.health);
+	}
+
+	[Fact]
+	public void AnIceWandBoltHomesOntoTheMonsterAhead()
+	{
+		Hero hero = GameStart.Run();
+		Give<IceWand>(hero, "Prefabs/Weapons/IceWand");
+		Monster monster = Spawn(hero, 6f);
+		StandIn.RunFrames(0.5f);
+		int health = monster.health;
+		Press(KeyCode.LeftArrow);
+		StandIn.RunFrames(1f);
+		Assert.True(monster.health < health, "DBG " + hero.inventory.equippedItem + " h " + hero.transform.position + " m " + monster.transform.position + " " + monster.health + " " + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+	}
+
+	[Fact]
+	public void ARocketsBlastHurtsMonstersNearItsImpactButNotOnesFarAway()
+	{
+		Hero hero = GameStart.Run();
+		Give<RocketLauncher>(hero, "Prefabs/Weapons/RocketLauncher");
+		Monster near = Spawn(hero, 6f), beside = Spawn(hero, 7f), far = Spawn(hero, -8f);
+		StandIn.RunFrames(0.5f);
+		int nearHealth = near.health, besideHealth = beside.health, farHealth = far.health;
+		Press(KeyCode.LeftArrow);
+		StandIn.RunFrames(1f);
+		Assert.True(near.health < nearHealth && beside.health < besideHealth, "DBG " + hero.inventory.equippedItem + " h " + hero.transform.position + " m " + near.transform.position + " " + near.health + " " + beside.transform.position + beside.health + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+		Assert.Equal(farHealth, far.health);
+	}
+}
