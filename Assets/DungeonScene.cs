@@ -64,12 +64,16 @@ public static class DungeonScene
 		lc.poisonTrapStats = new MonsterStats(); lc.spikeTrapStats = new MonsterStats(); lc.pinwheelStats = new MonsterStats();
 		lc.roomToCreate = Object.Instantiate(Load("Prefabs/LevelCreator/Encampment/LevelCreatorRoom Encampment")).GetComponent<LevelCreatorRoom>();
 
+		PrefabsItems.Ui(ui);
 		Hero(ui);
 		MenuScene.AddTo(ui);
-		PrefabsMonsters.Scene(ui);
+		PrefabsMonsters.Scene(ui, lc);
 		PrefabsDungeon.Scene(ui, lc);
 		ScoreScene.AddTo(ui);
 		PrefabsConsole.Scene(ui, lc);
+		PlatformObjects.AddTo(ui);
+		PrefabsBosses.Scene(ui, lc);
+		PrefabsCoop.Scene(ui); // last: it copies the finished hero as the co-op heroes' prefab
 	}
 
 	static CombatLog CombatLog(Transform u)
@@ -135,6 +139,7 @@ public static class DungeonScene
 		w.wheelObject = w.wheelObjectRectTransform.gameObject;
 		w.slots = new List<WeaponWheelSlot>();
 		w.slotGlow = Add<RectTransform>("SlotGlow", w.wheelObjectRectTransform);
+		PrefabsItems.Wheel(w);
 		c.roomCornerInfoText = Add<Text>("RoomCornerInfoText", c.transform);
 		c.singleplayerHealthText = Add<Text>("HealthText", c.transform);
 		c.singleplayerAttackPowerText = Add<Text>("AttackPowerText", c.transform);
@@ -315,7 +320,7 @@ public static class DungeonScene
 		h.heartGradient = Add<SpriteRenderer>("HeartGradient", h.transform);
 		h.soulGradient = Add<SpriteRenderer>("SoulGradient", h.transform);
 		h.neck = Obj("Neck", h.transform);
-		h.rightArm = Obj("RightArm", h.transform);
+		h.rightArm = Add<SpriteRenderer>("RightArm", h.transform).gameObject;
 		h.leftArm = Obj("LeftArm", h.transform);
 		h.head = Add<SpriteRenderer>("Head", h.neck.transform);
 		h.rightSleeve = Add<SpriteRenderer>("RightSleeve", h.transform);
@@ -337,7 +342,7 @@ public static class DungeonScene
 		h.futureWallCheck.transform.localPosition = new Vector3(0.75f, 0f);
 		h.futureWallBackCheck = Obj("FutureWallBackCheck", h.transform);
 		h.futureWallBackCheck.transform.localPosition = new Vector3(-0.75f, 0f);
-		PrefabsItems.Scene(ui, h);
+		PrefabsItems.Gear(h);
 		PrefabsTown.Scene(ui, h);
 	}
 }

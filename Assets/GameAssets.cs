@@ -14,6 +14,11 @@ public static class GameAssets
 		PrefabsItems.Register();
 		PrefabsDungeon.Register();
 		PrefabsMonsters.Register();
+		StandIn.RegisterScene("LocalCoopSetup", CoopSetupScene.Build);
+		PrefabsCoop.Register();
+		PlatformObjects.Register();
+		PrefabsBosses.Register();
+		for (int i = 1; i < 32; i++) Physics2D.IgnoreLayerCollision(PrefabsPeople.Layer, i);
 	}
 
 	public static GameObject Obj(string name, Transform parent = null, string tag = null)

@@ -1,4 +1,4 @@
-// The pause menu's frame, the controls screen, the tutorial's managers and the other scene objects the menu's code binds.
+// The pause menu's frame and canvas parts, the controls screen (Edit Controls) and the other scene objects the menu's code binds.
 using UnityEngine;
 using UnityEngine.UI;
 using static GameAssets;
@@ -33,12 +33,6 @@ public static class MenuScene
 		m.rightPanel.canvasImage = Add<Image>("MenuCanvasImage", ui.newCanvas.transform);
 		m.rightPanel.canvasImage.gameObject.SetActive(false);
 
-		SavedGameLoadedText s = Add<SavedGameLoadedText>("SavedGameLoadedOkay", ui.newCanvas.transform);
-		s.text = s.gameObject.AddComponent<Text>();
-		s.text.text = "Saved game loaded";
-		ui.savedGameLoadedOkay = s.gameObject;
-		s.gameObject.SetActive(false);
-
 		h.inputAxisHelper = h.gameObject.AddComponent<HeroInputAxisHelper>();
 		h.inputAxisHelper.hero = h;
 		Add<AutomaticDeviceSelectionManager>("AutomaticDeviceSelectionManager", ui.transform);
@@ -61,17 +55,14 @@ public static class MenuScene
 		e.moveArrowSound = Sound("MoveArrow", t); e.preChangeSound = Sound("PreChange", t);
 		e.cancelSound = Sound("Cancel", t); e.applySound = Sound("Apply", t);
 		e.resetSound = Sound("Reset", t); e.errorSound = Sound("Error", t);
+		// Rows in KeyBind's order, which has SwitchInventoryType (no row) after NextItem.
 		MimAction[] actions = { MimAction.MoveLeft, MimAction.MoveRight, MimAction.Jump, MimAction.Interact, MimAction.Attack, MimAction.ShieldBlock,
-			MimAction.PrevItem, MimAction.NextItem, MimAction.ShowInventory, MimAction.CombatLog, MimAction.ShowWeaponWheel, MimAction.DevConsole };
-		KeyBind[] binds = { KeyBind.Player1_Controller_MoveLeft, KeyBind.Player1_Controller_MoveRight, KeyBind.Player1_Controller_Jump,
-			KeyBind.Player1_Controller_Interact, KeyBind.Player1_Controller_Attack, KeyBind.Player1_Controller_Block,
-			KeyBind.Player1_Controller_SwitchWeaponUp, KeyBind.Player1_Controller_SwitchWeaponDown, KeyBind.Player1_Controller_ShowInventory,
-			KeyBind.Player1_Controller_ShowCombatLog, KeyBind.Player1_Controller_ShowWeaponWheel, KeyBind.Player1_Controller_DevConsole };
+			MimAction.PrevItem, MimAction.NextItem, MimAction.CombatLog, MimAction.ShowInventory, MimAction.ShowWeaponWheel, MimAction.DevConsole };
 		for (int i = 0; i <= actions.Length; i++)
 		{
 			KeybindOption o = Text(i < actions.Length ? actions[i].ToString() : "ResetToDefaults", t).gameObject.AddComponent<KeybindOption>();
 			o.editControls = e;
-			if (i < actions.Length) { o.mimAction = actions[i]; o.player1ControllerKeyBind = binds[i]; }
+			if (i < actions.Length) { o.mimAction = actions[i]; o.player1ControllerKeyBind = KeyBind.Player1_Controller_MoveLeft + i + (i < 8 ? 0 : 1); }
 			else o.keyBind = KeyBind.ResetToDefaults;
 			e.keybindOptions.Add(o);
 		}

@@ -38,6 +38,7 @@ public static class PrefabsConsole
 			ShrineStone st = Add<ShrineStone>(t + "Stone", s.stoneContainer.transform);
 			st.type = t;
 			st.shrineName = t + " Shrine";
+			st.fontColor = Color.white;
 			st.description = t + " for 60 seconds.";
 			st.popUpIconTexture = new Texture();
 			st.particles = Particles("Particles", st.transform);
@@ -67,9 +68,11 @@ public static class PrefabsConsole
 
 	static GameObject Bow()
 	{
-		Bow b = PrefabsItems.Weapon<Bow>("Bow", "Bow", WeaponType.Axe);
+		Bow b = PrefabsItems.Weapon<Bow>("Bow", "FriendlyBow", WeaponType.Axe);
 		b.spriteRenderer = b.GetComponent<SpriteRenderer>();
 		b.fakeArrow = Obj("FakeArrow", b.transform);
+		b.fakeArrowBasePosition = new Vector2(3f, 0f);
+		b.fakeArrowPulledPosition = new Vector2(2.5f, 0f);
 		b.pullbackSound = Sound("Pullback", b.transform);
 		b.fireSound = Sound("Fire", b.transform);
 		return b.gameObject;
@@ -86,6 +89,7 @@ public static class PrefabsConsole
 		f.interactionTrigger = Add<BoxCollider2D>("InteractionTrigger", f.transform, "FlagBanner");
 		f.interactionTrigger.gameObject.layer = 23;
 		f.interactionTrigger.isTrigger = true;
+		f.interactionTrigger.size = new Vector2(2f, 3f);
 		f.returnSpeech = new AudioClip();
 		return g;
 	}

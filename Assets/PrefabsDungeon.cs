@@ -1,4 +1,4 @@
-// Prefabs of the dungeon's traps and the home room's elevator: spikes, acid trap and cloud, pinwheel, elevator and its doors.
+// Prefabs for going from room to room: the special rooms, traps (spikes, acid trap and cloud, pinwheel), the home room's elevator and doors, locked block and key parts.
 using UnityEngine;
 using static GameAssets;
 
@@ -12,13 +12,55 @@ public static class PrefabsDungeon
 		StandIn.RegisterPrefab("Prefabs/Monsters/Pinwheel", Pinwheel);
 		StandIn.RegisterPrefab("Prefabs/Elevator", Elevator);
 		StandIn.RegisterPrefab("Prefabs/ElevatorDoor", ElevatorDoor);
+		StandIn.RegisterPrefab("Prefabs/SmallKeyPickupSparkles", () => Add<SmallKeyPickupSparkles>("SmallKeyPickupSparkles").gameObject);
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/TimeFlux/LevelCreatorRoom TimeFlux", () => Room("TimeFlux", "Time Flux", LevelCreatorRoomPrefab.TimeFlux));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/MysteriousVials/LevelCreatorRoom Vials", () => Room("Vials", "Mysterious Vials", LevelCreatorRoomPrefab.Vials));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/CTF/LevelCreatorRoom CTF", () => Room("CTF", "Capture the Flag", LevelCreatorRoomPrefab.CTF, Load("Prefabs/Weapons/FlagBanner")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/ScreenShotSaturday/LevelCreatorRoom SSS", () => Room("SSS", "Double Trouble", LevelCreatorRoomPrefab.ScreenShotSaturday, Load("Prefabs/Monsters/Archer"), Load("Prefabs/Monsters/Ogre")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/Attack of the Zaeries/LevelCreatorRoom Zaeries", Zaeries);
 	}
 
-	// The scene's parts for rooms and runs: the traps and zaeries a room may place, the "saved game loaded" line.
+	// A room of its own kind: a way back to the left, a way on to the right, and the objects it holds.
+	static GameObject Room(string name, string roomName, LevelCreatorRoomPrefab prefab, params GameObject[] objects)
+	{
+		LevelCreatorRoom r = Add<LevelCreatorRoom>("LevelCreatorRoom " + name);
+		r.roomName = roomName;
+		r.prefab = prefab;
+		r.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
+		foreach (LevelCreatorPassageSide side in new[] { LevelCreatorPassageSide.Left, LevelCreatorPassageSide.Right })
+		{
+			LevelCreatorPassage p = Add<LevelCreatorPassage>("Passage " + side, null, "Passage");
+			p.side = side;
+			p.createSisterPassageFromPreviousRoom = side == LevelCreatorPassageSide.Left;
+			r.requiredObjects.Add(p.gameObject);
+		}
+		r.requiredObjects.AddRange(objects);
+		return r.gameObject;
+	}
+
+	// Zaeries everywhere and spikes on every wall; one zaerie carries the key to the locked way on.
+	static GameObject Zaeries()
+	{
+		LevelCreatorRoom r = Room("Zaeries", "Attack of the Zaeries", LevelCreatorRoomPrefab.AttackOfTheZaeries).GetComponent<LevelCreatorRoom>();
+		r.spawnTraps = true;
+		r.requiredObjects[1].GetComponent<LevelCreatorPassage>().startLocked = true;
+		return r.gameObject;
+	}
+
+	// The scene's parts for rooms and runs: sequences of the special rooms, the traps, zaeries and pinwheels a room may place, the "saved game loaded" line.
 	public static void Scene(MyUI ui, LevelCreator lc)
 	{
 		lc.blockTrapPrefabs.AddRange(new[] { Load("Prefabs/LevelCreator/Spikes"), Load("Prefabs/LevelCreator/Spikes"), Load("Prefabs/LevelCreator/PoisonTrap") });
 		lc.zaeriePrefab = Load("Prefabs/Monsters/Zaerie");
+		lc.monsterPrefabs.Add(Load("Prefabs/Monsters/Pinwheel"));
+		ui.pinwheelSparks = Particles("PinwheelSparks", ui.transform);
+		foreach (string room in new[] { "TimeFlux/LevelCreatorRoom TimeFlux", "MysteriousVials/LevelCreatorRoom Vials", "CTF/LevelCreatorRoom CTF", "ScreenShotSaturday/LevelCreatorRoom SSS" })
+		{
+			LevelCreatorRoomSequence s = Add<LevelCreatorRoomSequence>(room.Substring(0, room.IndexOf('/')) + "RoomSequence", lc.transform);
+			s.rooms.Add(Load("Prefabs/LevelCreator/" + room).GetComponent<LevelCreatorRoom>());
+			s.rooms.Add(Load("Prefabs/LevelCreator/Forest/LevelCreatorRoom Forest").GetComponent<LevelCreatorRoom>());
+			lc.roomSequences.Add(s);
+		}
 		SavedGameLoadedText t = Add<SavedGameLoadedText>("SavedGameLoadedOkay", ui.newCanvas.transform);
 		t.text = t.gameObject.AddComponent<UnityEngine.UI.Text>();
 		t.text.text = "Saved game loaded.";
@@ -32,7 +74,7 @@ public static class PrefabsDungeon
 	public static void Lock(LockedBlockTrigger t)
 	{
 		t.gameObject.layer = 23;
-		t.GetComponent<BoxCollider2D>().size = new Vector2(6f, 3f);
+		t.GetComponent<BoxCollider2D>().size = new Vector2(6f, 5f);
 		t.key = Renderer(Obj("Key", t.transform)).gameObject;
 		t.keyCover = Obj("KeyCover", t.transform);
 		t.key.SetActive(false);
@@ -44,6 +86,16 @@ public static class PrefabsDungeon
 		t.keyGoingIntoDoorSound = Sound("KeyGoingIntoDoor", t.transform);
 		t.keyAboutToOpenDoorSound = Sound("KeyAboutToOpenDoor", t.transform);
 		t.enabled = false;
+	}
+
+	// The key's reach for a touching hero (a trigger a little wider than its body), its sound and the sparkles where it is taken.
+	public static void Key(SmallKey k)
+	{
+		BoxCollider2D t = k.gameObject.AddComponent<BoxCollider2D>();
+		t.isTrigger = true;
+		t.size = new Vector2(3f, 3f);
+		k.hitSound = Sound("Hit", k.transform);
+		k.pickupSparklesPrefab = Load("Prefabs/SmallKeyPickupSparkles");
 	}
 
 	static SpriteRenderer Renderer(GameObject g)
@@ -67,6 +119,7 @@ public static class PrefabsDungeon
 		PoisonTrap t = Add<PoisonTrap>("PoisonTrap", null, "PoisonTrap");
 		t.spriteRenderer = Renderer(t.gameObject);
 		t.mouth = Obj("Mouth", t.transform);
+		t.mouth.transform.localPosition = new Vector3(0f, -1.5f);
 		t.endLine = Obj("EndLine", t.transform);
 		t.endLine.transform.localPosition = new Vector3(0f, -9f);
 		t.leftEye = Add<PoisonTrapEye>("LeftEye", t.transform);
@@ -108,6 +161,7 @@ public static class PrefabsDungeon
 	static GameObject Elevator()
 	{
 		Elevator e = Add<Elevator>("Elevator", null, "Elevator");
+		e.isUp = true;
 		e.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(9f, 1f);
 		e.sparksTop = Particles("SparksTop", e.transform);
 		e.sparksBottom = Particles("SparksBottom", e.transform);

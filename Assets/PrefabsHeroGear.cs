@@ -40,11 +40,13 @@ public static class PrefabsHeroGear
 		s.textID = "DefaultShield";
 		s.spriteRenderer = s.gameObject.AddComponent<SpriteRenderer>();
 		s.prefabLocalScale = Vector3.one;
+		s.raisedLocalPosition = new Vector3(0.6f, 0f, 0f);
 		s.shadow = Add<SpriteRenderer>("Shadow", s.transform);
 		s.raiseAudioSource = Sound("Raise", s.transform);
 		s.lowerAudioSource = Sound("Lower", s.transform);
 		s.blockAudioSource = Sound("Block", s.transform);
-		ShieldCollider c = Add<ShieldCollider>("ShieldCollider", null, "ShieldCollider");
+		ShieldCollider c = Add<ShieldCollider>("ShieldCollider", null, "Shield");
+		c.gameObject.layer = 20;
 		c.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		s.shieldColliderPrefab = c.gameObject;
 		return s.gameObject;

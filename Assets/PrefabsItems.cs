@@ -28,8 +28,8 @@ public static class PrefabsItems
 		foreach (string n in Shields) StandIn.RegisterPrefab("Prefabs/Equipment/" + n, () => Shield(n));
 	}
 
-	// The scene's parts for items: the pop-ups over chests and shrines, effect particles, the shrine buffs and the hero's item points.
-	public static void Scene(MyUI ui, Hero h)
+	// The scene's item parts on the UI, built before the hero so that a pop-up's hiding runs before the hero shows it again: the pop-ups over chests and shrines, and effect particles.
+	public static void Ui(MyUI ui)
 	{
 		Transform u = ui.transform;
 		ui.treasureChestPopUp = Popup<TreasureChestPopUp>("TreasureChestPopUp", u);
@@ -45,11 +45,20 @@ public static class PrefabsItems
 		ui.healthPotionEffectForGui.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		ui.heartIconGlow = Add<SpriteRenderer>("HeartIconGlow", u);
 		ui.heartIconGlow.gameObject.SetActive(false);
-		Add<ShrineEffectsManager>("ShrineEffectsManager", u).hero = h;
+	}
+
+	// The hero's item parts: the shrine buffs and their manager, the potion swirls, and the points and sounds items use.
+	public static void Gear(Hero h)
+	{
+		Add<ShrineEffectsManager>("ShrineEffectsManager").hero = h;
 		h.hasteEffect = Off("HasteEffect", h.transform);
 		h.wealthEffect = Off("WealthEffect", h.transform);
 		h.shrineHealthRegenParticles = Particles("ShrineHealthRegen", h.transform);
 		h.shrineHealthRegenParticles.gameObject.SetActive(false);
+		h.antiStunRings = Particles("AntiStunRings", h.transform);
+		h.antiStunRingFlakes = Particles("AntiStunRingFlakes", h.transform);
+		h.feetPosition = Obj("FeetPosition", h.transform);
+		h.feetPosition.transform.localPosition = new Vector3(0f, -1.25f);
 		h.baseballGrenadeEmptyTarget = Obj("BaseballGrenadeEmptyTarget", h.transform);
 		h.baseballGrenadeEmptyTarget.transform.localPosition = new Vector3(6f, 0f);
 		h.shieldBlockSparkPrefab = Load("Prefabs/ShieldBlockSpark");
@@ -63,6 +72,41 @@ public static class PrefabsItems
 		s.glow.hero = h;
 		s.glow.glow = s.glow.gameObject.AddComponent<SpriteRenderer>();
 		s.glow.enabled = false;
+	}
+
+	// The weapon wheel's parts: eight slots with their glows, the mode boxes and texts, its sounds and a finished zoom timer.
+	public static void Wheel(WeaponWheel w)
+	{
+		Transform t = w.wheelObjectRectTransform;
+		w.ssh = new SmoothStepHelperRealTime();
+		w.normalScale = Vector3.one;
+		w.smoothStepDuration = 0.15f;
+		w.mousePositionMinThreshold = 10f;
+		w.mousePositionMaxThreshold = 100f;
+		w.axisDelay = 0.2f;
+		w.oneSecondOrSo = 1f;
+		w.allowNewItems = true;
+		w.slotGlow.gameObject.AddComponent<UnityEngine.UI.Image>();
+		w.angleHelper = Obj("AngleHelper", t);
+		w.glows = new List<UnityEngine.UI.Image>();
+		for (int i = 1; i <= 8; i++)
+		{
+			WeaponWheelSlot slot = Add<WeaponWheelSlot>("Slot" + i, t);
+			slot.gameObject.AddComponent<RectTransform>();
+			slot.weaponWheel = w;
+			w.slots.Add(slot);
+			w.glows.Add(Add<UnityEngine.UI.Image>("Glow" + i, t));
+		}
+		w.editModeBox = Obj("EditModeBox", t);
+		w.editModeText = Add<UnityEngine.UI.Text>("EditModeText", w.editModeBox.transform);
+		w.editModeBox.SetActive(false);
+		w.normalModeBox = Obj("NormalModeBox", t);
+		w.normalModeText = Add<UnityEngine.UI.Text>("NormalModeText", w.normalModeBox.transform);
+		w.openSound = Sound("Open", w.transform);
+		w.closeSound = Sound("Close", w.transform);
+		w.slotSelectSound = Sound("SlotSelect", w.transform);
+		w.editStartSound = Sound("EditStart", w.transform);
+		w.editEndSound = Sound("EditEnd", w.transform);
 	}
 
 	// An item pop-up: its own text, the background, title, stars, description and icon; hidden until shown.
@@ -141,6 +185,13 @@ public static class PrefabsItems
 		return c;
 	}
 
+	// The name each rarity of the item is called by: its own name.
+	static void Names(GameObject g)
+	{
+		RarityNames n = g.AddComponent<RarityNames>();
+		foreach (List<string> l in new[] { n.names1, n.names2, n.names3, n.names4, n.names5, n.names6, n.names7 }) l.Add(g.name);
+	}
+
 	static GameObject Off(string name, Transform parent)
 	{
 		GameObject g = Obj(name, parent);
@@ -156,8 +207,7 @@ public static class PrefabsItems
 		w.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		w.weaponType = type;
 		w.equipSound = Sound("Equip", w.transform);
-		RarityNames n = w.gameObject.AddComponent<RarityNames>();
-		foreach (List<string> l in new[] { n.names1, n.names2, n.names3, n.names4, n.names5, n.names6, n.names7 }) l.Add(name);
+		Names(w.gameObject);
 		Item(w);
 		w.gameObject.SetActive(false);
 		return w;
@@ -168,7 +218,7 @@ public static class PrefabsItems
 		Katana k = Weapon<Katana>("Katana", "Katana", WeaponType.Katana);
 		k.pointA = Obj("PointA", k.transform);
 		k.pointB = Obj("PointB", k.transform);
-		k.pointB.transform.localPosition = new Vector3(0f, -20f);
+		k.pointB.transform.localPosition = new Vector3(8f, 18f);
 		k.smokePrefab = Obj("KatanaSmoke");
 		return k.gameObject;
 	}
@@ -229,12 +279,16 @@ public static class PrefabsItems
 		b.throwSound = Sound("Throw", b.transform);
 		b.rotator = g.AddComponent<BaseballGrenadeRotator>();
 		b.rotator.enabled = false;
-		g.AddComponent<Rigidbody2D>().isKinematic = true;
+		Rigidbody2D rb = g.AddComponent<Rigidbody2D>();
+		rb.isKinematic = true;
+		rb.gravityScale = 2f;
 		g.AddComponent<CircleCollider2D>().enabled = false;
 		g.AddComponent<PolygonCollider2D>().enabled = false;
-		g.layer = 14;
+		g.layer = 10;
 		BaseballGrenadeExplosion e = Add<BaseballGrenadeExplosion>("BaseballGrenadeExplosion");
+		e.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		e.circle = Add<SpriteRenderer>("Circle", e.transform);
+		e.gameObject.SetActive(false);
 		b.explosionPrefab = e.gameObject;
 		return g;
 	}
@@ -306,9 +360,7 @@ public static class PrefabsItems
 	{
 		MrBiggunsWeapon m = Weapon<MrBiggunsWeapon>("MrBiggunsWeapon", "MrBiggunsWeapon", WeaponType.Axe);
 		m.inventoryItemType = InventoryItemType.MrBigguns;
-		Reach(m, m.circles, new Vector3(5f, 5f), 1.5f, out m.point, out m.bigCircle, out m.smallCircle);
 		m.biggunsNeck = Obj("BiggunsNeck", m.transform);
-		m.biggunsHead = Obj("BiggunsHead", m.biggunsNeck.transform);
 		m.biggunsNeckPositionUp = new Vector3(0f, 0.5f);
 		m.neckUpDuration = 0.5f;
 		return m.gameObject;
@@ -338,6 +390,7 @@ public static class PrefabsItems
 		g.textID = name;
 		g.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		g.prefab = g.gameObject;
+		Names(g.gameObject);
 		if (g is Outfit o) o.sleeve = new Sprite();
 		return g;
 	}
@@ -346,13 +399,16 @@ public static class PrefabsItems
 	{
 		Shield s = Add<Shield>(name, null, "Shield");
 		s.textID = name;
-		s.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
+		(s.spriteRenderer = s.gameObject.AddComponent<SpriteRenderer>()).sprite = new Sprite();
 		s.shadow = Add<SpriteRenderer>("Shadow", s.transform);
 		s.prefabLocalScale = Vector3.one;
+		Names(s.gameObject);
+		s.raisedLocalPosition = new Vector3(0.6f, 0f, 0f);
 		s.raiseAudioSource = Sound("Raise", s.transform);
 		s.lowerAudioSource = Sound("Lower", s.transform);
 		s.blockAudioSource = Sound("Block", s.transform);
-		ShieldCollider c = Add<ShieldCollider>("ShieldCollider", null, "ShieldCollider");
+		ShieldCollider c = Add<ShieldCollider>("ShieldCollider", null, "Shield");
+		c.gameObject.layer = 20;
 		c.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		s.shieldColliderPrefab = c.gameObject;
 		s.gameObject.SetActive(false);

@@ -28,20 +28,15 @@ public static class PrefabsMonsters
 		StandIn.RegisterPrefab("Prefabs/ZaerieExplosion", ZaerieExplosion);
 	}
 
-	// What fights and drops need on the scene: the pool, shared sounds and particles, the holder of elite health bars.
-	public static void Scene(MyUI ui)
+	// What fights and drops need on the scene: the monsters rooms draw from, the pool, shared particles, the holder of elite health bars.
+	public static void Scene(MyUI ui, LevelCreator lc)
 	{
+		foreach (string kind in new[] { "Archer", "Bloat", "Conductor", "FireMage", "FlailKnight", "Feeler", "Leaper", "Ogre", "Zaerie" })
+			lc.monsterPrefabs.Add(Load("Prefabs/Monsters/" + kind));
 		Transform u = ui.transform;
 		PoolManager p = ui.poolManager = Add<PoolManager>("PoolManager", u);
 		p.hero = Object.FindObjectOfType<Hero>();
 		p.ogreBottlePrefab = Load("Prefabs/Monsters/Ogre").GetComponent<Ogre>().bottlePrefab;
-		SoundHelper s = ui.soundHelper = Add<SoundHelper>("SoundHelper", u);
-		s.soulSpawnSound = Sound("SoulSpawn", s.transform);
-		s.coinHitBlockSound = Sound("CoinHitBlock", s.transform);
-		s.gibLandingSound = Sound("GibLanding", s.transform);
-		s.bloatGibLandingSound = Sound("BloatGibLanding", s.transform);
-		s.bloatExplosionSound = Sound("BloatExplosion", s.transform);
-		s.critSound = Sound("Crit", s.transform);
 		ui.bloodSplash = Particles("BloodSplash", u);
 		ui.bloodSplashEffect = Particles("BloodSplashEffect", u);
 		ui.archerKnockbackSparks = Particles("ArcherKnockbackSparks", u);
@@ -53,6 +48,7 @@ public static class PrefabsMonsters
 		ui.stunOverlay = Texture("StunOverlay", u);
 		ui.stunOverlay.gameObject.SetActive(false);
 		p.hero.ogreStunParticles = Particles("OgreStunParticles", p.hero.transform);
+		p.hero.bellyButtonPoint = Obj("BellyButtonPoint", p.hero.transform);
 		Add<ParticleManager>("ParticleManager", u).smokePuffs = Particles("SmokePuffs", u);
 	}
 
@@ -184,7 +180,6 @@ public static class PrefabsMonsters
 		a.thisRigidbody2D.gravityScale = 0f;
 		a.thisCircleCollider2D = Box<CircleCollider2D>(a.gameObject, 0.2f, 0.2f, false);
 		a.carrot = At("Carrot", a.transform, 0f, 1f).transform;
-		a.tip = At("Tip", a.transform, 0f, 0.1f);
 		a.launchSound = Sound("Launch", a.transform);
 		a.makingContactAudioSource = Sound("Contact", a.transform);
 		return a.gameObject;
@@ -201,10 +196,8 @@ public static class PrefabsMonsters
 		b.neck = b.monster.neck;
 		b.neckZMin = -10f;
 		b.neckZMax = 10f;
-		b.rightShoulder = At("RightShoulder", t, 0.5f, 0f);
-		b.rightArm = At("RightArm", b.rightShoulder.transform, 0f, 0f);
-		b.leftShoulder = At("LeftShoulder", t, -0.5f, 0f);
-		b.leftArm = At("LeftArm", b.leftShoulder.transform, 0f, 0f);
+		b.rightArm = At("RightArm", t, 0.5f, 0f);
+		b.leftArm = At("LeftArm", t, -0.5f, 0f);
 		b.armZ = 20f;
 		b.dagger = Sprite("Dagger", b.rightArm.transform, 0.3f, 0f).gameObject;
 		b.suicideDaggerLocalPosition = new Vector3(0.2f, 0.2f, 0f);
@@ -227,9 +220,7 @@ public static class PrefabsMonsters
 		c.visibilityPoints.Add(At("VisibilityPointTop", t, 0f, 1f));
 		c.visibilityPoints.Add(At("VisibilityPointBottom", t, 0f, -1f));
 		c.rightShoulder = At("RightShoulder", t, 0.4f, 0.4f);
-		c.rightArm = At("RightArm", c.rightShoulder.transform, 0f, -0.3f);
 		c.leftShoulder = At("LeftShoulder", t, -0.4f, 0.4f);
-		c.leftArm = At("LeftArm", c.leftShoulder.transform, 0f, -0.3f);
 		c.lightningSpawnPoint = At("LightningSpawnPoint", t, 0.8f, 0.4f);
 		c.sparksHit = Particles("SparksHit", t);
 		c.earSparks = Particles("EarSparks", t);
@@ -248,7 +239,7 @@ public static class PrefabsMonsters
 
 	static GameObject FireMage()
 	{
-		FireMage f = Monster<FireMage>("Fire Mage", MonsterType.FireMage, 1f, 2f);
+		FireMage f = Monster<FireMage>("FireMage", MonsterType.FireMage, 1f, 2f);
 		Transform t = f.transform;
 		f.monster = f.GetComponent<Monster>();
 		f.spriteRenderer = f.monster.spriteRenderer;
@@ -279,15 +270,14 @@ public static class PrefabsMonsters
 
 	static GameObject FlailKnight()
 	{
-		FlailKnight k = Monster<FlailKnight>("Flail Knight", MonsterType.FlailKnight, 1f, 2f);
+		FlailKnight k = Monster<FlailKnight>("FlailKnight", MonsterType.FlailKnight, 1f, 2f);
 		Transform t = k.transform;
 		k.monster = k.GetComponent<Monster>();
 		k.spriteRenderer = k.monster.spriteRenderer;
 		k.leftArm = At("LeftArm", t, -0.4f, 0.3f);
-		k.stick = At("Stick", t, 0.4f, 0.3f);
 		k.airDuration = 0.5f;
 		k.jumpSound = Sound("Jump", t);
-		FlailKnightBallSpinner s = k.spinner = Add<FlailKnightBallSpinner>("Spinner", k.stick.transform);
+		FlailKnightBallSpinner s = k.spinner = Add<FlailKnightBallSpinner>("Spinner", t);
 		s.knight = k;
 		s.rotationSpeed = 540f;
 		s.duration = 0.4f;
@@ -362,12 +352,14 @@ public static class PrefabsMonsters
 		l.monsterIsWalkingToTarget.enabled = false;
 		l.leftArm = Arm(l, "LeftArm", -0.4f, out l.leftBlade);
 		l.rightArm = Arm(l, "RightArm", 0.4f, out l.rightBlade);
+		l.gameObject.AddComponent<MonsterIsWalking>().enabled = false;
+		Add<TalkingPoint>("TalkingPoint", t).vocalSource = Sound("Vocal", t);
 		return l.gameObject;
 	}
 
 	static LeaperArm Arm(Leaper l, string name, float x, out LeaperBlade blade)
 	{
-		LeaperArm a = At(name, l.transform, x, 0.3f).AddComponent<LeaperArm>();
+		LeaperArm a = Sprite(name, l.transform, x, 0.3f).gameObject.AddComponent<LeaperArm>();
 		a.leaper = l;
 		a.duration = 0.6f;
 		a.fastDuration = 0.2f;
@@ -385,11 +377,9 @@ public static class PrefabsMonsters
 		Transform t = o.transform;
 		o.monster = o.GetComponent<Monster>();
 		o.spriteRenderer = o.monster.spriteRenderer;
-		o.rightShoulder = At("RightShoulder", t, 0.6f, 0.6f);
-		o.rightArm = At("RightArm", o.rightShoulder.transform, 0f, 0f);
+		o.rightArm = At("RightArm", t, 0.6f, 0.6f);
 		o.bottleSpawnPoint = At("BottleSpawnPoint", o.rightArm.transform, 0f, 0.8f);
-		o.leftShoulder = At("LeftShoulder", t, -0.6f, 0.6f);
-		o.leftArm = At("LeftArm", o.leftShoulder.transform, 0f, 0f);
+		o.leftArm = At("LeftArm", t, -0.6f, 0.6f);
 		o.bottleThrowSound = Sound("BottleThrow", t);
 		o.gameObject.AddComponent<OgreIsHoldingBottle>().ogre = o;
 		o.gameObject.AddComponent<OgreIsThrowingBottle>().enabled = false;
@@ -424,8 +414,7 @@ public static class PrefabsMonsters
 		z.thisRigidbody2D.gravityScale = 0f;
 		z.GetComponent<MonsterAlwaysFacesHero>().zaerie = z;
 		z.flip = z.GetComponent<ObjectIsFlipping>();
-		z.bodyContainer = Obj("BodyContainer", t);
-		z.bodyContainerSpriteRenderer = Sprite("Body", z.bodyContainer.transform);
+		z.bodyContainerSpriteRenderer = Sprite("Body", t);
 		z.rightArm = At("RightArm", t, 0.4f, 0f);
 		z.handSaw = Sprite("HandSaw", z.rightArm.transform, 0.6f, 0f).gameObject.AddComponent<ZaerieHandSaw>();
 		z.handSaw.zaerie = z;
@@ -469,9 +458,7 @@ public static class PrefabsMonsters
 		c.spriteRenderer = c.GetComponent<SpriteRenderer>();
 		c.thisRigidbody2D = c.GetComponent<Rigidbody2D>();
 		c.thisAudioSource = c.gameObject.AddComponent<AudioSource>();
-		c.spawnSound = c.thisAudioSource;
 		c.hitBlockSound = Sound("HitBlock", c.transform);
-		c.pickupSound = new AudioClip();
 		CoinTriggerHandler h = Add<CoinTriggerHandler>("Trigger", c.transform);
 		h.coin = c;
 		Box<BoxCollider2D>(h.gameObject, 1f, 1f, true);

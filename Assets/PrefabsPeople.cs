@@ -5,6 +5,9 @@ using static GameAssets;
 
 public static class PrefabsPeople
 {
+	// the people's bodies: a layer the game's code uses for nothing else, colliding only with the level (GameAssets.Register)
+	public const int Layer = 15;
+
 	public static void Register()
 	{
 		StandIn.RegisterPrefab("Prefabs/People/OldMan1", OldMan);
@@ -30,6 +33,7 @@ public static class PrefabsPeople
 	{
 		T p = Add<T>(name, null, "NPC");
 		GameObject g = p.gameObject;
+		g.layer = Layer;
 		g.AddComponent<NPC>().npcName = name;
 		g.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		g.AddComponent<Rigidbody2D>();
@@ -64,7 +68,12 @@ public static class PrefabsPeople
 		QuestGiver q = Person<QuestGiver>("QuestGiver", "Hello.");
 		q.conversation = q.GetComponentInChildren<Conversation>();
 		q.talkingPoint = q.GetComponentInChildren<TalkingPoint>();
-		q.finaleTrigger = Obj("FinaleTrigger", q.transform);
+		q.finaleTrigger = Obj("FinaleTrigger", q.transform, "FinaleTrigger");
+		q.finaleTrigger.layer = 23;
+		BoxCollider2D f = q.finaleTrigger.AddComponent<BoxCollider2D>();
+		f.isTrigger = true;
+		f.size = new Vector2(6f, 30f);
+		f.offset = new Vector2(0f, -13f);
 		q.finaleTrigger.SetActive(false);
 		PrefabsTown.QuestGiver(q);
 		return q.gameObject;
@@ -74,7 +83,7 @@ public static class PrefabsPeople
 	{
 		Punisher p = Person<Punisher>("Punisher", "Hello.", "Hello.");
 		p.conversation = p.GetComponentInChildren<Conversation>();
-		p.finalPunishments = new Punishments();
+		p.finalPunishments = new Punishments { punisher = p };
 		p.deactivatedColor = "#808080";
 		for (PunishmentType t = PunishmentType.EnemiesAttackTwiceAsFast; t <= PunishmentType.NoPurpleLevelUpVials; t++)
 			p.punishments.Add(new Punishment { type = t, prefName = "Punishment_" + t, description = Regex.Replace(t.ToString(), "(?<=[a-z])(?=[A-Z])", " ") });
@@ -133,7 +142,9 @@ public static class PrefabsPeople
 
 	static GameObject VsyncTerminal()
 	{
-		VsyncTerminal v = Add<VsyncTerminal>("VsyncTerminal");
+		VsyncTerminal v = Add<VsyncTerminal>("VsyncTerminal", null, "VsyncTerminal");
+		v.gameObject.layer = 23;
+		v.gameObject.AddComponent<BoxCollider2D>().isTrigger = true;
 		v.dot = v.gameObject.AddComponent<SpriteRenderer>();
 		v.enableSound = Sound("Enable", v.transform);
 		v.disableSound = Sound("Disable", v.transform);

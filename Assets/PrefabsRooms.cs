@@ -46,7 +46,9 @@ public static class PrefabsRooms
 	static GameObject Encampment()
 	{
 		LevelCreatorRoom r = Room("LevelCreatorRoom Encampment", "Home", LevelCreatorRoomPrefab.Encampment);
+		r.size = new Vector2(4f, 2f);
 		r.requiredObjects.Add(Obj("VialsArea", null, "VialsArea"));
+		r.requiredObjects.Add(Obj("ElevatorShaft", null, "ElevatorShaft"));
 		r.requiredObjects.Add(PrefabsTown.Audiophile());
 		r.requiredObjects.Add(Passage(LevelCreatorPassageSide.Right, false));
 		return r.gameObject;
@@ -101,6 +103,7 @@ public static class PrefabsRooms
 	static GameObject Waypoint()
 	{
 		Waypoint w = Add<Waypoint>("Waypoint", null, "Waypoint");
+		w.gameObject.layer = 23;
 		w.pattern = Obj("Pattern", w.transform);
 		w.arrivalSound = Sound("Arrival", w.transform);
 		w.departureSound = Sound("Departure", w.transform);
@@ -114,6 +117,7 @@ public static class PrefabsRooms
 		k.gameObject.AddComponent<Rigidbody2D>();
 		k.gameObject.AddComponent<BoxCollider2D>();
 		k.gameObject.AddComponent<AudioSource>();
+		PrefabsDungeon.Key(k);
 		return k.gameObject;
 	}
 }

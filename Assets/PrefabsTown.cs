@@ -44,9 +44,6 @@ public static class PrefabsTown
 		ui.newObjectiveSound = Sound("NewObjective", u);
 		ui.maxHealthIncreasedSparkles = Particles("MaxHealthIncreasedSparkles", u);
 		ui.maxSoulsIncreasedSparkles = Particles("MaxSoulsIncreasedSparkles", u);
-		ui.soulIconGlow = Add<GuiIconGlow>("SoulIconGlow", u);
-		ui.soulIconGlow.sprite = ui.soulIconGlow.gameObject.AddComponent<SpriteRenderer>();
-		ui.soulIconGlow.enabled = false;
 		ui.levelUpSoulExplosion = Add<LevelUpSoulExplosion>("LevelUpSoulExplosion", u);
 		Add<OneShotAudioPlayer>("OneShotAudioPlayer", u).audioSources = new System.Collections.Generic.List<AudioSource>();
 		ui.bloodOverlay = Add<BloodOverlay>("BloodOverlay", u);
@@ -56,22 +53,15 @@ public static class PrefabsTown
 		ui.damageIndicator.redTexture = Texture("Red", ui.damageIndicator.transform);
 		ui.damageIndicator.gameObject.SetActive(false);
 		Transform t = h.transform;
-		h.hitAudioSource = Sound("Hit", t);
+		for (PassiveType v = PassiveType.CritChance; v <= PassiveType.AcidResistance; v++) h.passives.passiveTypes.Add(v);
 		h.GetComponent<HeroIsFlinching>().hero = h;
 		h.GetComponent<HeroIsFlinching>().neck = h.neck;
 		h.skinSpriteFlasher = h.gameObject.AddComponent<SpriteHitFlasher>();
 		h.skinSpriteFlasher.spriteDatas = new[] { new SpriteData { spriteRenderer = h.head } };
-		h.floatingTextSpawnPoint = Obj("FloatingTextSpawnPoint", t);
-		h.floatingTextSpawnPoint.transform.localPosition = new Vector3(0f, 1.5f);
-		h.maxHealthIncreaseSound = Sound("MaxHealthIncrease", t);
-		h.soulDust = Particles("SoulDust", t);
-		h.soulDustSound = Sound("SoulDust", t);
-		h.soulGradient = Add<SpriteRenderer>("SoulGradient", t);
-		SoulGroupPoint p = Add<SoulGroupPoint>("SoulGroupPoint", t);
+		SoulGroupPoint p = h.soulGroupPoint.AddComponent<SoulGroupPoint>();
 		p.transform.localPosition = new Vector3(-1f, 1f);
 		p.hero = h;
 		p.goingToDoorSound = Sound("GoingToDoor", p.transform);
-		h.soulGroupPoint = p.gameObject;
 		HeroItemGet g = h.itemGet = Add<HeroItemGet>("ItemGet", t);
 		g.transform.localPosition = new Vector3(0f, 1.5f);
 		g.hero = h;
@@ -121,6 +111,11 @@ public static class PrefabsTown
 		q.cageUnlockTrigger.layer = 23;
 		q.cageUnlockTrigger.AddComponent<BoxCollider2D>().isTrigger = true;
 		q.cageUnlockTrigger.SetActive(false);
+		KidnappingThrashing k = q.gameObject.AddComponent<KidnappingThrashing>();
+		GameObject shoulders = Obj("Shoulders", q.transform);
+		k.leftArm = Obj("LeftArm", shoulders.transform).transform;
+		k.rightArm = Obj("RightArm", shoulders.transform).transform;
+		k.enabled = false;
 		q.cageUnlockSound = Sound("CageUnlock", q.transform);
 		q.landingSound = Sound("Landing", q.transform);
 		q.jumpSound = Sound("Jump", q.transform);
@@ -134,7 +129,9 @@ public static class PrefabsTown
 		o.laxativeSpawnPoint = Obj("LaxativeSpawnPoint", o.transform);
 		o.laxativeSpawnPoint.transform.localPosition = new Vector3(0f, 1.5f);
 		o.maxSoulsIncreasedSound = Sound("MaxSoulsIncreased", o.transform);
-		Event<GiveLaxativeToHero>(o.conversation).oldMan = o;
+		GiveLaxativeToHero g = o.conversation.gameObject.AddComponent<GiveLaxativeToHero>();
+		g.oldMan = o;
+		g.enabled = false;
 		o.gameObject.SetActive(false);
 	}
 
@@ -298,7 +295,7 @@ public static class PrefabsTown
 		{
 			GameObject soul = Obj("Soul", s.transform);
 			soul.transform.localPosition = new Vector3(i * 0.3f - 0.6f, i % 2 * 0.3f);
-			soul.AddComponent<SoulGroupSoul>().origLocalPosition = soul.transform.localPosition;
+			soul.AddComponent<SoulGroupSoul>();
 			s.souls.Add(soul);
 		}
 		s.gameObject.SetActive(false);
@@ -318,7 +315,7 @@ public static class PrefabsTown
 	{
 		LevelUpStatue s = Add<LevelUpStatue>("LevelUpStatue", null, "LevelUpStatue");
 		s.gameObject.layer = 23;
-		s.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(2f, 3f);
+		s.gameObject.AddComponent<BoxCollider2D>().size = new Vector2(1f, 3f);
 		s.GetComponent<BoxCollider2D>().isTrigger = true;
 		s.soulSpawnPoint = Obj("SoulSpawnPoint", s.transform);
 		s.soulSpawnPoint.transform.localPosition = new Vector3(0f, 1f);

@@ -18,7 +18,6 @@ public static class ScoreScene
 		d.blackBackground = Texture("BlackBackground", t);
 		d.detailSound = Sound("Detail", t);
 		d.quickRestartSound = Sound("QuickRestart", t);
-		Text("Title", t).text = "You have died.";
 		GUIText[] stats = { d.roomsCleared = Text("RoomsCleared", t), d.soulsAcquired = Text("SoulsAcquired", t), d.enemiesSlain = Text("EnemiesSlain", t),
 			d.eventsCompleted = Text("EventsCompleted", t), d.timePlayed = Text("TimePlayed", t), d.kittensSacrificed = Text("KittensSacrificed", t),
 			d.punishmentsActivated = Text("PunishmentsActivated", t) };

@@ -21,6 +21,7 @@ static class Program
 			{
 				case "wait": if (float.TryParse(arg, out float s)) Run(s); else Refuse(line); break;
 				case "press": Press(arg, line); break;
+				case "hold": case "release": if (Enum.TryParse(arg, out KeyCode k)) StandIn.SetKey(k, w[0] == "hold"); else Refuse(line); break;
 				case "type":
 					foreach (char c in w.Length > 1 ? w[1].ToUpperInvariant() : "")
 						if (c == ' ' || c >= '0' && c <= '9' || c >= 'A' && c <= 'Z') Tap(c == ' ' ? KeyCode.Space : c <= '9' ? KeyCode.Alpha0 + (c - '0') : KeyCode.A + (c - 'A'));

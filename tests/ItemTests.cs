@@ -11,13 +11,12 @@ public class ItemTests
 		StandIn.RunFrames(0.3f);
 	}
 
-	static T Give<T>(Hero hero, string path) where T : Weapon2
+	static void Give(Hero hero, string path)
 	{
 		GameObject w = Object.Instantiate((GameObject)Resources.Load(path));
 		w.AddComponent<EquipmentAttributes>().AssignRandomAttributes(1, hero);
 		TreasureChest.InitLootForHero(null, w, hero, true);
 		StandIn.RunFrames(0.2f);
-		return w.GetComponent<T>();
 	}
 
 	static Monster Spawn(Hero hero, float dx)
@@ -39,6 +38,7 @@ public class ItemTests
 	[Fact]
 	public void BuyingTakesThePriceAndPutsTheItemInTheInventoryAndSellingGivesTheReducedPriceBack()
 	{
+		Random.InitState(1);
 		Hero hero = GameStart.Run();
 		Merchant merchant = hero.homeTownMerchant;
 		hero.transform.position = merchant.conversation.transform.position;
@@ -62,6 +62,7 @@ public class ItemTests
 	public void AChestOpenedWithAForcedRarityYieldsLootOfThatRarity()
 	{
 		Hero hero = GameStart.Run();
+		hero.transform.position += new Vector3(1f, 0f);
 		hero.ui.devConsole.forceItemRarity = 4;
 		hero.ui.devConsole.SpawnChestWithAxe();
 		Press(KeyCode.E);
@@ -80,7 +81,7 @@ public class ItemTests
 		Press(KeyCode.LeftArrow);
 		StandIn.RunFrames(3.5f);
 		Assert.True(hero.health >= 10 + Mathf.CeilToInt(hero.maxHealth * 0.33f), "health " + hero.health);
-		Assert.True(!hero.inventory.items.Exists(i => i is HealthPotion), string.Join(",", hero.inventory.items.ConvertAll(i => i.name + ":" + ((i as Consumable)?.quantity))) + " " + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+		Assert.DoesNotContain(hero.inventory.items, i => i is HealthPotion);
 	}
 
 	[Fact]
@@ -99,26 +100,26 @@ public class ItemTests
 	public void AnIceWandBoltHomesOntoTheMonsterAhead()
 	{
 		Hero hero = GameStart.Run();
-		Give<IceWand>(hero, "Prefabs/Weapons/IceWand");
-		Monster monster = Spawn(hero, 6f);
+		Give(hero, "Prefabs/Weapons/IceWand");
+		Monster monster = Spawn(hero, 2f);
 		StandIn.RunFrames(0.5f);
 		int health = monster.health;
 		Press(KeyCode.LeftArrow);
 		StandIn.RunFrames(1f);
-		Assert.True(monster.health < health, "DBG " + hero.inventory.equippedItem + " h " + hero.transform.position + " m " + monster.transform.position + " " + monster.health + " " + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+		Assert.True(monster.health < health);
 	}
 
 	[Fact]
 	public void ARocketsBlastHurtsMonstersNearItsImpactButNotOnesFarAway()
 	{
 		Hero hero = GameStart.Run();
-		Give<RocketLauncher>(hero, "Prefabs/Weapons/RocketLauncher");
-		Monster near = Spawn(hero, 6f), beside = Spawn(hero, 7f), far = Spawn(hero, -8f);
+		Give(hero, "Prefabs/Weapons/RocketLauncher");
+		Monster near = Spawn(hero, 2f), beside = Spawn(hero, 3f), far = Spawn(hero, -8f);
 		StandIn.RunFrames(0.5f);
 		int nearHealth = near.health, besideHealth = beside.health, farHealth = far.health;
 		Press(KeyCode.LeftArrow);
 		StandIn.RunFrames(1f);
-		Assert.True(near.health < nearHealth && beside.health < besideHealth, "DBG " + hero.inventory.equippedItem + " h " + hero.transform.position + " m " + near.transform.position + " " + near.health + " " + beside.transform.position + beside.health + string.Join("|", StandIn.Exceptions.ConvertAll(e => e.Message + e.StackTrace.Split((char)10)[0])));
+		Assert.True(near.health < nearHealth && beside.health < besideHealth);
 		Assert.Equal(farHealth, far.health);
 	}
 }

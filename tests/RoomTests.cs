@@ -27,8 +27,8 @@ public class RoomTests
 
 	static string Gear(Hero h)
 	{
-		return string.Join(",", h.inventory.items.Select(i => i.name + (i.GetComponent<EquipmentAttributes>()?.equipmentName ?? "")).OrderBy(s => s))
-			+ "|" + h.inventory.equippedItem.name + "|" + h.shield.textID + "|" + h.outfit.textID;
+		return string.Join(",", h.inventory.items.Select(i => i.tag + ":" + (i.GetComponent<EquipmentAttributes>()?.equipmentName ?? i.GetComponent<Consumable>().quantity.ToString())).OrderBy(s => s))
+			+ "|" + h.inventory.equippedItem.tag + "|" + h.shield.textID + "|" + h.outfit.textID;
 	}
 
 	[Fact]

@@ -8,14 +8,25 @@ using Xunit;
 // Starts the game as the host does: a clean engine and data folder, the dungeon scene, two seconds of frames.
 public static class GameStart
 {
-	public static Hero Run()
+	public static Hero Run(string scene = "Dungeon-Day14")
 	{
 		StandIn.Reset();
+		UnityEngine.Random.InitState(1);
 		Environment.SetEnvironmentVariable("GAME_DATA_DIR", Path.Combine(Path.GetTempPath(), "game-tests-" + Environment.ProcessId));
 		foreach (string f in Directory.GetFileSystemEntries(Application.persistentDataPath)) if (File.Exists(f)) File.Delete(f); else Directory.Delete(f, true);
 		PlayerPrefs.DeleteAll();
 		GameAssets.Register();
-		Application.LoadLevel("Dungeon-Day14");
+		Application.LoadLevel(scene);
+		StandIn.RunFrames(2f);
+		return Hero.GetHero();
+	}
+
+	// The game started again on the same data folder.
+	public static Hero Restart(string scene = "Dungeon-Day14")
+	{
+		StandIn.Reset();
+		UnityEngine.Random.InitState(2);
+		Application.LoadLevel(scene);
 		StandIn.RunFrames(2f);
 		return Hero.GetHero();
 	}

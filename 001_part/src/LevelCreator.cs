@@ -741,42 +741,42 @@ public class LevelCreator : MonoBehaviour
 			if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 10)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached10Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit10RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit10RoomChallenge", list[1]);
 				list[0] = 1;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 20)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached20Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit20RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit20RoomChallenge", list[1]);
 				list[0] = 2;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 30)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached30Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit30RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit30RoomChallenge", list[1]);
 				list[0] = 3;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 40)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached40Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit40RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit40RoomChallenge", list[1]);
 				list[0] = 4;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 50)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached50Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit50RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit50RoomChallenge", list[1]);
 				list[0] = 5;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 60)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached60Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit60RoomChallenge", Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame);
+				hero.ui.achievementHelper.SendMessage("Submit60RoomChallenge", list[1]);
 				list[0] = 6;
 				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
 			}

@@ -658,6 +658,11 @@ public class MassiveGui : MonoBehaviour {
             targetFpsNegativeOnePanelItem.action = MassiveGuiPanelItemAction.SetTargetFps_NegativeOne;
             targetFpsNegativeOnePanelItem.actionText = "Set target framerate";
             targetFpsNegativeOnePanelItem.mobileActionText = "Set Target Framerate";
+
+            MassiveGuiPanelItem fpsCounterPanelItem = leftPanel.CreateItem("Show Framerate", "#ffffff", "Show or hide the framerate counter.", null, videoOptionsCat, null);
+            fpsCounterPanelItem.action = MassiveGuiPanelItemAction.ToggleFpsCounter;
+            fpsCounterPanelItem.actionText = "Toggle framerate counter";
+            fpsCounterPanelItem.mobileActionText = "Toggle Framerate Counter";
         }
 
         // Anti-aliasing options.

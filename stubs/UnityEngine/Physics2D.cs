@@ -120,6 +120,12 @@ namespace UnityEngine
 			else { ignored.Remove((a, b)); ignored.Remove((b, a)); }
 		}
 
+		// the layer collision matrix: honoured by the simulation, not by queries (they use masks)
+		static readonly bool[,] ignoredLayers = new bool[32, 32];
+		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
+		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers[layer1, layer2];
+		static bool Ignored(Collider2D a, Collider2D b) => ignored.Contains((a, b)) || ignoredLayers[a.gameObject.layer, b.gameObject.layer];
+
 		static List<Collider2D> Live()
 		{
 			List<Collider2D> l = new List<Collider2D>();
@@ -149,9 +155,17 @@ namespace UnityEngine
 				float dx = v.x * dt, dy = v.y * dt;
 				if (!rb.isKinematic)
 				{
+					Vector2 push = PushOut(all, owner, box, mine);
+					if (push != Vector2.zero)
+					{
+						rb.transform.position += (Vector3)push;
+						foreach (int i in mine) { box[i].x += push.x; box[i].y += push.y; }
+					}
 					float fx = Sweep(all, owner, box, mine, 0, dx, true, hit), fy = Sweep(all, owner, box, mine, fx, dy, false, hit);
 					if (fx != dx) v.x = 0;
 					if (fy != dy) v.y = 0;
+					// resting on a solid collider, it loses sideways speed to friction (the engine's default material, 0.4)
+					if (fy != dy && dy < 0) v.x = Mathf.MoveTowards(v.x, 0, 0.4f * -gravity.y * rb.gravityScale * dt);
 					dx = fx; dy = fy;
 				}
 				rb.v = v;
@@ -178,7 +192,7 @@ namespace UnityEngine
 				{
 					int i = order[oi], j = order[oj];
 					Collider2D a = all[i], b = all[j];
-					if (owner[i] == owner[j] || !Overlap(box[i], box[j]) && !hit.Contains((i, j)) && !hit.Contains((j, i)) || ignored.Contains((a, b))) continue;
+					if (owner[i] == owner[j] || !Overlap(box[i], box[j]) && !hit.Contains((i, j)) && !hit.Contains((j, i)) || Ignored(a, b)) continue;
 					bool trigger = a.isTrigger || b.isTrigger;
 					if (!trigger && !Dynamic(owner[i]) && !Dynamic(owner[j])) continue;
 					if (touching.ContainsKey((b, a))) (a, b) = (b, a);
@@ -195,6 +209,22 @@ namespace UnityEngine
 
 		static bool Dynamic(Rigidbody2D rb) => rb != null && !rb.isKinematic;
 
+		// as the engine does, a body found inside a collider that has no body is pushed out the shortest way
+		static Vector2 PushOut(List<Collider2D> all, Rigidbody2D[] owner, Rect[] box, List<int> mine)
+		{
+			foreach (int m in mine)
+				for (int o = 0; o < all.Count; o++)
+				{
+					Rect a = box[m], r = box[o];
+					if (all[m].isTrigger || owner[o] != null || all[o].isTrigger || !Overlap(a, r) || Ignored(all[m], all[o])) continue;
+					float[] d = { r.xMin - a.xMax, r.xMax - a.xMin, r.yMin - a.yMax, r.yMax - a.yMin };
+					int k = 0;
+					for (int i = 1; i < 4; i++) if (Math.Abs(d[i]) < Math.Abs(d[k])) k = i;
+					return k < 2 ? new Vector2(d[k], 0) : new Vector2(0, d[k]);
+				}
+			return Vector2.zero;
+		}
+
 		// how far the body's solid colliders (already moved by ox in x) can go by d along one axis before touching a solid collider they do not overlap; touched pairs are noted
 		static float Sweep(List<Collider2D> all, Rigidbody2D[] owner, Rect[] box, List<int> mine, float ox, float d, bool xAxis, HashSet<(int, int)> hit)
 		{
@@ -207,7 +237,7 @@ namespace UnityEngine
 				for (int o = 0; o < all.Count; o++)
 				{
 					Rect r = box[o];
-					if (owner[o] == owner[m] || all[o].isTrigger || !Overlap(to, r) || Overlap(from, r) || ignored.Contains((all[m], all[o]))) continue;
+					if (owner[o] == owner[m] || all[o].isTrigger || !Overlap(to, r) || Overlap(from, r) || Ignored(all[m], all[o])) continue;
 					hit.Add((m, o));
 					float gap = xAxis ? (d > 0 ? r.xMin - from.xMax : r.xMax - from.xMin) : (d > 0 ? r.yMin - from.yMax : r.yMax - from.yMin);
 					if (Math.Abs(gap) < Math.Abs(d)) d = gap;

@@ -27,7 +27,7 @@ namespace UnityEngine
 		public bool enabled = true;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public bool isVisible => enabled && gameObject.activeInHierarchy;
+		public bool isVisible => StandIn.visible.Contains(this);
 		internal virtual Vector3 LocalSize => Vector3.zero;
 		public Bounds bounds
 		{

@@ -40,6 +40,7 @@ namespace UnityEngine
 			foreach (GameObject g in objects) g.destroyed = true;
 			foreach (Component c in comps) c.destroyed = true;
 			foreach (GameObject g in assets.Values) if (g != null) g.destroyed = true;
+			visible.Clear();
 			objects.Clear(); comps.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); routines.Clear(); assets.Clear();
 			Exceptions.Clear();
 			pendingLevel = null; QuitRequested = quitSent = false; building = suspended = fixedSteps = 0;
@@ -75,8 +76,24 @@ namespace UnityEngine
 			Routines(0);
 			Invokes();
 			Pass(m => m.LateUpdate);
+			Visibility();
 			Routines(2);
 			EndOfFrame();
+		}
+
+		// the renderers drawn in the last frame (isVisible); OnBecameVisible/OnBecameInvisible when that changes on an active object
+		internal static readonly HashSet<Renderer> visible = new HashSet<Renderer>();
+		static void Visibility()
+		{
+			foreach (Component c in comps.ToArray())
+			{
+				if (!(c is Renderer r) || r.destroyed) continue;
+				bool drawn = r.enabled && r.gameObject.activeInHierarchy;
+				if (drawn == visible.Contains(r)) continue;
+				if (drawn) visible.Add(r); else visible.Remove(r);
+				if (r.gameObject.activeInHierarchy) r.gameObject.SendMessage(drawn ? "OnBecameVisible" : "OnBecameInvisible", SendMessageOptions.DontRequireReceiver);
+			}
+			visible.RemoveWhere(r => r.destroyed);
 		}
 
 		static void Pass(Func<Messages, MethodInfo> pick)

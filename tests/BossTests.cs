@@ -1,0 +1,76 @@
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class BossTests
+{
+	// The hero walks into the dark end of the room's right-hand passage and waits while the next room is built.
+	static void WalkIntoRightPassage(Hero hero)
+	{
+		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
+		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
+		StandIn.SetKey(KeyCode.D, true);
+		StandIn.RunFrames(0.5f);
+		StandIn.SetKey(KeyCode.D, false);
+		StandIn.RunFrames(3f);
+	}
+
+	[Fact]
+	public void HydraHeadsHitUntilSlainAreRemovedAndTheLastOpensTheChestsAndGivesSouls()
+	{
+		Random.InitState(7);
+		Hero hero = GameStart.Run();
+		hero.ui.devConsole.SetRoomHydra();
+		WalkIntoRightPassage(hero);
+		WalkIntoRightPassage(hero);
+		Hydra[] heads = Object.FindObjectsOfType<Hydra>().OrderBy(h => h.number).ToArray();
+		TreasureChest chest = Object.FindObjectOfType<TreasureChest>();
+		Assert.Equal(3, heads.Length);
+		foreach (Hydra h in heads)
+		{
+			Assert.True(chest.lockedByBoss);
+			while (h.isAlive) h.head.GetComponent<HydraBody>().DealDamageAndStuff(5, h.head.transform.position, true, false);
+			StandIn.RunFrames(0.1f);
+			Assert.False(h.healthBar, "health bar still shown");
+			Assert.False(h.head.enabled, "head still spits");
+		}
+		Assert.False(chest.lockedByBoss);
+		Assert.Equal(6, Object.FindObjectsOfType<Soul>().Length);
+		Assert.Equal(3, hero.stats.enemiesSlain);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void MrBiggunsSlainAfterTheLaxativeSetsTheHomeTownsFlagsAndFreesTheQuestGiver()
+	{
+		Random.InitState(7);
+		Hero hero = GameStart.Run();
+		hero.ui.devConsole.SetRoomKidnapping(hero);
+		WalkIntoRightPassage(hero);
+		WalkIntoRightPassage(hero);
+		WalkIntoRightPassage(hero);
+		HomeTownManager town = hero.ui.homeTownManager;
+		town.biggunsNeedsLaxative = town.heroHasLaxativeForBigguns = true;
+		RhinoCat cat = Object.FindObjectOfType<RhinoCat>();
+		cat.gameObject.SetActive(false);
+		StandIn.RunFrame();
+		cat.gameObject.SetActive(true);
+		StandIn.RunFrame();
+		cat.giveLaxativeToBiggunsCC.StartScene(hero);
+		for (int i = 0; i < 60 && !Object.FindObjectOfType<RhinoCatBoss>(); i++)
+		{
+			StandIn.SetKey(KeyCode.Space, true);
+			StandIn.RunFrame();
+			StandIn.SetKey(KeyCode.Space, false);
+			StandIn.RunFrames(0.5f);
+		}
+		RhinoCatBoss boss = Object.FindObjectOfType<RhinoCatBoss>();
+		Assert.False(town.heroHasLaxativeForBigguns);
+		StandIn.RunFrames(1f);
+		while (boss.isAlive) boss.body.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(5, boss.body.transform.position, true, false);
+		Assert.True(town.biggunsIsDead);
+		Assert.True(boss.ladyT.cageUnlockTrigger.activeSelf);
+		Assert.Equal(2, Object.FindObjectsOfType<SmallKey>().Length);
+		Assert.Empty(StandIn.Exceptions);
+	}
+}
