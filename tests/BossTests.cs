@@ -4,25 +4,14 @@ using Xunit;
 
 public class BossTests
 {
-	// The hero walks into the dark end of the room's right-hand passage and waits while the next room is built.
-	static void WalkIntoRightPassage(Hero hero)
-	{
-		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
-		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
-		StandIn.SetKey(KeyCode.D, true);
-		StandIn.RunFrames(0.5f);
-		StandIn.SetKey(KeyCode.D, false);
-		StandIn.RunFrames(3f);
-	}
-
 	[Fact]
 	public void HydraHeadsHitUntilSlainAreRemovedAndTheLastOpensTheChestsAndGivesSouls()
 	{
 		Random.InitState(7);
 		Hero hero = GameStart.Run();
 		hero.ui.devConsole.SetRoomHydra();
-		WalkIntoRightPassage(hero);
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		Hydra[] heads = Object.FindObjectsOfType<Hydra>().OrderBy(h => h.number).ToArray();
 		TreasureChest chest = Object.FindObjectOfType<TreasureChest>();
 		Assert.Equal(3, heads.Length);
@@ -46,9 +35,9 @@ public class BossTests
 		Random.InitState(7);
 		Hero hero = GameStart.Run();
 		hero.ui.devConsole.SetRoomKidnapping(hero);
-		WalkIntoRightPassage(hero);
-		WalkIntoRightPassage(hero);
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		HomeTownManager town = hero.ui.homeTownManager;
 		town.biggunsNeedsLaxative = town.heroHasLaxativeForBigguns = true;
 		RhinoCat cat = Object.FindObjectOfType<RhinoCat>();

@@ -5,26 +5,6 @@ using Xunit;
 
 public class RoomTests
 {
-	// The hero walks into the dark end of the room's right-hand passage and waits while the next room is built.
-	static void WalkIntoRightPassage(Hero hero)
-	{
-		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
-		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
-		StandIn.SetKey(KeyCode.D, true);
-		StandIn.RunFrames(0.5f);
-		StandIn.SetKey(KeyCode.D, false);
-		StandIn.RunFrames(3f);
-	}
-
-	// The game started again on the same data folder.
-	static Hero Restart()
-	{
-		StandIn.Reset();
-		Application.LoadLevel("Dungeon-Day14");
-		StandIn.RunFrames(2f);
-		return Hero.GetHero();
-	}
-
 	static string Gear(Hero h)
 	{
 		return string.Join(",", h.inventory.items.Select(i => i.tag + ":" + (i.GetComponent<EquipmentAttributes>()?.equipmentName ?? i.GetComponent<Consumable>().quantity.ToString())).OrderBy(s => s))
@@ -35,7 +15,7 @@ public class RoomTests
 	public void WalkingIntoTheRightPassageBuildsRoomOneAndTheHeroStandsInIt()
 	{
 		Hero hero = GameStart.Run();
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		LevelCreator lc = hero.levelCreator;
 		Assert.Equal(2, lc.roomsCreated.Count);
 		Assert.Equal(lc.roomsCreated[1], lc.CurrentRoom);
@@ -58,11 +38,11 @@ public class RoomTests
 		GameObject katana = Object.Instantiate(hero.ui.prefabMaster.katana);
 		katana.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
 		TreasureChest.InitLootForHero(null, katana, hero, true);
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		string gear = Gear(hero);
 		int maxHealth = hero.maxHealth;
 
-		hero = Restart();
+		hero = GameStart.Restart();
 		Assert.True(hero.wasLoadedFromSave);
 		Assert.True(hero.ui.savedGameLoadedOkay.activeSelf);
 		Assert.Equal(57, hero.coins);
@@ -80,7 +60,7 @@ public class RoomTests
 		Hero hero = GameStart.Run();
 		Assert.False(hero.wasLoadedFromSave);
 		File.WriteAllText(GameSaver.GetSavePath() + "/SavedGame_1Player." + SaveLoad.FileExtension + ".tallowmere", "not a saved game");
-		hero = Restart();
+		hero = GameStart.Restart();
 		Assert.False(hero.wasLoadedFromSave);
 		Assert.False(hero.ui.savedGameLoadedOkay.activeSelf);
 		Assert.Equal(0, hero.levelCreator.roomsClearedInPreviousGame);

@@ -25,16 +25,6 @@ public class ScoreTests
 		Press(KeyCode.Space, 2f);
 	}
 
-	static void WalkIntoRightPassage(Hero hero)
-	{
-		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
-		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
-		StandIn.SetKey(KeyCode.D, true);
-		StandIn.RunFrames(0.5f);
-		StandIn.SetKey(KeyCode.D, false);
-		StandIn.RunFrames(3f);
-	}
-
 	static int Seconds(HighScoreRow r)
 	{
 		return System.TimeSpan.Parse(r.timePlayed.text).Seconds;
@@ -51,8 +41,8 @@ public class ScoreTests
 	public void DeathsWriteHighScoresThatTheHighScoresScreenListsMostRoomsFirst()
 	{
 		Hero hero = GameStart.Run();
-		WalkIntoRightPassage(hero);
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		string save = GameSaver.GetSavePath() + "/SavedGame_1Player." + SaveLoad.FileExtension + ".tallowmere";
 		Assert.True(System.IO.File.Exists(save));
 		Die(hero);
@@ -99,7 +89,7 @@ public class ScoreTests
 		Assert.NotNull(hero.inventory.equippedItem.GetComponent<Katana>());
 		Assert.Equal("Katana Challenge", hero.ui.challengeInfo.GetComponent<GUIText>().text);
 		Assert.NotNull(GameObject.FindWithTag("CHALLENGE_MODE_IS_ACTIVE"));
-		WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
 		int reached = ChallengeManager.Get().currentChallenge.highestRoomReached;
 		Assert.True(reached > 0);
 		StandIn.Reset();

@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -29,6 +30,17 @@ public static class GameStart
 		Application.LoadLevel(scene);
 		StandIn.RunFrames(2f);
 		return Hero.GetHero();
+	}
+
+	// The hero walks into the dark end of the room's right-hand passage and waits while the next room is built.
+	public static void WalkIntoRightPassage(Hero hero)
+	{
+		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
+		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
+		StandIn.SetKey(KeyCode.D, true);
+		StandIn.RunFrames(0.5f);
+		StandIn.SetKey(KeyCode.D, false);
+		StandIn.RunFrames(3f);
 	}
 }
 

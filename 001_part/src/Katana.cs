@@ -131,9 +131,7 @@ public class Katana : Weapon2
 								teleportBoss = teleportObject.GetComponent<RhinoCatBoss>();
 							}
 							
-							// Any hit with neither a Monster nor a RhinoCatBoss component reaches
-							// the else branch. There teleportMonster is null and GetComponent
-							// throws.
+							// A hit with neither a Monster nor a RhinoCatBoss component is skipped.
 							if (teleportBoss != null)
 							{
 								CreateSmoke();
@@ -167,7 +165,7 @@ public class Katana : Weapon2
 								
 								CreateSmoke();
 							}
-							else
+							else if (teleportMonster != null)
 							{
 								BoxCollider2D enemyBoxCollider = (BoxCollider2D) teleportMonster.GetComponent(typeof(BoxCollider2D));
 								// The offset is twice the monster's collider width on the current
