@@ -1,4 +1,4 @@
-// The desktop scene's Steam objects, found by tag: the store flag, the Steam manager (kept across loads), the leaderboard helpers.
+// The desktop scene's Steam objects, found by tag: the store flag, the Steam manager (kept across loads), the leaderboard helpers, the overlay.
 using UnityEngine;
 using static GameAssets;
 
@@ -13,5 +13,6 @@ public static class SteamObjects
 		c.leaderboardNames = new string[33];
 		for (int i = 0; i < c.leaderboardNames.Length; i++) c.leaderboardNames[i] = "Leaderboard " + i;
 		Add<LeaderboardSubmissionHelper>("LeaderboardSubmissionHelper");
+		Add<SteamOverlayHelper>("SteamOverlayHelper", null, "SteamOverlayHelper");
 	}
 }
