@@ -6,7 +6,6 @@ namespace FullSerializer
 	public struct fsResult
 	{
 		public string error;
-		public bool Succeeded { get { return error == null; } }
 
 		public void AssertSuccessWithoutWarnings()
 		{

@@ -11,7 +11,6 @@ namespace InControl
 			T.LeftTrigger, T.RightTrigger, T.LeftBumper, T.RightBumper, T.Action1, T.Action2, T.Action3, T.Action4, T.Back, T.Start };
 		readonly Dictionary<T, InputControl> controls = new Dictionary<T, InputControl>();
 		public string Name;
-		public float LeftMotor, RightMotor;
 		public readonly InputControl AnyButton = new InputControl();
 
 		public InputDevice(string name) : this(name, true) {}
@@ -26,12 +25,11 @@ namespace InControl
 		public InputControl GetControl(T type) { InputControl c; return controls.TryGetValue(type, out c) ? c : InputControl.Null; }
 
 		/// <summary>Sets a control's value from the next InputManager.Update on; adds the control if the device lacks it.</summary>
-		public void SetControl(T type, float value)
+		public void SetControl(T type, bool pressed)
 		{
 			if (!controls.ContainsKey(type)) controls[type] = new InputControl();
-			controls[type].next = value;
+			controls[type].next = pressed ? 1f : 0f;
 		}
-		public void SetControl(T type, bool pressed) { SetControl(type, pressed ? 1f : 0f); }
 
 		public InputControl LeftStickUp { get { return GetControl(T.LeftStickUp); } }
 		public InputControl LeftStickDown { get { return GetControl(T.LeftStickDown); } }
@@ -50,8 +48,8 @@ namespace InControl
 		public InputControl Action3 { get { return GetControl(T.Action3); } }
 		public InputControl Action4 { get { return GetControl(T.Action4); } }
 
-		public void Vibrate(float intensity) { Vibrate(intensity, intensity); }
-		public void Vibrate(float left, float right) { LeftMotor = left; RightMotor = right; }
+		public void Vibrate(float intensity) {}
+		public void Vibrate(float left, float right) {}
 
 		internal bool Update()
 		{

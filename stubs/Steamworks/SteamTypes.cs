@@ -28,8 +28,6 @@ namespace Steamworks
 
 	public enum ELeaderboardUploadScoreMethod
 	{
-		k_ELeaderboardUploadScoreMethodNone,
-		k_ELeaderboardUploadScoreMethodKeepBest,
-		k_ELeaderboardUploadScoreMethodForceUpdate
+		k_ELeaderboardUploadScoreMethodKeepBest
 	}
 }

@@ -24,7 +24,6 @@ namespace UnityEngine
 
 		public void Play() { playing = true; start = Time.realtimeSinceStartup; }
 		public void Stop() => playing = false;
-		public void Pause() => playing = false;
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1) { }
 	}
 }

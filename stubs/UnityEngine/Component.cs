@@ -1,6 +1,5 @@
-// Stand-in for the UnityEngine engine API: Component, Behaviour, MonoBehaviour (Invoke, coroutines) and yield instructions.
+// Stand-in for the UnityEngine engine API: Component, Behaviour, MonoBehaviour (Invoke).
 using System;
-using System.Collections;
 
 namespace UnityEngine
 {
@@ -16,12 +15,10 @@ namespace UnityEngine
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
 		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T GetComponentInChildren<T>() => gameObject.GetComponentInChildren<T>();
 		public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) => gameObject.GetComponentsInChildren(type, includeInactive);
-		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.SendMessage(methodName, value, options);
 		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver) => gameObject.BroadcastMessage(methodName, parameter, options);
 	}
 
@@ -42,29 +39,5 @@ namespace UnityEngine
 		public void CancelInvoke() => StandIn.invokes.RemoveAll(i => i.b == this && (i.dead = true));
 		public void CancelInvoke(string methodName) => StandIn.invokes.RemoveAll(i => i.b == this && i.m == methodName && (i.dead = true));
 		public bool IsInvoking(string methodName) => StandIn.invokes.Exists(i => i.b == this && i.m == methodName);
-
-		public Coroutine StartCoroutine(IEnumerator routine)
-		{
-			Coroutine c = new Coroutine { e = routine, owner = this };
-			StandIn.Step(c);
-			if (!c.done) StandIn.routines.Add(c);
-			return c;
-		}
-		public void StopCoroutine(Coroutine routine) => routine.done = true;
-		public void StopAllCoroutines() { foreach (Coroutine c in StandIn.routines) if (c.owner == this) c.done = true; }
 	}
-
-	public class YieldInstruction { }
-	public sealed class Coroutine : YieldInstruction
-	{
-		internal IEnumerator e;
-		internal MonoBehaviour owner;
-		internal Coroutine child;
-		internal int phase, frame, step;
-		internal float until;
-		internal bool done;
-	}
-	public sealed class WaitForSeconds : YieldInstruction { internal float s; public WaitForSeconds(float seconds) { s = seconds; } }
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 }

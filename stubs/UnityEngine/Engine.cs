@@ -41,7 +41,6 @@ namespace UnityEngine
 	{
 		public static int targetFrameRate = -1;
 		public static RuntimePlatform platform => RuntimePlatform.LinuxPlayer;
-		public static string loadedLevelName { get; internal set; } = "";
 		public static void LoadLevel(string name) => StandIn.pendingLevel = name;
 		public static void Quit() => StandIn.QuitRequested = true;
 
@@ -84,7 +83,7 @@ namespace UnityEngine
 		}
 	}
 
-	public enum CursorLockMode { None, Locked, Confined }
+	public enum CursorLockMode { None, Locked }
 	public static class Cursor
 	{
 		public static CursorLockMode lockState;
@@ -139,7 +138,6 @@ namespace UnityEngine
 	{
 		static readonly List<string> names = new List<string> { "Default", "TransparentFX", "Ignore Raycast", null, "Water", "UI", null, null };
 		public int value;
-		public static implicit operator int(LayerMask m) => m.value;
 		public static implicit operator LayerMask(int i) => new LayerMask { value = i };
 		public static int NameToLayer(string layerName)
 		{

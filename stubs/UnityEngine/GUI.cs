@@ -5,7 +5,7 @@ using System.Text.RegularExpressions;
 namespace UnityEngine
 {
 	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
+	public enum TextAlignment { Left }
 
 	public class GUIElement : Behaviour
 	{

@@ -58,7 +58,6 @@ namespace UnityEngine
 			foreach (Component c in components) if (type.IsInstanceOfType(c) && !c.destroyed) return c;
 			return null;
 		}
-		public T[] GetComponents<T>() => Collect<T>(false, true);
 		public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));
 		public Component GetComponentInChildren(Type type)
 		{
@@ -68,24 +67,24 @@ namespace UnityEngine
 			foreach (Transform ch in transform.children) if ((c = ch.gameObject.GetComponentInChildren(type)) != null) return c;
 			return null;
 		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(true, includeInactive);
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => Collect<T>(includeInactive);
 		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
 		{
 			List<Component> l = new List<Component>();
-			foreach (Component c in Collect<Component>(true, includeInactive)) if (type.IsInstanceOfType(c)) l.Add(c);
+			foreach (Component c in Collect<Component>(includeInactive)) if (type.IsInstanceOfType(c)) l.Add(c);
 			return l.ToArray();
 		}
-		T[] Collect<T>(bool deep, bool inactive)
+		T[] Collect<T>(bool inactive)
 		{
 			List<T> l = new List<T>();
-			Collect(l, deep, inactive);
+			Collect(l, inactive);
 			return l.ToArray();
 		}
-		void Collect<T>(List<T> l, bool deep, bool inactive)
+		void Collect<T>(List<T> l, bool inactive)
 		{
 			if (!inactive && !activeInHierarchy) return;
 			foreach (Component c in components) if (c is T t && !c.destroyed) l.Add(t);
-			if (deep) foreach (Transform ch in transform.children) ch.gameObject.Collect(l, true, inactive);
+			foreach (Transform ch in transform.children) ch.gameObject.Collect(l, inactive);
 		}
 
 		public static GameObject Find(string name)

@@ -1,4 +1,4 @@
-// Stand-in for the UnityEngine engine API: Input (keys, mouse buttons, axes, touches, gyro) answered from what the host set, and KeyCode.
+// Stand-in for the UnityEngine engine API: Input (keys, mouse buttons, touches, gyro) answered from what the host set, and KeyCode.
 using System.Collections.Generic;
 using System.Linq;
 
@@ -32,14 +32,13 @@ namespace UnityEngine
 		Joystick8Button0 = 490, Joystick8Button1, Joystick8Button2, Joystick8Button3, Joystick8Button4, Joystick8Button5, Joystick8Button6, Joystick8Button7, Joystick8Button8, Joystick8Button9, Joystick8Button10, Joystick8Button11, Joystick8Button12, Joystick8Button13, Joystick8Button14, Joystick8Button15, Joystick8Button16, Joystick8Button17, Joystick8Button18, Joystick8Button19
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-	public struct Touch { public int fingerId; public Vector2 position; public TouchPhase phase; }
+	public enum TouchPhase { Began, Moved, Stationary, Ended }
+	public struct Touch { public Vector2 position; public TouchPhase phase; }
 	public class Gyroscope { public bool enabled; public Quaternion attitude = Quaternion.identity; }
 
 	public static class Input
 	{
 		static readonly HashSet<KeyCode> pending = new HashSet<KeyCode>(), now = new HashSet<KeyCode>(), before = new HashSet<KeyCode>();
-		internal static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 		static bool reset;
 		public static Touch[] touches { get; internal set; } = new Touch[0];
 		public static int touchCount => touches.Length;
@@ -54,7 +53,7 @@ namespace UnityEngine
 		}
 		internal static void Reset()
 		{
-			pending.Clear(); now.Clear(); before.Clear(); axes.Clear();
+			pending.Clear(); now.Clear(); before.Clear();
 			touches = new Touch[0];
 			reset = false;
 		}
@@ -67,9 +66,9 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) => GetKeyUp(KeyCode.Mouse0 + button);
 		public static bool anyKey => !reset && now.Count > 0;
 		public static bool anyKeyDown => !reset && now.Any(k => !before.Contains(k));
-		public static float GetAxis(string axisName) => !reset && axes.TryGetValue(axisName, out float v) ? v : 0;
+		public static float GetAxis(string axisName) => 0; // no axis is ever moved
 		public static float GetAxisRaw(string axisName) => GetAxis(axisName);
 		public static void ResetInputAxes() => reset = true;
-		public static string[] GetJoystickNames() => (string[])StandIn.JoystickNames.Clone();
+		public static string[] GetJoystickNames() => new string[0]; // no joystick is attached
 	}
 }

@@ -20,8 +20,6 @@ namespace UnityEngine
 		public override string ToString() => name + " (" + GetType().FullName + ")";
 		internal Object Copy() => (Object)MemberwiseClone();
 
-		public static Object Instantiate(Object original) => StandIn.Clone(original, null, null);
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => StandIn.Clone(original, position, rotation);
 		public static T Instantiate<T>(T original) where T : Object => (T)StandIn.Clone(original, null, null);
 		public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => (T)StandIn.Clone(original, position, rotation);
 

@@ -90,10 +90,9 @@ namespace UnityEngine
 
 	public class Collision2D
 	{
-		public Collider2D collider, otherCollider;
+		public Collider2D collider;
 		public ContactPoint2D[] contacts;
 		public GameObject gameObject => collider.gameObject;
-		public Transform transform => collider.transform;
 	}
 
 	public struct RaycastHit2D
@@ -123,7 +122,6 @@ namespace UnityEngine
 		// the layer collision matrix: honoured by the simulation, not by queries (they use masks)
 		static readonly bool[,] ignoredLayers = new bool[32, 32];
 		public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) => ignoredLayers[layer1, layer2] = ignoredLayers[layer2, layer1] = ignore;
-		public static bool GetIgnoreLayerCollision(int layer1, int layer2) => ignoredLayers[layer1, layer2];
 		static bool Ignored(Collider2D a, Collider2D b) => ignored.Contains((a, b)) || ignoredLayers[a.gameObject.layer, b.gameObject.layer];
 
 		static List<Collider2D> Live()
@@ -265,7 +263,7 @@ namespace UnityEngine
 		{
 			Rect s = self.WorldBox, o = other.WorldBox;
 			Vector2 point = new Vector2((Math.Max(s.xMin, o.xMin) + Math.Min(s.xMax, o.xMax)) / 2, (Math.Max(s.yMin, o.yMin) + Math.Min(s.yMax, o.yMax)) / 2);
-			return new Collision2D { collider = other, otherCollider = self, contacts = new[] { new ContactPoint2D { point = point } } };
+			return new Collision2D { collider = other, contacts = new[] { new ContactPoint2D { point = point } } };
 		}
 
 		static List<Collider2D> Query(int mask, Func<Rect, bool> test)

@@ -76,14 +76,11 @@ namespace UnityEngine
 	{
 		public bool enableEmission = true;
 		public float emissionRate = 10;
-		public int particleCount;
 		public bool isPlaying { get; private set; }
-		public bool isPaused { get; private set; }
-		public bool isStopped => !isPlaying && !isPaused;
-		public void Play() { isPlaying = true; isPaused = false; }
-		public void Stop() { isPlaying = false; isPaused = false; }
-		public void Pause() { isPlaying = false; isPaused = true; }
-		public void Clear() => particleCount = 0;
-		public void Emit(int count) => particleCount += count;
+		public bool isStopped => !isPlaying;
+		public void Play() => isPlaying = true;
+		public void Stop() => isPlaying = false;
+		public void Clear() { }
+		public void Emit(int count) { }
 	}
 }

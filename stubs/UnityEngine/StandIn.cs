@@ -16,23 +16,19 @@ namespace UnityEngine
 		internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
 		internal static readonly List<(Object obj, float at)> destroyQueue = new List<(Object, float)>();
 		internal static readonly List<Inv> invokes = new List<Inv>();
-		internal static readonly List<Coroutine> routines = new List<Coroutine>();
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
-		internal static int building, suspended, fixedSteps;
+		internal static int building, suspended;
 		internal static string pendingLevel;
 		static bool quitSent;
 
 		public static bool QuitRequested;
 		public static readonly List<Exception> Exceptions = new List<Exception>();
-		public static string[] JoystickNames = new string[0];
 
 		public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 		public static void RegisterPrefab(string resourcesPath, Func<GameObject> builder) => prefabs[resourcesPath] = builder;
 		public static void SetKey(KeyCode key, bool down) => Input.Set(key, down);
-		public static void SetMouseButton(int button, bool down) => Input.Set(KeyCode.Mouse0 + button, down);
-		public static void SetAxis(string axisName, float value) => Input.axes[axisName] = value;
 		public static void SetTouches(params Touch[] touches) => Input.touches = touches;
 
 		public static void Reset()
@@ -41,10 +37,9 @@ namespace UnityEngine
 			foreach (Component c in comps) c.destroyed = true;
 			foreach (GameObject g in assets.Values) if (g != null) g.destroyed = true;
 			visible.Clear();
-			objects.Clear(); comps.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); routines.Clear(); assets.Clear();
+			objects.Clear(); comps.Clear(); behaviours.Clear(); destroyQueue.Clear(); invokes.Clear(); assets.Clear();
 			Exceptions.Clear();
-			pendingLevel = null; QuitRequested = quitSent = false; building = suspended = fixedSteps = 0;
-			Application.loadedLevelName = "";
+			pendingLevel = null; QuitRequested = quitSent = false; building = suspended = 0;
 			Time.Reset();
 			Input.Reset();
 			Application.data = null; PlayerPrefs.prefs = null; // a fresh start reads GAME_DATA_DIR and the prefs file again
@@ -65,19 +60,15 @@ namespace UnityEngine
 			{
 				Time.fixedTime += Time.fixedDeltaTime;
 				Time.inFixed = true;
-				fixedSteps++;
 				Pass(m => m.FixedUpdate);
 				Physics2D.Simulate(Time.fixedDeltaTime);
-				Routines(1);
 				Time.inFixed = false;
 			}
 			Starts();
 			Pass(m => m.Update);
-			Routines(0);
 			Invokes();
 			Pass(m => m.LateUpdate);
 			Visibility();
-			Routines(2);
 			EndOfFrame();
 		}
 
@@ -135,7 +126,6 @@ namespace UnityEngine
 		{
 			if (!scenes.TryGetValue(n, out Action build)) { Debug.LogError("Scene '" + n + "' couldn't be loaded"); return; }
 			foreach (GameObject g in objects.ToArray()) if (!g.destroyed && g.transform.parent == null && !g.keep) Kill(g);
-			Application.loadedLevelName = n;
 			Time.levelStart = Time.time;
 			suspended++;
 			try { build(); }
@@ -180,7 +170,6 @@ namespace UnityEngine
 			}
 			bool want = act && b.enabled;
 			if (want != b.on) { b.on = want; Call(b, want ? Msgs(b).OnEnable : Msgs(b).OnDisable); }
-			if (!act) foreach (Coroutine c in routines) if (c.owner == b) c.done = true;
 		}
 
 		internal static void Kill(Object o)
@@ -247,8 +236,7 @@ namespace UnityEngine
 			if (m == null) return;
 			try
 			{
-				object r = m.Invoke(b, withArg ? new[] { arg } : null);
-				if (r is IEnumerator e) b.StartCoroutine(e);
+				m.Invoke(b, withArg ? new[] { arg } : null);
 			}
 			catch (TargetInvocationException e) { Log(e.InnerException); }
 			catch (ArgumentException e) { Log(e); }
@@ -289,38 +277,6 @@ namespace UnityEngine
 				if (m == null) Debug.LogError("Trying to Invoke method: " + i.b.GetType().Name + "." + i.m + " couldn't be called.");
 				Call(i.b, m);
 			}
-		}
-
-		// ---- coroutines: phase 0 after Update (null, WaitForSeconds, nested), 1 after a fixed step, 2 at the end of the frame ----
-		internal static void Step(Coroutine c)
-		{
-			c.child = null;
-			c.phase = 0;
-			c.until = float.NegativeInfinity;
-			try { if (!c.e.MoveNext()) { c.done = true; return; } }
-			catch (Exception e) { Log(e); c.done = true; return; }
-			c.frame = Time.frameCount;
-			c.step = fixedSteps;
-			switch (c.e.Current)
-			{
-				case WaitForSeconds w: c.until = Time.time + w.s; break;
-				case WaitForFixedUpdate _: c.phase = 1; break;
-				case WaitForEndOfFrame _: c.phase = 2; break;
-				case Coroutine k: c.child = k; break;
-				case IEnumerator n: c.child = c.owner.StartCoroutine(n); break;
-			}
-		}
-
-		static void Routines(int phase)
-		{
-			foreach (Coroutine c in routines.ToArray())
-			{
-				if (c.done) continue;
-				if (c.owner.destroyed || !c.owner.gameObject.activeInHierarchy) { c.done = true; continue; }
-				if (c.phase != phase) continue;
-				if (c.child != null ? c.child.done : phase == 0 ? Time.frameCount > c.frame && Time.time >= c.until : phase == 1 ? fixedSteps > c.step : true) Step(c);
-			}
-			routines.RemoveAll(c => c.done);
 		}
 
 		// ---- Instantiate: copy the tree, point references inside it at the copies ----
