@@ -34,7 +34,7 @@ public static class PrefabsPeople
 		T p = Add<T>(name, null, "NPC");
 		GameObject g = p.gameObject;
 		g.layer = Layer;
-		g.AddComponent<NPC>().npcName = name;
+		(p as NPC ?? g.AddComponent<NPC>()).npcName = name;
 		g.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		g.AddComponent<Rigidbody2D>();
 		g.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2.5f);
