@@ -1,24 +1,9 @@
 using UnityEngine;
 
 // Fades a decal's sprite out over duration, then destroys the decal.
-public class DecalFader : MonoBehaviour {
-	public float duration = 1f;
-	SpriteRenderer spriteRenderer;
-	float startAlpha;
-	SmoothStepHelper ssh;
+public class DecalFader : FadeOutSpriteRenderer {
 
-	void Start() {
-		spriteRenderer = GetComponent<SpriteRenderer>();
-		startAlpha = spriteRenderer.color.a;
-		ssh = SmoothStepHelper.CreateWithDuration(duration);
-	}
-
-	void Update() {
-		Color color = spriteRenderer.color;
-		color.a = Mathf.SmoothStep(startAlpha, 0f, ssh.GetPercentage());
-		spriteRenderer.color = color;
-		if (ssh.IsDone()) {
-			Destroy(gameObject);
-		}
+	protected override void Finish() {
+		Destroy(gameObject);
 	}
 }

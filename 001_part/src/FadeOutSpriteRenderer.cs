@@ -18,8 +18,12 @@ public class FadeOutSpriteRenderer : MonoBehaviour {
 		color.a = Mathf.SmoothStep(startAlpha, 0f, ssh.GetPercentage());
 		spriteRenderer.color = color;
 		if (ssh.IsDone()) {
-			gameObject.SetActive(false);
-			Destroy(this);
+			Finish();
 		}
+	}
+
+	protected virtual void Finish() {
+		gameObject.SetActive(false);
+		Destroy(this);
 	}
 }
