@@ -231,7 +231,7 @@ public static class PrefabsBosses
 		return j.gameObject;
 	}
 
-	// The cat grown big: the cat's own parts, plus a body hit by weapons, back spikes that fire, feet that land, a tail and blood.
+	// The cat grown big (a body taller than a hero, so a slash reaches it): the cat's own parts, plus a body hit by weapons, back spikes that fire, feet that land, a tail and blood.
 	static GameObject RhinoCatBoss()
 	{
 		GameObject g = Object.Instantiate(Load("Prefabs/RhinoCat"));
@@ -242,7 +242,7 @@ public static class PrefabsBosses
 		b.rhinoCat = g.GetComponent<RhinoCat>();
 		g.GetComponent<Rigidbody2D>().constraints = RigidbodyConstraints2D.FreezeRotation;
 		b.head = b.rhinoCat.head.GetComponent<SpriteRenderer>();
-		b.body = Part<RhinoCatBossBody>("Body", t, b, 0f, 0.25f, 1.5f, 1f, false).GetComponent<SpriteRenderer>();
+		b.body = Part<RhinoCatBossBody>("Body", t, b, 0f, 1.25f, 3f, 3.5f, false).GetComponent<SpriteRenderer>();
 		b.spikes = new List<SpriteRenderer> { Sprite("Spike", t), Sprite("Spike", t), Sprite("Spike", t) };
 		for (int i = 0; i < 3; i++) b.spikes[i].transform.localPosition = new Vector3(-0.5f + i * 0.3f, 0.8f);
 		b.shootSpikesSound = Sound("ShootSpikes", t);

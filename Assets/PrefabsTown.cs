@@ -268,7 +268,9 @@ public static class PrefabsTown
 	static GameObject HumanCage()
 	{
 		GameObject g = Obj("HumanCage");
-		Obj("TheCage", g.transform).AddComponent<SpriteRenderer>().sprite = new Sprite();
+		GameObject cage = Obj("TheCage", g.transform);
+		cage.AddComponent<SpriteRenderer>().sprite = new Sprite();
+		cage.transform.localPosition = new Vector3(0f, -4.5f);
 		return g;
 	}
 

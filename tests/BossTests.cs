@@ -4,6 +4,14 @@ using Xunit;
 
 public class BossTests
 {
+	static void Press(KeyCode key, float wait)
+	{
+		StandIn.SetKey(key, true);
+		StandIn.RunFrame();
+		StandIn.SetKey(key, false);
+		StandIn.RunFrames(wait);
+	}
+
 	[Fact]
 	public void HydraHeadsHitUntilSlainAreRemovedAndTheLastOpensTheChestsAndGivesSouls()
 	{
@@ -30,7 +38,7 @@ public class BossTests
 	}
 
 	[Fact]
-	public void MrBiggunsSlainAfterTheLaxativeSetsTheHomeTownsFlagsAndFreesTheQuestGiver()
+	public void MrBiggunsSlainByKatanaSetsTheHomeTownsFlagsAndTheQuestGiverFreedFromTheCageGoesHome()
 	{
 		Random.InitState(7);
 		Hero hero = GameStart.Run();
@@ -56,10 +64,24 @@ public class BossTests
 		RhinoCatBoss boss = Object.FindObjectOfType<RhinoCatBoss>();
 		Assert.False(town.heroHasLaxativeForBigguns);
 		StandIn.RunFrames(1f);
-		while (boss.isAlive) boss.body.GetComponent<RhinoCatBossBody>().DealDamageAndStuff(5, boss.body.transform.position, true, false);
+		GameObject katana = Object.Instantiate(hero.ui.prefabMaster.katana);
+		katana.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
+		TreasureChest.InitLootForHero(null, katana, hero, true);
+		for (int i = 0; i < 200 && boss.isAlive && hero.isAlive; i++) Press(KeyCode.LeftArrow, 0.3f);
 		Assert.True(town.biggunsIsDead);
 		Assert.True(boss.ladyT.cageUnlockTrigger.activeSelf);
 		Assert.Equal(2, Object.FindObjectsOfType<SmallKey>().Length);
+
+		// A key unlocks the cage; she lands on the ledge and stays, and talking to her sends her home.
+		QuestGiver ladyT = boss.ladyT;
+		hero.smallKeys = 1;
+		hero.transform.position = ladyT.cageUnlockTrigger.transform.position;
+		Press(KeyCode.E, 3f);
+		Assert.True(town.ladyTHasEscapedFromCage);
+		Assert.Equal(ladyT.cageEscapeLandingPosition.y, ladyT.transform.position.y, 0.5f);
+		hero.transform.position = ladyT.transform.position;
+		for (int i = 0; i < 20 && !town.ladyTHasReturnedHomeFromCage; i++) Press(KeyCode.E, 1f);
+		Assert.True(town.showLadyT);
 		Assert.Empty(StandIn.Exceptions);
 	}
 }

@@ -23,9 +23,9 @@ public class PassageFadeToBlack : MonoBehaviour
 			return;
 		}
 		Hero hero = coll.gameObject.GetComponent<Hero>();
+		// The busy state stops a second hero from starting another trip; the collider stays on, so the
+		// passage still works after the heroes come back to this room by a waypoint.
 		lc.state = LevelCreatorState.CreatingLevel;
-		// Turned on again by SwitchLevel when a hero comes back through this passage.
-		GetComponent<BoxCollider2D>().enabled = false;
 		hero.ui.bigBlackScreenOverlay.ShowOverlay();
 		if (passage.nextLevelContainer != null)
 		{

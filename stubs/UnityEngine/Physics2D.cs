@@ -160,10 +160,12 @@ namespace UnityEngine
 						foreach (int i in mine) { box[i].x += push.x; box[i].y += push.y; }
 					}
 					float fx = Sweep(all, owner, box, mine, 0, dx, true, hit), fy = Sweep(all, owner, box, mine, fx, dy, false, hit);
+					float fall = v.y;
 					if (fx != dx) v.x = 0;
 					if (fy != dy) v.y = 0;
-					// resting on a solid collider, it loses sideways speed to friction (the engine's default material, 0.4)
-					if (fy != dy && dy < 0) v.x = Mathf.MoveTowards(v.x, 0, 0.4f * -gravity.y * rb.gravityScale * dt);
+					// landing or resting on a solid collider, it loses sideways speed to friction (the engine's default
+					// material, 0.4 of the falling speed the floor stopped)
+					if (fy != dy && dy < 0) v.x = Mathf.MoveTowards(v.x, 0, 0.4f * -fall);
 					dx = fx; dy = fy;
 				}
 				rb.v = v;
