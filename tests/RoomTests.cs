@@ -27,16 +27,6 @@ public class RoomTests
 		Assert.Empty(StandIn.Exceptions);
 	}
 
-	static void WalkLeft(Hero hero)
-	{
-		Transform end = hero.levelCreator.currentLevelContainer.GetComponentsInChildren<PassageFadeToBlack>().First(p => p.name != "PassageFadeToBlack Right").transform;
-		hero.transform.position = end.position + new Vector3(3f, -0.25f);
-		StandIn.SetKey(KeyCode.A, true);
-		StandIn.RunFrames(0.5f);
-		StandIn.SetKey(KeyCode.A, false);
-		StandIn.RunFrames(3f);
-	}
-
 	[Fact]
 	public void ARoomLeftByItsLeftPassageAndReachedAgainByWaypointStillLeadsLeft()
 	{
@@ -47,8 +37,8 @@ public class RoomTests
 		LevelCreatorRoom room2 = lc.CurrentRoom;
 		hero.transform.position = room2.GetComponentInChildren<Waypoint>().transform.position;
 		StandIn.RunFrames(0.5f);
-		WalkLeft(hero);
-		WalkLeft(hero);
+		GameStart.WalkIntoLeftPassage(hero);
+		GameStart.WalkIntoLeftPassage(hero);
 		Assert.Equal(lc.roomsCreated[0], lc.CurrentRoom);
 		hero.transform.position = hero.ui.waypointManager.waypointA.transform.position;
 		StandIn.RunFrames(1f);
@@ -57,7 +47,7 @@ public class RoomTests
 		StandIn.SetKey(KeyCode.E, false);
 		StandIn.RunFrames(5f);
 		Assert.Equal(room2, lc.CurrentRoom);
-		WalkLeft(hero);
+		GameStart.WalkIntoLeftPassage(hero);
 		Assert.Equal(lc.roomsCreated[1], lc.CurrentRoom);
 		Assert.Empty(StandIn.Exceptions);
 	}

@@ -32,14 +32,18 @@ public static class GameStart
 		return Hero.GetHero();
 	}
 
-	// The hero walks into the dark end of the room's right-hand passage and waits while the next room is built.
-	public static void WalkIntoRightPassage(Hero hero)
+	// The hero walks into the dark end of the room's right-hand (or left-hand) passage and waits while the next room is built.
+	public static void WalkIntoRightPassage(Hero hero) => WalkInto(hero, g => g.name == "PassageFadeToBlack Right", KeyCode.D, -3f);
+
+	public static void WalkIntoLeftPassage(Hero hero) => WalkInto(hero, g => g.name != "PassageFadeToBlack Right", KeyCode.A, 3f);
+
+	static void WalkInto(Hero hero, Func<GameObject, bool> passage, KeyCode key, float from)
 	{
-		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(g => g.name == "PassageFadeToBlack Right");
-		hero.transform.position = end.transform.position - new Vector3(3f, 0.25f);
-		StandIn.SetKey(KeyCode.D, true);
+		GameObject end = GameObject.FindGameObjectsWithTag("PassageFadeToBlack").First(passage);
+		hero.transform.position = end.transform.position + new Vector3(from, -0.25f);
+		StandIn.SetKey(key, true);
 		StandIn.RunFrames(0.5f);
-		StandIn.SetKey(KeyCode.D, false);
+		StandIn.SetKey(key, false);
 		StandIn.RunFrames(3f);
 	}
 }
