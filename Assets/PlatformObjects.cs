@@ -24,8 +24,10 @@ public static class PlatformObjects
 		j.thisGuiText = j.gameObject.AddComponent<GUIText>();
 	}
 
+	// The builds' own reloads of "Dungeon-Day14" build the demo (or phone) dungeon again for the rest of the run.
 	static void Demo()
 	{
+		StandIn.RegisterScene("Dungeon-Day14", Demo);
 		DungeonScene.Build();
 		DemoManager d = Add<DemoManager>("DemoManager", GameObject.FindWithTag("UI").GetComponent<MyUI>().newCanvas.transform);
 		d.gameObject.AddComponent<Text>();
@@ -36,6 +38,7 @@ public static class PlatformObjects
 	// The touch UI: the buttons sit at fixed screen pixels of the 1280 x 720 screen, as the stand-in lays out no canvas.
 	static void Phone()
 	{
+		StandIn.RegisterScene("Dungeon-Day14", Phone);
 		Add<ScreenSizeInfo>("ScreenSizeInfo");
 		DungeonScene.Build();
 		// the desktop scene's platform object becomes the phone's

@@ -62,6 +62,20 @@ public class MenuTests
 	}
 
 	[Fact]
+	public void NewGameInTheDemoBuildStartsARunThatTheDemoTimerEnds()
+	{
+		GameStart.Run("Dungeon-Day14-Demo");
+		Keys(KeyCode.Escape, KeyCode.UpArrow, KeyCode.UpArrow, KeyCode.Return, KeyCode.Return);
+		StandIn.RunFrames(3f);
+		Hero fresh = Hero.GetHero();
+		Assert.StartsWith("DEMO\n<size=16>0:5", Object.FindObjectOfType<DemoManager>().GetComponent<UnityEngine.UI.Text>().text);
+		StandIn.RunFrames(55f);
+		Assert.True(fresh.isAlive);
+		StandIn.RunFrames(3f);
+		Assert.False(fresh.isAlive);
+	}
+
+	[Fact]
 	public void NewsFromTheNewsUrlBecomeUnreadTipsInTheMenu()
 	{
 		Hero hero = GameStart.Run();
