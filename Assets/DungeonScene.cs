@@ -8,7 +8,7 @@ public static class DungeonScene
 {
 	public static void Build()
 	{
-		Obj("IS_DESKTOP", null, "IS_DESKTOP");
+		if (GameObject.FindWithTag("IS_ANDROID") == null) Obj("IS_DESKTOP", null, "IS_DESKTOP");
 		Obj("SHIELD_COLLIDERS", null, "SHIELD_COLLIDERS");
 		Add<SettingsManager>("SettingsManager");
 		ChallengeManager cm = Add<ChallengeManager>("ChallengeManager", null, "ChallengeManager");

@@ -40,10 +40,8 @@ public static class PlatformObjects
 	{
 		StandIn.RegisterScene("Dungeon-Day14", Phone);
 		Add<ScreenSizeInfo>("ScreenSizeInfo");
+		Obj("IS_ANDROID", null, "IS_ANDROID"); // in place of the desktop's platform object; no Steam objects, achievements kept locally
 		DungeonScene.Build();
-		// the desktop scene's platform object becomes the phone's
-		GameObject p = GameObject.FindWithTag("IS_DESKTOP");
-		p.name = p.tag = "IS_ANDROID";
 		Hero h = GameObject.FindWithTag("Hero").GetComponent<Hero>();
 		Transform c = GameObject.FindWithTag("UI").GetComponent<MyUI>().newCanvas.transform;
 		MobileInputTypeHandler t = Add<MobileInputTypeHandler>("MobileInputTypeHandler", c, "MobileInputTypeHandler");

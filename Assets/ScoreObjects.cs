@@ -1,4 +1,5 @@
-// The death screen, the high scores table, the achievement helper and the Steam objects the scoring code finds.
+// The death screen, the high scores table, the achievement helper and the Steam objects the scoring code finds (on the phone,
+// which has no store service, the local achievement manager instead).
 using UnityEngine;
 using static GameAssets;
 
@@ -6,7 +7,8 @@ public static class ScoreScene
 {
 	public static void AddTo(MyUI ui)
 	{
-		SteamObjects.AddTo(ui);
+		if (GameObject.FindWithTag("IS_ANDROID") == null) SteamObjects.AddTo(ui);
+		else LocalAchievements();
 		ui.achievementHelper = Add<AchievementHelper>("AchievementHelper", ui.transform).gameObject;
 		ui.combatLog.skullTexture = new Texture();
 		ui.youHaveDiedSound = Sound("YouHaveDiedSound", ui.transform);
@@ -49,5 +51,16 @@ public static class ScoreScene
 		r.dateAchieved = Text("DateAchieved", r.transform);
 		h.highScoreRows.Add(r);
 		h.gameObject.SetActive(false);
+	}
+
+	// The titles AchievementHelper earns by name (all but the rescue's, whose title names the product); art and descriptions are blank.
+	static void LocalAchievements()
+	{
+		LocalAchievementManager m = Add<LocalAchievementManager>("LocalAchievementManager", null, "LOCAL_ACHIEVEMENT_MANAGER");
+		foreach (string t in new[] { "Room 10", "Room 20", "Room 30", "Room 40", "Room 50", "Room 60", "Death by Grenades", "Death by Rocket Launcher",
+			"Stealthy Backstab", "Hydra Slayer", "Nightmare Begone", "Flag Fetcher", "Flag Runner", "Mmm, Tasty", "Heal Please" })
+			m.achievements.Add(new LocalAchievement { title = t });
+		foreach (string kind in new[] { "Weaponry", "Outfit", "Headgear", "Shieldbearer" })
+			foreach (string tier in new[] { "Legendary ", "Mythical ", "Otherworldly " }) m.achievements.Add(new LocalAchievement { title = tier + kind });
 	}
 }

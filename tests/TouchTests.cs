@@ -52,4 +52,17 @@ public class TouchTests
 		hero = GameStart.Restart(Phone);
 		Assert.Equal(0.75f, hero.mobileButtonArea.interactContainer.anchorMin.y, 3);
 	}
+
+	[Fact]
+	public void SacrificingTheNinthKittenEarnsALocalAchievementThatARestartKeeps()
+	{
+		Hero hero = GameStart.Run(Phone);
+		hero.transform.position = GameObject.FindWithTag("PixelKittenBasket").transform.position;
+		for (int i = 0; i < 9; i++) { Tap(1180, 430); StandIn.RunFrames(2.5f); }
+		Assert.Equal(9, hero.kittensSacrificed);
+		double earned = LocalAchievementManager.Get().achievements.Find(a => a.title == "Mmm, Tasty").timeAchieved;
+		Assert.True(earned >= 1);
+		GameStart.Restart(Phone);
+		Assert.Equal(earned, LocalAchievementManager.Get().achievements.Find(a => a.title == "Mmm, Tasty").timeAchieved);
+	}
 }
