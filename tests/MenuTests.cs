@@ -33,13 +33,17 @@ public class MenuTests
 	}
 
 	[Fact]
-	public void AMusicVolumeChosenInTheMenuIsSavedAndRestored()
+	public void AMusicVolumeAndShowFramerateChosenInTheMenuAreSavedAndRestored()
 	{
 		Hero hero = GameStart.Run();
 		int level = hero.ui.vm.musicLevel;
 		Keys(KeyCode.Escape, KeyCode.Return, KeyCode.DownArrow, KeyCode.Return, KeyCode.LeftArrow, KeyCode.LeftArrow);
 		Assert.Equal(level - 2, hero.ui.vm.musicLevel);
+		StandIn.RunFrames(1f); // the menu has slid up, so Escape goes back
+		Keys(KeyCode.Escape, KeyCode.UpArrow, KeyCode.Return, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.DownArrow, KeyCode.Return);
+		Assert.True(FpsManager.CounterIsEnabled);
 		Assert.Equal(level - 2, GameStart.Restart().ui.vm.musicLevel);
+		Assert.True(FpsManager.CounterIsEnabled);
 	}
 
 	[Fact]

@@ -53,6 +53,8 @@ public class FpsManager : MonoBehaviour
 	public void ToggleFpsCounter ()
 	{
 		fpsCounter.gameObject.SetActive (!fpsCounter.gameObject.activeSelf);
+		PlayerPrefs.SetInt ("ShowFPS", fpsCounter.gameObject.activeSelf ? 1 : 0);
+		PlayerPrefsManager.SavePlayerPrefs ();
 	}
 
 
