@@ -7,7 +7,7 @@ public static class PrefabsHeroGear
 	public static void Register()
 	{
 		StandIn.RegisterPrefab("Prefabs/Equipment/DefaultHair", () => Garment<Hair>("DefaultHair"));
-		StandIn.RegisterPrefab("Prefabs/Equipment/TreasureHunterOutfit", () => Garment<Outfit>("TreasureHunterOutfit"));
+		StandIn.RegisterPrefab("Prefabs/Equipment/TreasureHunterOutfit", () => PrefabsItems.Names(Garment<Outfit>("TreasureHunterOutfit"), "Outfit"));
 		StandIn.RegisterPrefab("Prefabs/Equipment/DefaultShield", DefaultShield);
 		StandIn.RegisterPrefab("Prefabs/Weapons/Axe", Axe);
 		StandIn.RegisterPrefab("Prefabs/Consumables/HealthPotion", () => Potion<HealthPotion>("HealthPotion"));
@@ -29,6 +29,7 @@ public static class PrefabsHeroGear
 		T p = Add<T>(name, null, name);
 		p.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		p.quantity = 1;
+		p.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemName = p.GetItemName();
 		p.equipSound = Sound("Equip", p.transform);
 		PrefabsItems.Potion(p);
 		return p.gameObject;
@@ -38,6 +39,7 @@ public static class PrefabsHeroGear
 	{
 		Shield s = Add<Shield>("DefaultShield", null, "Shield");
 		s.textID = "DefaultShield";
+		s.gameObject.AddComponent<MassiveGuiPanelItemVars>().itemType = "Shield";
 		s.spriteRenderer = s.gameObject.AddComponent<SpriteRenderer>();
 		s.prefabLocalScale = Vector3.one;
 		s.raisedLocalPosition = new Vector3(0.6f, 0f, 0f);
@@ -58,8 +60,7 @@ public static class PrefabsHeroGear
 		a.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		a.weaponType = WeaponType.Axe;
 		a.equipSound = Sound("Equip", a.transform);
-		RarityNames n = a.gameObject.AddComponent<RarityNames>();
-		foreach (System.Collections.Generic.List<string> l in new[] { n.names1, n.names2, n.names3, n.names4, n.names5, n.names6, n.names7 }) l.Add("Axe");
+		PrefabsItems.Names(a.gameObject, "Weapon");
 		a.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		PrefabsItems.Item(a);
 		PrefabsItems.Reach(a, a.circles, new Vector3(5f, 5f), 1.5f, out a.point, out a.bigCircle, out a.smallCircle);

@@ -185,11 +185,13 @@ public static class PrefabsItems
 		return c;
 	}
 
-	// The name each rarity of the item is called by: its own name.
-	static void Names(GameObject g)
+	// The name each rarity of the item is called by (its own name, a space before each inner capital) and the item type its description shows.
+	public static GameObject Names(GameObject g, string type)
 	{
 		RarityNames n = g.AddComponent<RarityNames>();
-		foreach (List<string> l in new[] { n.names1, n.names2, n.names3, n.names4, n.names5, n.names6, n.names7 }) l.Add(g.name);
+		foreach (List<string> l in new[] { n.names1, n.names2, n.names3, n.names4, n.names5, n.names6, n.names7 }) l.Add(System.Text.RegularExpressions.Regex.Replace(g.name, "(?<=[a-z])(?=[A-Z])", " "));
+		g.AddComponent<MassiveGuiPanelItemVars>().itemType = type;
+		return g;
 	}
 
 	static GameObject Off(string name, Transform parent)
@@ -207,7 +209,7 @@ public static class PrefabsItems
 		w.gameObject.AddComponent<AudioSource>().clip = new AudioClip();
 		w.weaponType = type;
 		w.equipSound = Sound("Equip", w.transform);
-		Names(w.gameObject);
+		Names(w.gameObject, "Weapon");
 		Item(w);
 		w.gameObject.SetActive(false);
 		return w;
@@ -390,7 +392,7 @@ public static class PrefabsItems
 		g.textID = name;
 		g.gameObject.AddComponent<SpriteRenderer>().sprite = new Sprite();
 		g.prefab = g.gameObject;
-		Names(g.gameObject);
+		Names(g.gameObject, g is Hat ? "Headgear" : "Outfit");
 		if (g is Outfit o) o.sleeve = new Sprite();
 		return g;
 	}
@@ -402,7 +404,7 @@ public static class PrefabsItems
 		(s.spriteRenderer = s.gameObject.AddComponent<SpriteRenderer>()).sprite = new Sprite();
 		s.shadow = Add<SpriteRenderer>("Shadow", s.transform);
 		s.prefabLocalScale = Vector3.one;
-		Names(s.gameObject);
+		Names(s.gameObject, "Shield");
 		s.raisedLocalPosition = new Vector3(0.6f, 0f, 0f);
 		s.raiseAudioSource = Sound("Raise", s.transform);
 		s.lowerAudioSource = Sound("Lower", s.transform);

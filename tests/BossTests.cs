@@ -67,10 +67,11 @@ public class BossTests
 		GameObject katana = Object.Instantiate(hero.ui.prefabMaster.katana);
 		katana.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
 		TreasureChest.InitLootForHero(null, katana, hero, true);
+		int keys = hero.smallKeys;
 		for (int i = 0; i < 200 && boss.isAlive && hero.isAlive; i++) Press(KeyCode.LeftArrow, 0.3f);
 		Assert.True(town.biggunsIsDead);
 		Assert.True(boss.ladyT.cageUnlockTrigger.activeSelf);
-		Assert.Equal(2, Object.FindObjectsOfType<SmallKey>().Length);
+		Assert.Equal(2, Object.FindObjectsOfType<SmallKey>().Length + hero.smallKeys - keys);
 
 		// A key unlocks the cage; she lands on the ledge and stays, and talking to her sends her home.
 		QuestGiver ladyT = boss.ladyT;
