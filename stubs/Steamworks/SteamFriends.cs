@@ -1,8 +1,11 @@
-// Stand-in for the Steamworks.NET API: the overlay, which never opens.
+// Stand-in for the Steamworks.NET API: the overlay, which only logs the page it is asked to open.
 namespace Steamworks
 {
 	public static class SteamFriends
 	{
-		public static void ActivateGameOverlayToWebPage(string url) {}
+		public static void ActivateGameOverlayToWebPage(string url)
+		{
+			UnityEngine.Debug.Log("Steam overlay: " + url);
+		}
 	}
 }
