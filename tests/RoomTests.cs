@@ -84,7 +84,8 @@ public class RoomTests
 	{
 		Hero hero = GameStart.Run();
 		Assert.False(hero.wasLoadedFromSave);
-		File.WriteAllText(GameSaver.GetSavePath() + "/SavedGame_1Player." + SaveLoad.FileExtension + ".tallowmere", "not a saved game");
+		GameStart.WalkIntoRightPassage(hero);
+		File.WriteAllText(Assert.Single(Directory.GetFiles(GameSaver.GetSavePath(), "SavedGame_1Player." + SaveLoad.FileExtension + ".*")), "not a saved game");
 		hero = GameStart.Restart();
 		Assert.False(hero.wasLoadedFromSave);
 		Assert.False(hero.ui.savedGameLoadedOkay.activeSelf);

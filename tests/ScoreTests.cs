@@ -43,8 +43,7 @@ public class ScoreTests
 		Hero hero = GameStart.Run();
 		GameStart.WalkIntoRightPassage(hero);
 		GameStart.WalkIntoRightPassage(hero);
-		string save = GameSaver.GetSavePath() + "/SavedGame_1Player." + SaveLoad.FileExtension + ".tallowmere";
-		Assert.True(System.IO.File.Exists(save));
+		string save = Assert.Single(System.IO.Directory.GetFiles(GameSaver.GetSavePath(), "SavedGame_1Player." + SaveLoad.FileExtension + ".*"));
 		Die(hero);
 		Assert.False(System.IO.File.Exists(save));
 		Press(KeyCode.Space, 3f);
