@@ -29,7 +29,7 @@ public static class PrefabsConsole
 		s.gameObject.layer = 23;
 		s.boxCollider2D = s.gameObject.AddComponent<BoxCollider2D>();
 		s.boxCollider2D.isTrigger = true;
-		s.boxCollider2D.size = new Vector2(2f, 2f);
+		s.boxCollider2D.size = new Vector2(2f, 3f); // up to a standing hero's middle, as a room places it at floor level
 		s.popUpPoint = Obj("PopUpPoint", s.transform).transform;
 		s.stoneContainer = Obj("Stones", s.transform);
 		s.stoneDuration = 1f;

@@ -54,11 +54,12 @@ public static class PrefabsDungeon
 		lc.zaeriePrefab = Load("Prefabs/Monsters/Zaerie");
 		lc.monsterPrefabs.Add(Load("Prefabs/Monsters/Pinwheel"));
 		ui.pinwheelSparks = Particles("PinwheelSparks", ui.transform);
-		foreach (string room in new[] { "TimeFlux/LevelCreatorRoom TimeFlux", "MysteriousVials/LevelCreatorRoom Vials", "CTF/LevelCreatorRoom CTF", "ScreenShotSaturday/LevelCreatorRoom SSS" })
+		foreach (string rooms in new[] { "TimeFlux/LevelCreatorRoom TimeFlux", "MysteriousVials/LevelCreatorRoom Vials", "CTF/LevelCreatorRoom CTF", "ScreenShotSaturday/LevelCreatorRoom SSS",
+			"HydraLair/LevelCreatorRoom HydraLair", "JazzaLair/LevelCreatorRoom Jazza", "Attack of the Zaeries/LevelCreatorRoom Zaeries", "KidnappingRoom/LevelCreatorRoom Kidnapping,KidnappingBossRoom/LevelCreatorRoom KidnappingBoss" })
 		{
-			LevelCreatorRoomSequence s = Add<LevelCreatorRoomSequence>(room.Substring(0, room.IndexOf('/')) + "RoomSequence", lc.transform);
-			s.rooms.Add(Load("Prefabs/LevelCreator/" + room).GetComponent<LevelCreatorRoom>());
-			s.rooms.Add(Load("Prefabs/LevelCreator/Forest/LevelCreatorRoom Forest").GetComponent<LevelCreatorRoom>());
+			// named after its first room: "KidnappingRoomSequence" is the name a save looks for
+			LevelCreatorRoomSequence s = Add<LevelCreatorRoomSequence>(rooms.Split(',')[0].Split(' ')[^1] + "RoomSequence", lc.transform);
+			foreach (string room in (rooms + ",Forest/LevelCreatorRoom Forest").Split(',')) s.rooms.Add(Load("Prefabs/LevelCreator/" + room).GetComponent<LevelCreatorRoom>());
 			lc.roomSequences.Add(s);
 		}
 		SavedGameLoadedText t = Add<SavedGameLoadedText>("SavedGameLoadedOkay", ui.newCanvas.transform);

@@ -46,7 +46,10 @@ public static class PrefabsRooms
 	static GameObject Encampment()
 	{
 		LevelCreatorRoom r = Room("LevelCreatorRoom Encampment", "Home", LevelCreatorRoomPrefab.Encampment);
-		r.size = new Vector2(4f, 2f);
+		// a ground row with a one-tile peak at its right end: RoomCreator builds the town around the peak, and the resumed hero's spot (spawn + 18) on its ground floor
+		r.size = Vector2.zero;
+		for (int x = 0; x < 5; x++) r.floorVectors.Add(new Vector2(x, 0f));
+		r.floorVectors.Add(new Vector2(4f, 1f));
 		r.requiredObjects.Add(Obj("VialsArea", null, "VialsArea"));
 		r.requiredObjects.Add(Obj("ElevatorShaft", null, "ElevatorShaft"));
 		r.requiredObjects.Add(PrefabsTown.Audiophile());
@@ -60,6 +63,10 @@ public static class PrefabsRooms
 		r.requiredObjects.Add(Passage(LevelCreatorPassageSide.Left, true));
 		r.requiredObjects.Add(Passage(LevelCreatorPassageSide.Right, false));
 		r.requiredObjects.Add(Load("Prefabs/LevelCreator/Waypoint"));
+		// what an ordinary room may hold, each placed by its own rule: a chest, a shrine, a statue, a jailed merchant's cell; and monsters
+		foreach (string path in new[] { "Prefabs/TreasureChest", "Prefabs/Shrine", "Prefabs/LevelUpStatue" }) r.requiredObjects.Add(Load(path));
+		r.requiredObjects.Add(Obj("MerchantJailPlaceholder", null, "MerchantJailPlaceholder"));
+		r.monstersToSpawn = new Vector2(1f, 1f);
 		r.spawnTraps = true;
 		return r.gameObject;
 	}

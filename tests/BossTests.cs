@@ -75,6 +75,7 @@ public class BossTests
 
 		// A key unlocks the cage; she lands on the ledge and stays, and talking to her sends her home.
 		QuestGiver ladyT = boss.ladyT;
+		StandIn.RunFrames(2f);
 		hero.smallKeys = 1;
 		hero.transform.position = ladyT.cageUnlockTrigger.transform.position;
 		Press(KeyCode.E, 3f);

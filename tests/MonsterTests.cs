@@ -12,13 +12,13 @@ public class MonsterTests
 		return m;
 	}
 
-	// The first dungeon room, cleared of the monsters it brought, with the hero a little way in.
+	// The first dungeon room, its own monsters taken away, with the hero a little way in.
 	static Hero Dungeon()
 	{
 		Hero hero = GameStart.Run();
 		hero.ui.devConsole.SkipRoom();
 		StandIn.RunFrames(2f);
-		foreach (Monster m in Object.FindObjectsOfType<Monster>()) m.Slay(DamageImpactType.Melee);
+		foreach (Monster m in Object.FindObjectsOfType<Monster>()) Object.Destroy(m.gameObject);
 		Hold(KeyCode.D, 1f);
 		StandIn.RunFrames(3f);
 		return hero;

@@ -24,6 +24,16 @@ public class RoomTests
 		Assert.Equal(LevelCreatorState.Idle, lc.state);
 		Vector2 tile = new Vector2(Mathf.RoundToInt(hero.transform.position.x / 3f), Mathf.RoundToInt((hero.transform.position.y + 0.25f) / 3f));
 		Assert.Contains(tile, lc.floorVectors);
+
+		// An ordinary room holds monsters and a shrine that a hero standing at it activates.
+		Assert.NotEmpty(lc.CurrentRoom.GetComponentsInChildren<Monster>());
+		Shrine shrine = lc.CurrentRoom.GetComponentInChildren<Shrine>();
+		hero.transform.position = shrine.transform.position + new Vector3(0f, 1.25f);
+		StandIn.SetKey(KeyCode.E, true);
+		StandIn.RunFrame();
+		StandIn.SetKey(KeyCode.E, false);
+		StandIn.RunFrame();
+		Assert.True(shrine.hasBeenActivated);
 		Assert.Empty(StandIn.Exceptions);
 	}
 
@@ -69,6 +79,7 @@ public class RoomTests
 
 		hero = GameStart.Restart();
 		Assert.True(hero.wasLoadedFromSave);
+		Assert.True(hero.transform.position.y > -1f, "the resumed hero fell to " + hero.transform.position);
 		Assert.True(hero.ui.savedGameLoadedOkay.activeSelf);
 		Assert.Equal(57, hero.coins);
 		Assert.Equal(2, hero.smallKeys);
@@ -76,6 +87,20 @@ public class RoomTests
 		Assert.Equal(maxHealth, hero.maxHealth);
 		Assert.Equal(4, hero.stats.enemiesSlain);
 		Assert.Equal(gear, Gear(hero));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
+	public void ASequenceDrawnForTheRoomsAheadIsNotOfferedAgainByAResumedRun()
+	{
+		Hero hero = GameStart.Run();
+		for (int i = 0; i < 4; i++) GameStart.WalkIntoRightPassage(hero);
+		string drawn = Assert.Single(hero.ui.gameInfo.roomSequencesCompleted);
+		Assert.DoesNotContain(hero.levelCreator.roomSequences, s => s.name == drawn);
+
+		hero = GameStart.Restart();
+		Assert.Equal(new[] { drawn }, hero.ui.gameInfo.roomSequencesCompleted);
+		Assert.DoesNotContain(hero.levelCreator.roomSequences, s => s.name == drawn);
 		Assert.Empty(StandIn.Exceptions);
 	}
 

@@ -12,13 +12,16 @@ public class TownTests
 	}
 
 	[Fact]
-	public void TalkingToTheQuestGiverWithLostHealthHealsTheHero()
+	public void TalkingToTheQuestGiverWithLostHealthHealsTheHeroAndThePunisherBelowHerTalksOfHisOwn()
 	{
 		Hero hero = GameStart.Run();
 		hero.health = 40;
 		hero.transform.position = hero.ui.homeTownManager.ladyT.transform.position;
-		for (int i = 0; i < 20 && hero.health < hero.maxHealth; i++) Press(KeyCode.E);
+		for (int i = 0; i < 20 && (hero.health < hero.maxHealth || hero.currentConversation != null); i++) Press(KeyCode.E);
 		Assert.Equal(hero.maxHealth, hero.health);
+		hero.transform.position = Object.FindObjectOfType<Punisher>().transform.position;
+		Press(KeyCode.E);
+		Assert.NotNull(hero.currentConversation.transform.parent.GetComponent<Punisher>());
 	}
 
 	[Fact]
@@ -33,7 +36,7 @@ public class TownTests
 	}
 
 	[Fact]
-	public void CollectingAFullSoulGroupLevelsTheHeroUp()
+	public void CollectingAFullSoulGroupLevelsTheHeroUpAndTheStatueTurnsItIntoThreeVialsToDrink()
 	{
 		Hero hero = GameStart.Run();
 		hero.health = 30;
@@ -42,5 +45,22 @@ public class TownTests
 		Assert.Equal(2, hero.level);
 		Assert.Single(hero.soulGroups);
 		Assert.Equal(hero.maxHealth, hero.health);
+
+		// The statue at the end of the town's upper floor: its vials lie where a hero walking away from it can drink each.
+		int maxHealth = hero.maxHealth, damage = hero.baseDamage;
+		hero.transform.position = Object.FindObjectOfType<LevelUpStatue>().transform.position + new Vector3(0f, 1.25f);
+		Press(KeyCode.E);
+		StandIn.RunFrames(2f);
+		Assert.Equal(3, Object.FindObjectsOfType<LevelUpVial>().Length);
+		for (int i = 0; i < 40 && Object.FindObjectsOfType<LevelUpVial>().Length > 0; i++)
+		{
+			StandIn.SetKey(KeyCode.A, true);
+			StandIn.RunFrames(0.05f);
+			StandIn.SetKey(KeyCode.A, false);
+			Press(KeyCode.E);
+		}
+		Assert.Empty(Object.FindObjectsOfType<LevelUpVial>());
+		Assert.Equal(maxHealth + 10, hero.maxHealth);
+		Assert.Equal(damage + 1, hero.baseDamage);
 	}
 }

@@ -952,7 +952,7 @@ public class LevelCreator : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A chosen sequence is removed so it is never repeated. With no sequences, on the first room,
+	/// A chosen sequence is removed so it is never repeated, and recorded for a resumed run. With no sequences, on the first room,
 	/// or in the shield challenge, four forest rooms are queued instead.
 	/// </summary>
 	public void SetUpcomingRoomsFromRandomSequence()
@@ -968,6 +968,7 @@ public class LevelCreator : MonoBehaviour
 		{
 			LevelCreatorRoomSequence sequence = roomSequences[UnityEngine.Random.Range(0, roomSequences.Count)];
 			roomSequences.Remove(sequence);
+			hero.ui.gameInfo.roomSequencesCompleted.Add(sequence.gameObject.name);
 			for (int j = 0; j < sequence.rooms.Count; j++)
 			{
 				LevelCreatorRoom item = sequence.rooms[j];

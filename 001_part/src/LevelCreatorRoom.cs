@@ -29,10 +29,14 @@ public class LevelCreatorRoom : MonoBehaviour
 
 	/// <summary>
 	/// size.x columns of floor, size.y tiles high; every 4 columns the ground steps a tile up or
-	/// down, so each room gets its own shape.
+	/// down, so each room gets its own shape. A room of no size keeps the floor its prefab holds.
 	/// </summary>
 	public void CreateFloorVectors()
 	{
+		if (size == Vector2.zero)
+		{
+			return;
+		}
 		floorVectors.Clear();
 		int ground = 0;
 		for (int x = 0; x < (int)size.x; x++)

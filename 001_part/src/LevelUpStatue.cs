@@ -24,15 +24,18 @@ public class LevelUpStatue : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Red, green and purple vials, 1.5 units apart. Vials made in the home town belong to the old
+	/// Red, green and purple vials, 1.5 units apart, off the statue on the side its floor goes on
+	/// (a statue may stand at the end of a floor). Vials made in the home town belong to the old
 	/// man there, who remakes them when the town is shown again and speaks when one is drunk.
 	/// </summary>
 	public void SpawnVials()
 	{
 		OldMan1 oldMan = FindObjectOfType<OldMan1>();
+		Vector2 tile = new Vector2(Mathf.RoundToInt(transform.position.x / 3f), Mathf.RoundToInt((transform.position.y + 1.5f) / 3f));
+		float side = LevelCreator.Global.floorVectors.Contains(tile + new Vector2(1f, 0f)) ? 1.5f : -1.5f;
 		for (int i = 0; i < 3; i++)
 		{
-			Vector3 position = new Vector3(transform.position.x + (i - 1) * 1.5f, soulSpawnPoint.transform.position.y, 0f);
+			Vector3 position = new Vector3(transform.position.x + (i + 1) * side, soulSpawnPoint.transform.position.y, 0f);
 			LevelUpVial vial = ((GameObject)Instantiate(hero.ui.prefabMaster.levelUpVial, position, Quaternion.identity)).GetComponent<LevelUpVial>();
 			vial.transform.parent = transform.parent;
 			vial.SetVialType((LevelUpVialType)i);
