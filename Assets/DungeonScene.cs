@@ -308,7 +308,10 @@ public static class DungeonScene
 		h.stealthComponent = g.AddComponent<HeroIsStealthed>();
 		h.stealthComponent.hero = h;
 		foreach (Behaviour b in new Behaviour[] { h.stealthComponent, g.AddComponent<HeroIsSpinning>(), g.AddComponent<HeroIsWaypointing>(), g.AddComponent<HeroIsFlinching>(), g.AddComponent<HeroIsStunned>(), g.AddComponent<ScreenIsShaking>() }) b.enabled = false;
-		g.AddComponent<HeroHealthWarning>();
+		g.AddComponent<HeroHealthWarning>().enabled = false;
+		h.healthWarningThreshold = 0.25f;
+		g.AddComponent<HeroHealthRegen>().hero = h;
+		h.stealthComponent.fadeOutSound = Sound("StealthFadeOut", h.transform);
 		h.hasteEffect = Obj("HasteEffect", h.transform);
 		h.hasteEffect.SetActive(false);
 		// The hero's sounds and particle effects: one child each, named after the field that binds it.
@@ -323,6 +326,10 @@ public static class DungeonScene
 		h.rightArm = Add<SpriteRenderer>("RightArm", h.transform).gameObject;
 		h.leftArm = Obj("LeftArm", h.transform);
 		h.head = Add<SpriteRenderer>("Head", h.neck.transform);
+		h.eyesWhite = Add<SpriteRenderer>("EyesWhite", h.head.transform);
+		h.emeraldDaggerGlow = Add<SpriteRenderer>("EmeraldDaggerGlow", h.transform);
+		h.eyesWhite.gameObject.SetActive(false);
+		h.emeraldDaggerGlow.gameObject.SetActive(false);
 		h.rightSleeve = Add<SpriteRenderer>("RightSleeve", h.transform);
 		h.leftSleeve = Add<SpriteRenderer>("LeftSleeve", h.transform);
 		h.interactionText = ui.interactionText;
@@ -334,6 +341,10 @@ public static class DungeonScene
 		g.GetComponent<HeroIsWalking>().feetFloorCollider.transform.localPosition = new Vector3(0f, -1.25f);
 		g.GetComponent<HeroIsWalking>().feetFloorCollider.isTrigger = true;
 		ui.newCanvas.hero = ui.hero = h;
+		ui.heroBloodRadiusOverlay = Add<HeroBloodRadiusOverlay>("HeroBloodRadiusOverlay", ui.transform);
+		ui.heroBloodRadiusOverlay.spriteRenderer = ui.heroBloodRadiusOverlay.gameObject.AddComponent<SpriteRenderer>();
+		ui.heroBloodRadiusOverlay.hero = h;
+		ui.heroBloodRadiusOverlay.gameObject.SetActive(false);
 		h.cornerBlockStuckFixerAirPoint = Obj("CornerAirPoint", h.transform).transform;
 		h.cornerBlockStuckFixerAirPoint.localPosition = new Vector3(0.6f, -0.6f);
 		h.cornerBlockStuckFixerBlockPoint = Obj("CornerBlockPoint", h.transform).transform;

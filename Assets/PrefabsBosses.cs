@@ -8,7 +8,7 @@ public static class PrefabsBosses
 	public static void Register()
 	{
 		StandIn.RegisterPrefab("Prefabs/LevelCreator/HydraLair/LevelCreatorRoom HydraLair", HydraLair);
-		StandIn.RegisterPrefab("Prefabs/LevelCreator/JazzaLair/LevelCreatorRoom Jazza", () => Room<LevelCreatorRoom>("Jazza's Lair", LevelCreatorRoomPrefab.JazzaLair, "JazzaLair", true).gameObject);
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/JazzaLair/LevelCreatorRoom Jazza", () => Room<LevelCreatorRoom>("Jazza's Lair", LevelCreatorRoomPrefab.JazzaLair, "JazzaLair", true, Load("Prefabs/People/QuestGiverApparition")).gameObject);
 		StandIn.RegisterPrefab("Prefabs/Jazza", Jazza);
 		StandIn.RegisterPrefab("Prefabs/JazzaWaypoint", () => Obj("JazzaWaypoint"));
 		StandIn.RegisterPrefab("Prefabs/JazzaLairBackground", () => Sprite("JazzaLairBackground", null).gameObject);
@@ -31,7 +31,7 @@ public static class PrefabsBosses
 		lc.roomSequences.Add(s);
 	}
 
-	static T Room<T>(string roomName, LevelCreatorRoomPrefab prefab, string tag, bool right) where T : LevelCreatorRoom
+	static T Room<T>(string roomName, LevelCreatorRoomPrefab prefab, string tag, bool right, params GameObject[] objects) where T : LevelCreatorRoom
 	{
 		T r = Add<T>("LevelCreatorRoom " + roomName);
 		r.roomName = roomName;
@@ -45,6 +45,7 @@ public static class PrefabsBosses
 			p.createSisterPassageFromPreviousRoom = side == LevelCreatorPassageSide.Left;
 			r.requiredObjects.Add(p.gameObject);
 		}
+		r.requiredObjects.AddRange(objects);
 		return r;
 	}
 
@@ -62,7 +63,7 @@ public static class PrefabsBosses
 		return g;
 	}
 
-	// A part the heroes' weapons hit: a sprite with a trigger box on the boss layer, on a body that physics leaves alone until it is gibbed.
+	// A part the heroes' weapons hit: a sprite with a trigger box on the boss layer, on a body that physics leaves alone until it is gibbed, and the fire a flamethrower lights on it.
 	static T Part<T>(string name, Transform parent, Boss boss, float x, float y, float w = 1f, float h = 1f, bool body = true) where T : BossBody
 	{
 		SpriteRenderer s = Sprite(name, parent, "BossBody");
@@ -74,6 +75,10 @@ public static class PrefabsBosses
 		if (body) s.gameObject.AddComponent<Rigidbody2D>().isKinematic = true;
 		T b = s.gameObject.AddComponent<T>();
 		b.boss = boss;
+		b.onFire = Add<BossBodyOnFire>("OnFire", s.transform);
+		b.onFire.ps = b.onFire.gameObject.AddComponent<ParticleSystem>();
+		b.onFire.bossBody = b;
+		b.onFire.enabled = false;
 		return b;
 	}
 
@@ -94,7 +99,7 @@ public static class PrefabsBosses
 
 	static GameObject HydraLair()
 	{
-		HydraLairRoom r = Room<HydraLairRoom>("Hydra's Lair", LevelCreatorRoomPrefab.HydraLair, "HydraLair", true);
+		HydraLairRoom r = Room<HydraLairRoom>("Hydra's Lair", LevelCreatorRoomPrefab.HydraLair, "HydraLair", true, Load("Prefabs/People/QuestGiverApparition"));
 		r.grimeContainerPrefab = Obj("GrimeContainer");
 		r.grimeOnBlocksPrefab = Obj("GrimeOnBlocks");
 		r.splashCreatorPrefab = Obj("SplashCreator");

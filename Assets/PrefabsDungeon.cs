@@ -13,14 +13,14 @@ public static class PrefabsDungeon
 		StandIn.RegisterPrefab("Prefabs/Elevator", Elevator);
 		StandIn.RegisterPrefab("Prefabs/ElevatorDoor", ElevatorDoor);
 		StandIn.RegisterPrefab("Prefabs/SmallKeyPickupSparkles", () => Add<SmallKeyPickupSparkles>("SmallKeyPickupSparkles").gameObject);
-		StandIn.RegisterPrefab("Prefabs/LevelCreator/TimeFlux/LevelCreatorRoom TimeFlux", () => Room("TimeFlux", "Time Flux", LevelCreatorRoomPrefab.TimeFlux));
-		StandIn.RegisterPrefab("Prefabs/LevelCreator/MysteriousVials/LevelCreatorRoom Vials", () => Room("Vials", "Mysterious Vials", LevelCreatorRoomPrefab.Vials));
-		StandIn.RegisterPrefab("Prefabs/LevelCreator/CTF/LevelCreatorRoom CTF", () => Room("CTF", "Capture the Flag", LevelCreatorRoomPrefab.CTF, Load("Prefabs/Weapons/FlagBanner")));
-		StandIn.RegisterPrefab("Prefabs/LevelCreator/ScreenShotSaturday/LevelCreatorRoom SSS", () => Room("SSS", "Double Trouble", LevelCreatorRoomPrefab.ScreenShotSaturday, Load("Prefabs/Monsters/Archer"), Load("Prefabs/Monsters/Ogre")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/TimeFlux/LevelCreatorRoom TimeFlux", () => Room("TimeFlux", "Time Flux", LevelCreatorRoomPrefab.TimeFlux, Load("Prefabs/People/QuestGiverApparition")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/MysteriousVials/LevelCreatorRoom Vials", () => Room("Vials", "Mysterious Vials", LevelCreatorRoomPrefab.Vials, Load("Prefabs/People/QuestGiverApparition")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/CTF/LevelCreatorRoom CTF", () => Room("CTF", "Capture the Flag", LevelCreatorRoomPrefab.CTF, Load("Prefabs/Weapons/FlagBanner"), Load("Prefabs/People/QuestGiverApparition")));
+		StandIn.RegisterPrefab("Prefabs/LevelCreator/ScreenShotSaturday/LevelCreatorRoom SSS", () => Room("SSS", "Double Trouble", LevelCreatorRoomPrefab.ScreenShotSaturday, Load("Prefabs/Monsters/Archer"), Load("Prefabs/Monsters/Ogre"), Load("Prefabs/People/QuestGiverApparition")));
 		StandIn.RegisterPrefab("Prefabs/LevelCreator/Attack of the Zaeries/LevelCreatorRoom Zaeries", Zaeries);
 	}
 
-	// A room of its own kind: a way back to the left, a way on to the right, and the objects it holds.
+	// A room of its own kind: a way back to the left, a way on to the right, and the objects it holds (the quest giver's apparition among them).
 	static GameObject Room(string name, string roomName, LevelCreatorRoomPrefab prefab, params GameObject[] objects)
 	{
 		LevelCreatorRoom r = Add<LevelCreatorRoom>("LevelCreatorRoom " + name);
@@ -41,7 +41,7 @@ public static class PrefabsDungeon
 	// Zaeries everywhere and spikes on every wall; one zaerie carries the key to the locked way on.
 	static GameObject Zaeries()
 	{
-		LevelCreatorRoom r = Room("Zaeries", "Attack of the Zaeries", LevelCreatorRoomPrefab.AttackOfTheZaeries).GetComponent<LevelCreatorRoom>();
+		LevelCreatorRoom r = Room("Zaeries", "Attack of the Zaeries", LevelCreatorRoomPrefab.AttackOfTheZaeries, Load("Prefabs/People/QuestGiverApparition")).GetComponent<LevelCreatorRoom>();
 		r.spawnTraps = true;
 		r.requiredObjects[1].GetComponent<LevelCreatorPassage>().startLocked = true;
 		return r.gameObject;

@@ -12,6 +12,7 @@ public static class PrefabsPeople
 	{
 		StandIn.RegisterPrefab("Prefabs/People/OldMan1", OldMan);
 		StandIn.RegisterPrefab("Prefabs/People/QuestGiver", QuestGiver);
+		StandIn.RegisterPrefab("Prefabs/People/QuestGiverApparition", QuestGiverApparition);
 		StandIn.RegisterPrefab("Prefabs/People/Punisher", Punisher);
 		StandIn.RegisterPrefab("Prefabs/RhinoCat", RhinoCat);
 		StandIn.RegisterPrefab("Prefabs/People/Merchant", Merchant);
@@ -77,6 +78,23 @@ public static class PrefabsPeople
 		q.finaleTrigger.SetActive(false);
 		PrefabsTown.QuestGiver(q);
 		return q.gameObject;
+	}
+
+	// The quest giver's apparition in the special rooms: her conversation heals on its last line (HealHero two levels below her), then she floats away.
+	static GameObject QuestGiverApparition()
+	{
+		QuestGiverApparition a = Person<QuestGiverApparition>("QuestGiverApparition");
+		a.GetComponent<NPC>().npcName = PrefabsTown.QuestGiverName;
+		a.conversation = a.GetComponentInChildren<Conversation>();
+		a.talkingPoint = a.GetComponentInChildren<TalkingPoint>();
+		a.healHero = PrefabsTown.Event<HealHero>(a.conversation);
+		a.healHero.isForApparition = true;
+		a.fadeSound = Sound("Fade", a.transform);
+		FireMageIsFloating f = a.gameObject.AddComponent<FireMageIsFloating>();
+		f.isForQuestGiverApparition = true;
+		f.floatDuration = 1f;
+		f.spriteContainer = Obj("SpriteContainer", a.transform);
+		return a.gameObject;
 	}
 
 	static GameObject Punisher()

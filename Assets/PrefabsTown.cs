@@ -93,16 +93,18 @@ public static class PrefabsTown
 		c.speechBubblePrefab = s.gameObject;
 	}
 
-	static T Event<T>(Conversation c) where T : ConversationEvent
+	public static T Event<T>(Conversation c) where T : ConversationEvent
 	{
 		T e = Add<T>(typeof(T).Name, c.transform);
 		e.enabled = false;
 		return e;
 	}
 
+	public const string QuestGiverName = "Lady Tallowmere";
+
 	public static void QuestGiver(QuestGiver q)
 	{
-		q.GetComponent<NPC>().npcName = "Lady Tallowmere";
+		q.GetComponent<NPC>().npcName = QuestGiverName;
 		q.healHero = Event<HealHero>(q.conversation);
 		q.awardSouls = Event<AwardSouls>(q.conversation);
 		q.kidnappingTearsLeftEye = Particles("TearsLeft", q.transform);

@@ -86,4 +86,26 @@ public class BossTests
 		Assert.True(town.showLadyT);
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	[Fact]
+	public void TheFlamethrowerBurnsAHydraHead()
+	{
+		Random.InitState(7);
+		Hero hero = GameStart.Run();
+		hero.ui.devConsole.SetRoomHydra();
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		GameObject flamethrower = Object.Instantiate((GameObject)Resources.Load("Prefabs/Weapons/Flamethrower"));
+		flamethrower.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
+		TreasureChest.InitLootForHero(null, flamethrower, hero, true);
+		Hydra hydra = Object.FindObjectsOfType<Hydra>().OrderBy(h => h.number).First();
+		int health = hydra.health;
+		hero.transform.position = hydra.head.transform.position + new Vector3(-3f, 0f);
+		StandIn.SetKey(KeyCode.LeftArrow, true);
+		StandIn.RunFrames(1.5f);
+		StandIn.SetKey(KeyCode.LeftArrow, false);
+		Assert.True(hydra.health < health);
+		Assert.True(hydra.head.GetComponent<HydraBody>().onFire.enabled);
+		Assert.Empty(StandIn.Exceptions);
+	}
 }

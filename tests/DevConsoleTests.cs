@@ -47,4 +47,18 @@ public class DevConsoleTests
 		Assert.Equal(coins, hero.coins);
 		Assert.Equal(health, hero.health);
 	}
+
+	[Fact]
+	public void AHurtHeroAtAHealthRegenShrineRegeneratesHealth()
+	{
+		Hero hero = GameStart.Run();
+		Enter("spawn health regen shrine");
+		Tap(KeyCode.BackQuote);
+		hero.transform.position = Object.FindObjectOfType<Shrine>().transform.position + new Vector3(0f, 1.25f);
+		hero.health = 50;
+		Tap(KeyCode.E);
+		StandIn.RunFrames(2f);
+		Assert.True(hero.health > 50);
+		Assert.StartsWith("You regenerated", hero.ui.combatLog.GetLastEntry());
+	}
 }

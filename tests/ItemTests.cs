@@ -122,4 +122,21 @@ public class ItemTests
 		Assert.True(near.health < nearHealth && beside.health < besideHealth);
 		Assert.Equal(farHealth, far.health);
 	}
+
+	[Fact]
+	public void TheEmeraldDaggersHolderFadesStandingStillAndBackstabsForTheMonstersFullHealth()
+	{
+		Hero hero = GameStart.Run();
+		Give(hero, "Prefabs/Weapons/EmeraldDagger");
+		StandIn.RunFrames(3f);
+		Assert.True(hero.isStealthed);
+		Monster monster = Spawn(hero, 1.5f);
+		monster.maxHealth = monster.health = 50;
+		StandIn.RunFrame();
+		int dealt = hero.stats.damageDealt;
+		Press(KeyCode.LeftArrow, 0.3f);
+		Assert.Equal(50, hero.stats.damageDealt - dealt);
+		Assert.False(hero.isStealthed);
+		Assert.Empty(StandIn.Exceptions);
+	}
 }

@@ -119,4 +119,30 @@ public class RoomTests
 		Assert.True(hero.inventory.equippedItem.CompareTag("Axe"));
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	[Fact]
+	public void TheApparitionInASpecialRoomHealsAHurtHeroOnHerLastLineAndFloatsAway()
+	{
+		Hero hero = GameStart.Run();
+		hero.levelCreator.upcomingRoomsToCreate.Clear();
+		hero.levelCreator.upcomingRoomsToCreate.Add(hero.ui.prefabMaster.vialsRoom.GetComponent<LevelCreatorRoom>());
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoRightPassage(hero);
+		QuestGiverApparition a = hero.levelCreator.CurrentRoom.GetComponentInChildren<QuestGiverApparition>();
+		Assert.Equal(a.healHero, a.conversation.sentences[^1].conversationEvent);
+		hero.health = 40;
+		hero.transform.position = a.conversation.transform.position;
+		for (int i = 0; i < 20 && !a.hasBeenTalkedTo; i++)
+		{
+			StandIn.SetKey(KeyCode.E, true);
+			StandIn.RunFrame();
+			StandIn.SetKey(KeyCode.E, false);
+			StandIn.RunFrames(0.5f);
+		}
+		float y = a.transform.position.y;
+		StandIn.RunFrames(1f);
+		Assert.Equal(hero.maxHealth, hero.health);
+		Assert.True(a.transform.position.y > y + 1f);
+		Assert.Empty(StandIn.Exceptions);
+	}
 }
