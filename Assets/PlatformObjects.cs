@@ -41,9 +41,11 @@ public static class PlatformObjects
 		StandIn.RegisterScene("Dungeon-Day14", Phone);
 		Add<ScreenSizeInfo>("ScreenSizeInfo");
 		Obj("IS_ANDROID", null, "IS_ANDROID"); // in place of the desktop's platform object; no Steam objects, achievements kept locally
+		MobileButtonArea b = Add<MobileButtonArea>("MobileButtonArea"); // made first, so each frame its flags are set before the screens read them
 		DungeonScene.Build();
 		Hero h = GameObject.FindWithTag("Hero").GetComponent<Hero>();
-		Transform c = GameObject.FindWithTag("UI").GetComponent<MyUI>().newCanvas.transform;
+		MyUI ui = GameObject.FindWithTag("UI").GetComponent<MyUI>();
+		Transform c = ui.newCanvas.transform;
 		MobileInputTypeHandler t = Add<MobileInputTypeHandler>("MobileInputTypeHandler", c, "MobileInputTypeHandler");
 		t.hero = h;
 		t.mobileStuffContainer = Obj("MobileStuff", c);
@@ -63,7 +65,8 @@ public static class PlatformObjects
 		m.movementTrianglesSlider.gameObject.SetActive(false);
 		m.movementTrianglesStatic.gameObject.SetActive(false);
 
-		MobileButtonArea b = h.mobileButtonArea = m.mobileButtonArea = Add<MobileButtonArea>("MobileButtonArea", s);
+		h.mobileButtonArea = m.mobileButtonArea = b;
+		b.transform.parent = s;
 		Transform bt = b.transform;
 		b.movementArea = m;
 		b.buttonsHorizontalPercentage = 0.85f;
@@ -90,6 +93,13 @@ public static class PlatformObjects
 		b.confirmButton = Button("Confirm", bt, 520, 660);
 		b.youAcquiredAGarment = Obj("YouAcquiredAGarment", bt);
 		b.youAcquiredAGarment.SetActive(false);
+		HighScoresGUI hs = ui.highScoresGUI;
+		b.highScoreLeftButton = Button("HighScoreLeft", hs.transform, 440, 600);
+		b.highScoreRightButton = Button("HighScoreRight", hs.transform, 840, 600);
+		hs.mobileQuickRestart = Obj("MobileQuickRestart", hs.transform);
+		hs.mobileButtonGUITexts.Add((b.returnHomeButton = Button("ReturnHome", hs.mobileQuickRestart.transform, 500, 160)).gameObject.AddComponent<GUIText>());
+		hs.mobileButtonGUITexts.Add((b.quickRestartButton = Button("QuickRestart", hs.mobileQuickRestart.transform, 780, 160)).gameObject.AddComponent<GUIText>());
+		hs.mobileQuickRestart.SetActive(false);
 
 		MobileButtonPositionEditor e = b.mobileButtonPositionEditor = Add<MobileButtonPositionEditor>("MobileButtonPositionEditor", s);
 		e.hero = h;

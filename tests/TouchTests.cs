@@ -65,4 +65,21 @@ public class TouchTests
 		GameStart.Restart(Phone);
 		Assert.Equal(earned, LocalAchievementManager.Get().achievements.Find(a => a.title == "Mmm, Tasty").timeAchieved);
 	}
+
+	[Fact]
+	public void TheDeadHeroTapsReturnHomeAndANewRunStartsAtHome()
+	{
+		Hero hero = GameStart.Run(Phone);
+		for (int i = 0; i < 10 && hero.isAlive; i++) { hero.DealDamage(100, ElementType.Physical); StandIn.RunFrame(); }
+		StandIn.RunFrames(2.5f);
+		Tap(640, 360); StandIn.RunFrames(2f); // the run's stats
+		Tap(640, 360); StandIn.RunFrames(2f); // the high scores and the death screen's buttons
+		Tap(500, 160);
+		StandIn.RunFrames(3f);
+		Hero fresh = Hero.GetHero();
+		Assert.NotSame(hero, fresh);
+		Assert.Equal("Home", fresh.ui.roomName.GetComponent<GUIText>().text);
+		Assert.Null(GameObject.FindWithTag("QUICK_RESTART"));
+		Assert.Empty(StandIn.Exceptions);
+	}
 }

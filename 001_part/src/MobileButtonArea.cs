@@ -2,7 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The touch buttons. Each frame the touches on each button set its held, pressed (…Down) and
-// released (…Up) flags, which HeroInput reads in place of keys. The shield button toggles.
+// released (…Up) flags, which HeroInput reads in place of keys; the death screen's two buttons
+// set its choice. The shield button toggles.
 public class MobileButtonArea : MonoBehaviour
 {
 	public MobileMovementArea movementArea;
@@ -25,6 +26,8 @@ public class MobileButtonArea : MonoBehaviour
 	public RectTransform downButton;
 	public RectTransform highScoreLeftButton;
 	public RectTransform highScoreRightButton;
+	public RectTransform returnHomeButton;
+	public RectTransform quickRestartButton;
 
 	public Image changeItemIcon;
 	public Image inventoryIcon;
@@ -104,6 +107,8 @@ public class MobileButtonArea : MonoBehaviour
 		triangleDown_Down = Touched(downButton, true);
 		highScoreLeftDown = Touched(highScoreLeftButton, true);
 		highScoreRightDown = Touched(highScoreRightButton, true);
+		movementArea.hero.ui.youHaveDied.mobileDoReturnHome = Touched(returnHomeButton, true);
+		movementArea.hero.ui.youHaveDied.mobileDoQuickRestart = Touched(quickRestartButton, true);
 	}
 
 	// A touch counts for a button when it is within buttonRadius pixels of the button's centre.

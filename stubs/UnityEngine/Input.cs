@@ -50,6 +50,7 @@ namespace UnityEngine
 			reset = false;
 			before.Clear(); before.UnionWith(now);
 			now.Clear(); now.UnionWith(pending);
+			if (touches.Any(t => t.phase != TouchPhase.Ended)) now.Add(KeyCode.Mouse0); // a touch is mouse button 0, as the engine's simulateMouseWithTouches reports it
 		}
 		internal static void Reset()
 		{
