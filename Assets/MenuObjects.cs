@@ -62,7 +62,12 @@ public static class MenuScene
 		{
 			KeybindOption o = Text(i < actions.Length ? actions[i].ToString() : "ResetToDefaults", t).gameObject.AddComponent<KeybindOption>();
 			o.editControls = e;
-			if (i < actions.Length) { o.mimAction = actions[i]; o.player1ControllerKeyBind = KeyBind.Player1_Controller_MoveLeft + i + (i < 8 ? 0 : 1); }
+			if (i < actions.Length)
+			{
+				o.mimAction = actions[i];
+				o.player1ControllerKeyBind = KeyBind.Player1_Controller_MoveLeft + i + (i < 8 ? 0 : 1);
+				o.buttonIcon = Text("ButtonIcon", o.transform);
+			}
 			else o.keyBind = KeyBind.ResetToDefaults;
 			e.keybindOptions.Add(o);
 		}

@@ -1,6 +1,7 @@
-// Local co-op in the dungeon: the hero prefab, the player column, the player HUD, indicators and revive parts the co-op start binds.
+// Local co-op in the dungeon: the hero prefab, the player column, the player HUD, indicators, revive parts and the input device popup the co-op start binds.
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 using static GameAssets;
 
 public static class PrefabsCoop
@@ -34,6 +35,9 @@ public static class PrefabsCoop
 		t.layer = 23;
 		t.AddComponent<BoxCollider2D>().isTrigger = true;
 		t.AddComponent<AudioSource>();
+		ui.inputDeviceReassigner = Add<InputDeviceReassigner>("InputDeviceReassigner", ui.newCanvas.transform);
+		ui.inputDeviceReassigner.text = Add<Text>("Text", ui.inputDeviceReassigner.transform);
+		ui.inputDeviceReassigner.gameObject.SetActive(false);
 		ui.revivalSplash = Particles("RevivalSplash", ui.transform);
 		ui.fontManager = Add<FontManager>("FontManager", ui.transform);
 		foreach (FieldInfo f in typeof(FontManager).GetFields())

@@ -327,6 +327,15 @@ public static class PrefabsItems
 		r.smokeFrontPrefab = Add<RocketLauncherSmoke>("RocketSmokeFront").gameObject;
 		r.smokeBackPrefab = Add<RocketLauncherSmoke>("RocketSmokeBack").gameObject;
 		r.rocketPrefab = Rocket();
+		// Each shrine effect object on the launcher passes its effect on to the loaded rocket.
+		GameObject[] effects = { r.doubleDamageEffect, r.coldEffect, r.fireEffect };
+		ShrineStoneType[] stones = { ShrineStoneType.DoubleDamage, ShrineStoneType.Cold, ShrineStoneType.Fire };
+		for (int i = 0; i < 3; i++)
+		{
+			RocketLauncherDoubleDamageToggler d = effects[i].AddComponent<RocketLauncherDoubleDamageToggler>();
+			d.rocketLaucher = r;
+			d.stoneEffectToToggle = stones[i];
+		}
 		return r.gameObject;
 	}
 

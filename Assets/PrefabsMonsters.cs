@@ -206,6 +206,16 @@ public static class PrefabsMonsters
 		b.tapSound = Sound("Tap", t);
 		b.fastClickingSound = Sound("FastClicking", t);
 		b.jumpSound = Sound("Jump", t);
+		// Its gibs carry the gas: a collider and particles on a child of each piece.
+		foreach (Gib gib in b.monster.gibs.GetComponentsInChildren<Gib>(true))
+		{
+			BloatGib g = gib.bloatGib = Add<BloatGib>("Gas", gib.transform);
+			g.gameObject.layer = 22;
+			g.thisGib = g;
+			g.thisParticleSystem = g.gameObject.AddComponent<ParticleSystem>();
+			g.otherCollider = g.gameObject.AddComponent<PolygonCollider2D>();
+			g.otherCollider.points = new[] { new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f) };
+		}
 		return b.gameObject;
 	}
 
