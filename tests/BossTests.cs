@@ -12,14 +12,21 @@ public class BossTests
 		StandIn.RunFrames(wait);
 	}
 
-	[Fact]
-	public void HydraHeadsHitUntilSlainAreRemovedAndTheLastOpensTheChestsAndGivesSouls()
+	// The game started with the hydra's lair set as the room after the first, and the hero walked into it.
+	static Hero InHydraLair()
 	{
 		Random.InitState(7);
 		Hero hero = GameStart.Run();
 		hero.ui.devConsole.SetRoomHydra();
 		GameStart.WalkIntoRightPassage(hero);
 		GameStart.WalkIntoRightPassage(hero);
+		return hero;
+	}
+
+	[Fact]
+	public void HydraHeadsHitUntilSlainAreRemovedAndTheLastOpensTheChestsAndGivesSouls()
+	{
+		Hero hero = InHydraLair();
 		Hydra[] heads = Object.FindObjectsOfType<Hydra>().OrderBy(h => h.number).ToArray();
 		TreasureChest chest = Object.FindObjectOfType<TreasureChest>();
 		Assert.Equal(3, heads.Length);
@@ -90,11 +97,7 @@ public class BossTests
 	[Fact]
 	public void TheFlamethrowerBurnsAHydraHead()
 	{
-		Random.InitState(7);
-		Hero hero = GameStart.Run();
-		hero.ui.devConsole.SetRoomHydra();
-		GameStart.WalkIntoRightPassage(hero);
-		GameStart.WalkIntoRightPassage(hero);
+		Hero hero = InHydraLair();
 		GameObject flamethrower = Object.Instantiate((GameObject)Resources.Load("Prefabs/Weapons/Flamethrower"));
 		flamethrower.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
 		TreasureChest.InitLootForHero(null, flamethrower, hero, true);
