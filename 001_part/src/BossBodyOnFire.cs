@@ -57,11 +57,12 @@ public class BossBodyOnFire : MonoBehaviour
 		// Once finished (or too late)...
 		if ( Time.time >= ssh.endTime )
 		{
-			// Update keeps calling this until FlameOff runs, but CancelInvoke in FlameOn means
-			// only one FlameOff matters after a relight.
+			// Update reaches this every frame until FlameOff runs, so only one FlameOff is scheduled;
+			// CancelInvoke in FlameOn clears it on a relight.
 			if ( flamesOn )
 			{
-				InvokeFlameOff();
+				if ( !IsInvoking( "FlameOff" ) )
+					InvokeFlameOff();
 			}
 			else
 			{
