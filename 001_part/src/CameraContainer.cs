@@ -79,6 +79,7 @@ public class CameraContainer : MonoBehaviour
 			bool needsChangingSize = true;
 			float bestSizePossible = cameras[ 0 ].orthographicSize;
 			float originalSize = targetSize;
+			coopTargetSize = originalSize;
 			SetSize( targetSize );
 			// Grows the size by 1 each pass until every hero is inside the middle 70% of the
 			// screen; no upper limit applies.
