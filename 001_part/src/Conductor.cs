@@ -78,6 +78,7 @@ public class Conductor : MonoBehaviour {
 				// seeing anyone.
 				if (!(viewportPos.x >= 0 && viewportPos.x <= Screen.width && viewportPos.y >= 0 && viewportPos.y <= Screen.height)) {
 					v = false; // at least one monster visibility point is off the screen
+					allVisibilityPointsAreVisible = false;
 					canSeeHero = false;
 					break;
 				}
