@@ -169,7 +169,7 @@ public class Conversation : MonoBehaviour
 			currentSpeechBubble = null;
 			// A sentence event takes over; input stays blocked until eventBeingExecuted is
 			// cleared.
-			if (currentSentence.conversationEvent != null) {
+			if (currentSentence.conversationEvent != null && !endingImmediately) {
 				eventBeingExecuted = currentSentence.conversationEvent;
 				currentSentence.conversationEvent.ExecuteEvent(hero);
 			} else if (nextSentence == sentences.Count || endingImmediately) {
