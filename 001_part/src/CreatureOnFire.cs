@@ -64,7 +64,10 @@ public class CreatureOnFire : MonoBehaviour {
 		{
 			if (flamesOn)
 			{
-				InvokeFlameOff();
+				if (!IsInvoking("FlameOff"))
+				{
+					InvokeFlameOff();
+				}
 			}
 			else
 			{
