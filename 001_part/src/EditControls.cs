@@ -597,9 +597,8 @@ public class EditControls : MonoBehaviour
                     break;
                 case KeyBind.Player1_Controller_Interact:
                     buttonString = hero.input.interact.GetDisplayName(hero);
-                    // buttonIconMaterial is still null at this point, so the interaction prompt's
-                    // controller icon is cleared.
-                    hero.interactionText.controllerButton.material = buttonIconMaterial;
+                    // The interaction prompt's controller icon shows the bound button's material.
+                    hero.interactionText.controllerButton.material = HeroInput.GetButtonMaterialFromButtonName(stringPrefix + buttonString, hero);
                     break;
                 case KeyBind.Player1_Controller_Attack:
                     buttonString = hero.input.attack.GetDisplayName(hero);
