@@ -254,6 +254,7 @@ public class EmeraldDagger : Weapon2 {
 									cl.AddEntryWithTextures("Your " + daggerString + " shanked " + formattedCreatureName + " for " + adjustedDamage + " damage.", cl.emeraldDaggerTexture, null, null);
 									hero.stats.damageDealt += adjustedDamage;
 									bb.DealDamageAndStuff(adjustedDamage, hitCenter, true, dubFlag);
+									adjustedDamage = storeDMG;
 									hero.passives.GiveHealthOnHit();
 								}
 								break;
