@@ -13,6 +13,8 @@ public class Fireball : MonoBehaviour
 
     public GameObject explosionPrefab;
 
+    private bool exploded;
+
     public void Update()
     {
         // A lost target destroys the ball on the next frame instead of leaving it stranded.
@@ -28,6 +30,11 @@ public class Fireball : MonoBehaviour
 
     public void OnTriggerEnter2D(Collider2D coll)
     {
+        if (this.exploded)
+        {
+            return;
+        }
+        this.exploded = true;
         AudioSource.PlayClipAtPoint(this.explosionSound, this.transform.position, 1.1f);
         UnityEngine.Object.Instantiate(this.explosionPrefab, this.transform.position, Quaternion.identity);
         LayerMask layerMask = (LayerMask)LayerMask.NameToLayer("Monster");
