@@ -91,6 +91,10 @@ public class FlailKnightBall : MonoBehaviour
 						}
 					}
 				}
+				else if(shield != null && heroesRecentlyHit.Contains(shield.hero))
+				{
+					shield = null;
+				}
 				else if(shield != null)
 				{
 					hero = shield.hero;
