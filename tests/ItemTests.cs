@@ -110,6 +110,23 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void AMonsterStandingInTheFlameKeepsBurningAndBurnsOutOnceTheFlameStops()
+	{
+		Hero hero = GameStart.Run();
+		Give(hero, "Prefabs/Weapons/Flamethrower");
+		Monster monster = Spawn(hero, 1.5f);
+		monster.maxHealth = monster.health = 1000;
+		StandIn.SetKey(KeyCode.LeftArrow, true);
+		StandIn.RunFrames(7f);
+		int health = monster.health;
+		Press(KeyCode.LeftArrow, 3f);
+		Assert.True(monster.health < health);
+		StandIn.RunFrames(8f);
+		Assert.Null(monster.onFire);
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
 	public void ARocketsBlastHurtsMonstersNearItsImpactButNotOnesFarAway()
 	{
 		Hero hero = GameStart.Run();

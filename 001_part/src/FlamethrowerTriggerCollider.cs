@@ -6,7 +6,11 @@ public class FlamethrowerTriggerCollider : MonoBehaviour {
 	
 	//apply fire
     public void OnTriggerEnter2D (Collider2D coll) {
-    	// Damage is applied only on entering the trigger, not while staying in it.
+    	// Damage is applied on entering the trigger and while staying in it, gated by the fire cooldown.
+    	ApplyFire (coll);
+    }
+
+    public void OnTriggerStay2D (Collider2D coll) {
     	ApplyFire (coll);
     }
 		
