@@ -127,6 +127,20 @@ public class ItemTests
 	}
 
 	[Fact]
+	public void ACriticalArrowDealsTwiceItsBaseDamage()
+	{
+		Hero hero = GameStart.Run();
+		Give(hero, "Prefabs/Weapons/Bow");
+		hero.passives.critChance = 100;
+		Monster monster = Spawn(hero, 3f);
+		monster.maxHealth = monster.health = 1000;
+		int dealt = hero.stats.damageDealt;
+		Press(KeyCode.LeftArrow, 0.5f);
+		Bow bow = hero.inventory.equippedItem.GetComponent<Bow>();
+		Assert.Equal(2 * (hero.baseDamage + bow.baseDamage + hero.passives.gear_bowDamage + hero.passives.gear_baseDamage), hero.stats.damageDealt - dealt);
+	}
+
+	[Fact]
 	public void ARocketsBlastHurtsMonstersNearItsImpactButNotOnesFarAway()
 	{
 		Hero hero = GameStart.Run();

@@ -54,7 +54,7 @@ public class FriendlyArrow : MonoBehaviour
 				Monster monster = collision.gameObject.GetComponent <Monster> ();
 
 				// Grab the raw base damage.
-				int baseDamage = hero.GetAdjustedDamage (hero.baseDamage + bow.baseDamage + hero.passives.gear_bowDamage + hero.passives.gear_baseDamage);
+				int baseDamage = hero.baseDamage + bow.baseDamage + hero.passives.gear_bowDamage + hero.passives.gear_baseDamage;
 
 				// Adjust it for the monster's strength.
 				int adjustedDamage = hero.GetAdjustedDamage (baseDamage);
