@@ -91,6 +91,25 @@ public class RoomTests
 	}
 
 	[Fact]
+	public void AFlagBannerIsLeftOutOfTheSaveButTheWeaponsAfterItAreKept()
+	{
+		Hero hero = GameStart.Run();
+		FlagBanner flag = Object.Instantiate(hero.ui.prefabMaster.flagBanner).GetComponent<FlagBanner>();
+		hero.levelCreator.AddToCurrentLevel(flag.gameObject);
+		flag.Init(hero);
+		hero.inventory.AddItemToInventory(flag);
+		GameObject katana = Object.Instantiate(hero.ui.prefabMaster.katana);
+		katana.AddComponent<EquipmentAttributes>().AssignRandomAttributes(0, hero);
+		TreasureChest.InitLootForHero(null, katana, hero, false);
+		GameStart.WalkIntoRightPassage(hero);
+
+		hero = GameStart.Restart();
+		Assert.Contains(hero.inventory.items, i => i.CompareTag("Katana"));
+		Assert.DoesNotContain(hero.inventory.items, i => i.CompareTag("FlagBanner"));
+		Assert.Empty(StandIn.Exceptions);
+	}
+
+	[Fact]
 	public void ASequenceDrawnForTheRoomsAheadIsNotOfferedAgainByAResumedRun()
 	{
 		Hero hero = GameStart.Run();

@@ -119,10 +119,9 @@ public class GameSaver : MonoBehaviour
 					
 					if (weapon2.gameObject.GetComponent<FlagBanner>() != null)
 					{
-						// A flag banner ends the scan of this hero's whole inventory, not just
-						// this item, so any weapon or potion listed after it is left out of the
-						// save.
-						break;
+						// A flag banner is not saved; the scan moves on to the next item, so
+						// weapons and potions listed after it are still saved.
+						continue;
 					}
 					
 					if (weapon2.gameObject.GetComponent<Axe>() != null)
