@@ -363,8 +363,10 @@ public class Hero : Creature {
 				keyboardCoopInstructions.keyboardCoopHero = thisHero;
 			}
 		}
-		string welcome = "Welcome to Tallowmere version " + levelCreator.versionChecker.thisVersion + levelCreator.versionChecker.subPoint + ".  Please enjoy your stay.";
-		ui.combatLog.AddEntryWithTextures(welcome, ui.combatLog.wallTexture, ui.combatLog.wallTexture, ui.combatLog.wallTexture);
+		if(levelCreator != null) {
+			string welcome = "Welcome to Tallowmere version " + levelCreator.versionChecker.thisVersion + levelCreator.versionChecker.subPoint + ".  Please enjoy your stay.";
+			ui.combatLog.AddEntryWithTextures(welcome, ui.combatLog.wallTexture, ui.combatLog.wallTexture, ui.combatLog.wallTexture);
+		}
 		// The black overlay is hidden here only when there is no level creator and no quick
 		// restart is under way.
 		if(levelCreator == null && GameObject.FindWithTag("QUICK_RESTART") == null) {
