@@ -20,8 +20,8 @@ public class HeroInputRateLimiter : MonoBehaviour
 			HeroInputRateLimiterEntry entryToDelete = null;
 			foreach (HeroInputRateLimiterEntry entry in entries)
 			{
-				// This matches entries added within the last 0.1 seconds, not older ones.
-				if (entry.timeAdded + 0.1f >= Time.time)
+				// This matches entries added more than 0.1 seconds ago, not newer ones.
+				if (entry.timeAdded + 0.1f < Time.time)
 				{
 					entryToDelete = entry;
 					evaluateEntries = true;
