@@ -115,6 +115,7 @@ public class HydraHeadFlinch : MonoBehaviour
 	{
 		GetComponent<HydraBody>().boss.isFlinching = false;
 		head.enabled = true;
+		head.CancelInvoke("VomitPhase1");
 		head.Invoke("VomitPhase1", Random.Range(0.25f, 1f));
 		GetComponent<HydraHeadFlinch>().enabled = false;
 	}
