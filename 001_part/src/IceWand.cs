@@ -77,7 +77,7 @@ public class IceWand : WeaponWithAutoaim
 					// if it's not a monster, but is a monster layer, skip it and look for monsters first
 					if (currentCollider.gameObject.layer == 8 && currentCollider.GetComponent(typeof(Monster)) == null)
 					{
-						break;
+						continue;
 					}
 					
 					// if the hero is facing right
