@@ -76,8 +76,6 @@ public class MobileButtonArea : MonoBehaviour
 
 	public void Update()
 	{
-		// The editor drags both containers sideways together.
-		buttonsHorizontalPercentage = interactContainer.anchorMin.x;
 		bool wasAttack = attack;
 		interact = Touched(interactButton, false);
 		interactDown = Touched(interactButton, true);

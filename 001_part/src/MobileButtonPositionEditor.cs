@@ -307,10 +307,12 @@ public class MobileButtonPositionEditor : MonoBehaviour
 						if (currentCircle == interactCircle)
 						{
 							mobileButtonArea.interactButtonVerticalPercentage = normalizedVerticalZeroToOne;
+							mobileButtonArea.buttonsHorizontalPercentage = normalizedHorizontalZeroToOne;
 						}
 						else if (currentCircle == groupCircle)
 						{
 							mobileButtonArea.buttonGroupVerticalPercentage = normalizedVerticalZeroToOne;
+							mobileButtonArea.buttonsHorizontalPercentage = normalizedHorizontalZeroToOne;
 						}
 					}
 				}
