@@ -21,6 +21,8 @@ public static class PrefabsPeople
 		StandIn.RegisterPrefab("Prefabs/People/CatLady", CatLady);
 		StandIn.RegisterPrefab("Prefabs/VsyncTerminal", VsyncTerminal);
 		StandIn.RegisterPrefab("Prefabs/NewsParser", NewsParser);
+		// The news bundled with the game, read when the news request fails; it holds no items.
+		StandIn.RegisterText("LocalNews", "");
 		StandIn.RegisterPrefab("Prefabs/VersionChecker", VersionChecker);
 		StandIn.RegisterPrefab("Prefabs/GUI/CombatLogIconGroup", IconGroup);
 		StandIn.RegisterPrefab("Prefabs/Gibs/SoldierGibs", SoldierGibs);

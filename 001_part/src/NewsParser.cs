@@ -41,7 +41,7 @@ public class NewsParser : MonoBehaviour {
 
 		if (www != null || ThisPlatform.IsWiiU)
 		{
-			if (!ThisPlatform.IsWiiU && www.error != null) {
+			if (!ThisPlatform.IsWiiU && www.error != null && !isError) {
 				Debug.Log ("Error retrieving news: " + www.error);
 				enabled = false;
 			} else if (ThisPlatform.IsWiiU || www.isDone && www.text != null || isError) {

@@ -60,7 +60,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		public static Object Load(string path) => StandIn.Asset(path);
+		public static Object Load(string path) => (Object)StandIn.Asset(path) ?? StandIn.Text(path);
 		public static Object Load(string path, Type systemTypeInstance) { Object o = Load(path); return systemTypeInstance.IsInstanceOfType(o) ? o : null; }
 	}
 

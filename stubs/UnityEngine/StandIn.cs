@@ -19,6 +19,7 @@ namespace UnityEngine
 		static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 		static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
 		static readonly Dictionary<string, GameObject> assets = new Dictionary<string, GameObject>();
+		static readonly Dictionary<string, string> texts = new Dictionary<string, string>();
 		internal static int building, suspended;
 		internal static string pendingLevel;
 		static bool quitSent;
@@ -28,6 +29,7 @@ namespace UnityEngine
 
 		public static void RegisterScene(string name, Action builder) => scenes[name] = builder;
 		public static void RegisterPrefab(string resourcesPath, Func<GameObject> builder) => prefabs[resourcesPath] = builder;
+		public static void RegisterText(string resourcesPath, string text) => texts[resourcesPath] = text;
 		public static void SetKey(KeyCode key, bool down) => Input.Set(key, down);
 		public static void SetTouches(params Touch[] touches) => Input.touches = touches;
 
@@ -142,6 +144,8 @@ namespace UnityEngine
 			try { return assets[path] = f(); }
 			finally { building--; }
 		}
+
+		internal static TextAsset Text(string path) => texts.TryGetValue(path, out string t) ? new TextAsset { name = path, text = t } : null;
 
 		// ---- lifecycle ----
 		internal static void Add(Component c)
