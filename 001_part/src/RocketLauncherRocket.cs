@@ -93,10 +93,10 @@ public class RocketLauncherRocket : MonoBehaviour {
 			}
 			
 			int baseDamage = hero.baseDamage + rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
-			int damageToDeal = hero.GetAdjustedDamage(baseDamage);
+			int damageToDeal = baseDamage;
 			
-			// The adjusted damage is adjusted a second time; wasTotalCritical is true only when
-			// the result is exactly twice the once-adjusted value, e.g. 20 becoming 40.
+			// The base damage is adjusted once; wasTotalCritical is true only when
+			// the result is exactly twice the unadjusted value, e.g. 20 becoming 40.
 			int rocketLauncherDamage = hero.GetAdjustedDamage(damageToDeal);
 			if (doubleDamageEffect.activeSelf) { rocketLauncherDamage *= 2; }
 			
