@@ -323,6 +323,7 @@ public class RoomCreator : MonoBehaviour
 					foreach (GameObject requiredObject in lc.roomToCreate.requiredObjects) {
 						if (lc.spawnableVectors.Count == 0) {
 							Debug.LogWarning("Can't spawn " + requiredObject.name);
+							continue;
 						}
 						spawnableVector = lc.spawnableVectors[Random.Range(0, lc.spawnableVectors.Count)];
 						switch (requiredObject.tag) 
