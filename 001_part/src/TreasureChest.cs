@@ -123,9 +123,11 @@ public class TreasureChest : MonoBehaviour {
                 }
                 
                 hero.inventory.Equip(loot,false);
-                // Unlike the consumable branch, this does not check prevEquippedItem for null. It
-                // assumes the hero already has an equipped item.
-                hero.inventory.Equip(prevEquippedItem.gameObject,false);
+                // Like the consumable branch, the previous item is only restored when there was
+                // one.
+                if (prevEquippedItem != null) {
+                    hero.inventory.Equip(prevEquippedItem.gameObject,false);
+                }
                 
                 if (hero.mobileButtonArea == null) {
                     hero.ui.heroEquipmentText.gameObject.SetActive(false);
