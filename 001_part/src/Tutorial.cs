@@ -307,7 +307,7 @@ public class Tutorial : MonoBehaviour
                 }else{
                     // Advances once the wheel is hiding, i.e. after it has been opened and
                     // released.
-                    if (hero.ui.weaponWheel.hiding) {
+                    if (hero.ui.gameInfo.heroes.Count == 1 && hero.ui.weaponWheel.hiding) {
                         Advance ();
                         this.Invoke ("BeginFadingOut", 2.5f);
                     }
