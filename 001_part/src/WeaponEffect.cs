@@ -16,7 +16,7 @@ public class WeaponEffect : MonoBehaviour
     void LateUpdate()
     {
         transform.parent = null;
-        transform.localScale = Vector3.zero;
+        transform.localScale = Vector3.one;
         transform.localRotation = Quaternion.identity;
         transform.parent = origParent;
     }
