@@ -254,9 +254,9 @@ public class WeaponWheel : MonoBehaviour {
 						if (otherSlot.correspondingInventoryItem != null){
 							if ( otherSlot.correspondingInventoryItem == hero.inventory.equippedItem ){
 								if ( otherSlot.slotItem != null && otherSlot.origSlotItem != null && otherSlot.slotItem == otherSlot.origSlotItem ){
-									// This destroys the component, not its GameObject, unlike the
-									// Destroy calls on gameObject elsewhere in the class.
-									Destroy( otherSlot.origSlotItem );
+									// This destroys the whole GameObject, like the Destroy calls
+									// on gameObject elsewhere in the class.
+									Destroy( otherSlot.origSlotItem.gameObject );
 									otherSlot.correspondingInventoryItem = null;
 									otherSlot.slotItem = null;
 									otherSlot.origSlotItem = null;
