@@ -32,7 +32,7 @@ public static System.Object DeserializeObject(string pXmlizedString, XmlSerializ
 		var readerSettings = new XmlReaderSettings();
 		readerSettings.DtdProcessing = DtdProcessing.Prohibit;
 		readerSettings.XmlResolver = null;
-		using (var xmlReader = XmlReader.Create(memoryStream, readerSettings))
+		using (var xmlReader = XmlReader.Create(new StreamReader(memoryStream, Encoding.UTF8), readerSettings))
 		{
 			return xs.Deserialize(xmlReader);
 		}
