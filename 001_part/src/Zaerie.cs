@@ -130,6 +130,7 @@ public class Zaerie : MonoBehaviour
             if (heroIsInView)
             {
                 heroLastKnownPosition = hero.transform.position;
+                hasMoved = true;
                 if (!canSeeHero)
                 {
                     canSeeHero = true;
