@@ -206,8 +206,8 @@ public class Merchant : MonoBehaviour {
 				if( hero.ui.punisher.finalPunishments.ItemRaritiesForcedToBasic() ){
 					rarity = 1;
 				} else {
-					// The last 7 slots get rising rarity: slot 4 gets 0 and slot 10 gets 6. The
-					// first slots get 0.
+					// The last 7 slots get rising rarity: slot 4 gets 1 and slot 10 gets 7. The
+					// first slots get 0, a random rarity.
 					rarity = i > totalItemsToShow - 8 ? i - (totalItemsToShow - 8) : 0;
 				}
 				attributes.AssignRandomAttributes( rarity, hero );
