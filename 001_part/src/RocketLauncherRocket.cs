@@ -93,14 +93,13 @@ public class RocketLauncherRocket : MonoBehaviour {
 			}
 			
 			int baseDamage = hero.baseDamage + rocketLauncher.baseDamage + hero.passives.gear_rocketLauncherDamage + hero.passives.gear_baseDamage + hero.passives.gear_explosionDamage;
-			int damageToDeal = baseDamage;
 			
 			// The base damage is adjusted once; wasTotalCritical is true only when
 			// the result is exactly twice the unadjusted value, e.g. 20 becoming 40.
-			int rocketLauncherDamage = hero.GetAdjustedDamage(damageToDeal);
+			int rocketLauncherDamage = hero.GetAdjustedDamage(baseDamage);
 			if (doubleDamageEffect.activeSelf) { rocketLauncherDamage *= 2; }
 			
-			bool wasTotalCritical = rocketLauncherDamage == damageToDeal * 2;
+			bool wasTotalCritical = rocketLauncherDamage == baseDamage * 2;
 			
 			// Area damage within radius 2, limited to the layers in this mask.
 			Collider2D[] objects = Physics2D.OverlapCircleAll(transform.position, 2f, 4334336);
