@@ -269,20 +269,20 @@ public class LevelCreator : MonoBehaviour
 	/// </summary>
 	public int AssignRandomDamage(bool forTrap, ElementType element)
 	{
-		int num = hero.maxHealth;
-		num = 10;
-		num += (hero.soulGroups.Count + hero.soulGroupsTurnedIn) * UnityEngine.Random.Range(3, 11);
-		int num2 = Mathf.CeilToInt((float)num * UnityEngine.Random.Range(0.1f, 0.2f));
+		int damageBase = hero.maxHealth;
+		damageBase = 10;
+		damageBase += (hero.soulGroups.Count + hero.soulGroupsTurnedIn) * UnityEngine.Random.Range(3, 11);
+		int damage = Mathf.CeilToInt((float)damageBase * UnityEngine.Random.Range(0.1f, 0.2f));
 		// Traps take half, rounded down, and the floor below keeps the result at least 1.
 		if (forTrap)
 		{
-			num2 = Mathf.FloorToInt((float)num2 * 0.5f);
+			damage = Mathf.FloorToInt((float)damage * 0.5f);
 		}
-		if (num2 < 1)
+		if (damage < 1)
 		{
-			num2 = 1;
+			damage = 1;
 		}
-		return num2;
+		return damage;
 	}
 
 	/// <summary>
@@ -291,29 +291,29 @@ public class LevelCreator : MonoBehaviour
 	/// </summary>
 	public int AssignRandomHealth(bool forBoss)
 	{
-		int num = 1;
-		num += (hero.soulGroups.Count + hero.soulGroupsTurnedIn) * UnityEngine.Random.Range((!forBoss) ? 3 : 6, 7);
-		if (num < 1)
+		int healthBase = 1;
+		healthBase += (hero.soulGroups.Count + hero.soulGroupsTurnedIn) * UnityEngine.Random.Range((!forBoss) ? 3 : 6, 7);
+		if (healthBase < 1)
 		{
-			num = 1;
+			healthBase = 1;
 		}
-		int num2 = 0;
+		int health = 0;
 		// Boss example: 2 groups gives 1 + 12 = 13, times 50 = 650. A normal enemy with 2 groups
 		// and a roll of 4 gets 9 times 2.5 to 5.5, rounded up, which is 23 to 50.
 		if (forBoss)
 		{
-			num2 = num * 50;
+			health = healthBase * 50;
 		}
 		else
 		{
-			num2 = (int)Mathf.Ceil((float)num * UnityEngine.Random.Range(2.5f, 5.5f));
+			health = (int)Mathf.Ceil((float)healthBase * UnityEngine.Random.Range(2.5f, 5.5f));
 		}
 		// Health is never below 3, even with no soul groups.
-		if (num2 < 3)
+		if (health < 3)
 		{
-			num2 = 3;
+			health = 3;
 		}
-		return num2;
+		return health;
 	}
 	
 	/// <summary>
@@ -359,13 +359,13 @@ public class LevelCreator : MonoBehaviour
 		biggunsStats.damage = Mathf.Max(biggunsStats.damage + 1, AssignRandomDamage(false, ElementType.Physical));
 		// Range(1, 3) adds 1 or 2 to the current trap damage before comparing with a fresh trap
 		// roll.
-		int num = Mathf.Max(poisonTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Acid));
-		int num2 = Mathf.Max(spikeTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
-		int num3 = Mathf.Max(pinwheelStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
+		int poisonTrapDamage = Mathf.Max(poisonTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Acid));
+		int spikeTrapDamage = Mathf.Max(spikeTrapStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
+		int pinwheelDamage = Mathf.Max(pinwheelStats.damage + UnityEngine.Random.Range(1, 3), AssignRandomDamage(true, ElementType.Physical));
 		// A trap whose damage is still below 1 is set to exactly 1 instead of the rolled value.
-		poisonTrapStats.damage = ((poisonTrapStats.damage >= 1) ? num : 1);
-		spikeTrapStats.damage = ((spikeTrapStats.damage >= 1) ? num2 : 1);
-		pinwheelStats.damage = ((pinwheelStats.damage >= 1) ? num3 : 1);
+		poisonTrapStats.damage = ((poisonTrapStats.damage >= 1) ? poisonTrapDamage : 1);
+		spikeTrapStats.damage = ((spikeTrapStats.damage >= 1) ? spikeTrapDamage : 1);
+		pinwheelStats.damage = ((pinwheelStats.damage >= 1) ? pinwheelDamage : 1);
 		// The stronger-enemies notice is raised only once more than one room exists across both
 		// runs, so the first call from Awake stays silent.
 		if (roomsCreated.Count + roomsClearedInPreviousGame > 1)
@@ -481,52 +481,52 @@ public class LevelCreator : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The flag makes the first tile the starting best even when coordinates are negative. An empty
-	/// list returns Vector2.zero.
+	/// The found flag makes the first tile the starting best even when coordinates are negative.
+	/// An empty list returns Vector2.zero.
 	/// </summary>
 	public Vector2 GetTopMostFloorVector()
 	{
-		Vector2 zero = Vector2.zero;
-		bool flag = false;
+		Vector2 topMost = Vector2.zero;
+		bool found = false;
 		foreach (Vector2 floorVector in floorVectors)
 		{
-			if (!flag || floorVector.y > zero.y)
+			if (!found || floorVector.y > topMost.y)
 			{
-				zero = floorVector;
-				flag = true;
+				topMost = floorVector;
+				found = true;
 			}
 		}
-		return zero;
+		return topMost;
 	}
 
 	public Vector2 GetLeftMostSpawnableVector()
 	{
-		Vector2 zero = Vector2.zero;
-		bool flag = false;
+		Vector2 leftMost = Vector2.zero;
+		bool found = false;
 		foreach (Vector2 spawnableVector in spawnableVectors)
 		{
-			if (!flag || spawnableVector.x < zero.x)
+			if (!found || spawnableVector.x < leftMost.x)
 			{
-				zero = spawnableVector;
-				flag = true;
+				leftMost = spawnableVector;
+				found = true;
 			}
 		}
-		return zero;
+		return leftMost;
 	}
 
 	public Vector2 GetRightMostSpawnableVector()
 	{
-		Vector2 zero = Vector2.zero;
-		bool flag = false;
+		Vector2 rightMost = Vector2.zero;
+		bool found = false;
 		foreach (Vector2 spawnableVector in spawnableVectors)
 		{
-			if (!flag || spawnableVector.x > zero.x)
+			if (!found || spawnableVector.x > rightMost.x)
 			{
-				zero = spawnableVector;
-				flag = true;
+				rightMost = spawnableVector;
+				found = true;
 			}
 		}
-		return zero;
+		return rightMost;
 	}
 
 	/// <summary>
@@ -730,66 +730,66 @@ public class LevelCreator : MonoBehaviour
 		{
 			ui.bigRoomText.Show();
 		}
-		// Milestones fire when the newest room number across both runs is 10, 20 ... 60. list[0]
-		// is the tier 1 to 6, and list[1] is the whole seconds played, including earlier saved
-		// time.
+		// Milestones fire when the newest room number across both runs is 10, 20 ... 60.
+		// speedrunScore[0] is the tier 1 to 6, and speedrunScore[1] is the whole seconds played,
+		// including earlier saved time.
 		if (hero.CanSubmitAchievements())
 		{
-			List<int> list = new List<int>();
-			list.Add(1);
-			list.Add(Mathf.FloorToInt(Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame));
+			List<int> speedrunScore = new List<int>();
+			speedrunScore.Add(1);
+			speedrunScore.Add(Mathf.FloorToInt(Time.time - hero.timeSpawned + hero.timeElapsedFromPreviousSavedGame));
 			if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 10)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached10Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit10RoomChallenge", list[1]);
-				list[0] = 1;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit10RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 1;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 20)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached20Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit20RoomChallenge", list[1]);
-				list[0] = 2;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit20RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 2;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 30)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached30Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit30RoomChallenge", list[1]);
-				list[0] = 3;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit30RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 3;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 40)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached40Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit40RoomChallenge", list[1]);
-				list[0] = 4;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit40RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 4;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 50)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached50Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit50RoomChallenge", list[1]);
-				list[0] = 5;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit50RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 5;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 			else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 == 60)
 			{
 				hero.ui.achievementHelper.SendMessage("Reached60Rooms");
-				hero.ui.achievementHelper.SendMessage("Submit60RoomChallenge", list[1]);
-				list[0] = 6;
-				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", list);
+				hero.ui.achievementHelper.SendMessage("Submit60RoomChallenge", speedrunScore[1]);
+				speedrunScore[0] = 6;
+				hero.ui.achievementHelper.SendMessage("SubmitSpeedrunScore", speedrunScore);
 			}
 		}
 		else if (roomsCreated.Count + roomsClearedInPreviousGame - 1 > 1 && GameObject.FindWithTag("CHALLENGE_MODE_IS_ACTIVE") != null)
 		{
 			if (GameObject.FindWithTag("IS_STEAM") != null)
 			{
-				List<int> list2 = new List<int>();
-				list2.Add(ChallengeManager.Get().currentChallenge.steamLeaderboardIndex);
-				list2.Add(ChallengeManager.Get().currentChallenge.highestRoomReached);
-				list2.Add(ChallengeManager.Get().GetTotalPoints());
-				hero.ui.achievementHelper.SendMessage("SubmitScoreToChallengeLeaderboard", list2);
+				List<int> challengeScore = new List<int>();
+				challengeScore.Add(ChallengeManager.Get().currentChallenge.steamLeaderboardIndex);
+				challengeScore.Add(ChallengeManager.Get().currentChallenge.highestRoomReached);
+				challengeScore.Add(ChallengeManager.Get().GetTotalPoints());
+				hero.ui.achievementHelper.SendMessage("SubmitScoreToChallengeLeaderboard", challengeScore);
 			}
 			else if (GameObject.FindWithTag("GameCenterAuthenticated") != null)
 			{
@@ -891,15 +891,15 @@ public class LevelCreator : MonoBehaviour
 			}
 			else
 			{
-				LevelCreatorRoom component = currentLevelContainer.GetComponent<LevelCreatorRoom>();
-				int index = component.introSpeechClips.IndexOf(GetComponent<AudioSource>().clip);
-				if (index == component.introSpeechClips.Count - 1)
+				LevelCreatorRoom room = currentLevelContainer.GetComponent<LevelCreatorRoom>();
+				int index = room.introSpeechClips.IndexOf(GetComponent<AudioSource>().clip);
+				if (index == room.introSpeechClips.Count - 1)
 				{
 					GetComponent<LevelCreator>().enabled = false;
 				}
 				else
 				{
-					GetComponent<AudioSource>().clip = component.introSpeechClips[index + 1];
+					GetComponent<AudioSource>().clip = room.introSpeechClips[index + 1];
 					hero.ui.vm.PlaySoundEffect(GetComponent<AudioSource>());
 				}
 			}
@@ -1046,64 +1046,64 @@ public class LevelCreator : MonoBehaviour
 			directions.Add(new Vector2(-1f, 0f));
 		}
 		Vector2 dirVector = directions[UnityEngine.Random.Range(0, directions.Count)];
-		Vector2 vector = pivotVector;
-		bool flag = false;
-		while (!flag)
+		Vector2 trackEndA = pivotVector;
+		bool foundEndA = false;
+		while (!foundEndA)
 		{
-			if (floorVectors.Contains(vector + dirVector))
+			if (floorVectors.Contains(trackEndA + dirVector))
 			{
-				vector += dirVector;
+				trackEndA += dirVector;
 			}
 			else
 			{
-				pinwheel.positionA = vector * scale;
-				flag = true;
+				pinwheel.positionA = trackEndA * scale;
+				foundEndA = true;
 			}
 		}
-		Vector2 vector2 = pivotVector;
-		bool flag2 = false;
-		while (!flag2)
+		Vector2 trackEndB = pivotVector;
+		bool foundEndB = false;
+		while (!foundEndB)
 		{
-			if (floorVectors.Contains(vector2 - dirVector))
+			if (floorVectors.Contains(trackEndB - dirVector))
 			{
-				vector2 -= dirVector;
+				trackEndB -= dirVector;
 			}
 			else
 			{
-				pinwheel.positionB = vector2 * scale;
-				flag2 = true;
+				pinwheel.positionB = trackEndB * scale;
+				foundEndB = true;
 			}
 		}
 		// Only one pinwheel is kept per track column or row; a later one on the same line is
 		// destroyed.
-		if (vector.x == vector2.x)
+		if (trackEndA.x == trackEndB.x)
 		{
-			if (pinwheelXs.Contains((int)vector.x))
+			if (pinwheelXs.Contains((int)trackEndA.x))
 			{
 				UnityEngine.Object.Destroy(pinwheel.gameObject);
 			}
 			else
 			{
-				pinwheelXs.Add((int)vector.x);
+				pinwheelXs.Add((int)trackEndA.x);
 			}
 		}
-		else if (vector.y == vector2.y)
+		else if (trackEndA.y == trackEndB.y)
 		{
-			if (pinwheelYs.Contains((int)vector.y))
+			if (pinwheelYs.Contains((int)trackEndA.y))
 			{
 				UnityEngine.Object.Destroy(pinwheel.gameObject);
 			}
 			else
 			{
-				pinwheelYs.Add((int)vector.y);
+				pinwheelYs.Add((int)trackEndA.y);
 			}
 		}
 	}
 	
 	public void GiveSmallKeyToMonster(Monster monster)
 	{
-		GameObject gameObject = UnityEngine.Object.Instantiate(smallKeyPrefab, monster.gameObject.transform.position, Quaternion.identity) as GameObject;
-		monster.AddLoot(gameObject);
+		GameObject smallKey = UnityEngine.Object.Instantiate(smallKeyPrefab, monster.gameObject.transform.position, Quaternion.identity) as GameObject;
+		monster.AddLoot(smallKey);
 	}
 	
 	/// <summary>
@@ -1112,13 +1112,13 @@ public class LevelCreator : MonoBehaviour
 	/// </summary>
 	public void AddWallVectorIfNeeded(Vector2 baseFloorVector, Vector2 offset)
 	{
-		Vector2 vector = baseFloorVector + offset;
-		if (!floorVectors.Contains(vector) && !wallVectors.Contains(vector))
+		Vector2 wallVector = baseFloorVector + offset;
+		if (!floorVectors.Contains(wallVector) && !wallVectors.Contains(wallVector))
 		{
-			wallVectors.Add(vector);
-			if (passageFloorVectors.Contains(baseFloorVector) && !passageWallVectors.Contains(vector))
+			wallVectors.Add(wallVector);
+			if (passageFloorVectors.Contains(baseFloorVector) && !passageWallVectors.Contains(wallVector))
 			{
-				passageWallVectors.Add(vector);
+				passageWallVectors.Add(wallVector);
 			}
 		}
 	}
@@ -1129,16 +1129,16 @@ public class LevelCreator : MonoBehaviour
 	public bool TrapShouldBeCreated()
 	{
 		ChallengeType type = ChallengeManager.Get().currentChallenge.type;
-		bool flag = false;
+		bool shouldBeCreated = false;
 		if (type == ChallengeType.AcidTrapChallenge || type == ChallengeType.SpikeChallenge)
 		{
-			flag = true;
+			shouldBeCreated = true;
 		}
 		else
 		{
-			flag = ((UnityEngine.Random.Range(0f, 1f) <= 0.33f) ? true : false);
+			shouldBeCreated = ((UnityEngine.Random.Range(0f, 1f) <= 0.33f) ? true : false);
 		}
-		return flag;
+		return shouldBeCreated;
 	}
 	
 	public GameObject GetRandomBlockTrap()
