@@ -73,31 +73,31 @@ public class FireMage : MonoBehaviour
             // the Monster's hero is updated to match.
             if (this.hero.ui.gameInfo.heroes.Count > 1)
             {
-                Hero hero = null;
-                float num = 0f;
+                Hero closestHero = null;
+                float closestDistance = 0f;
                 for (int i = 0; i < this.hero.ui.gameInfo.heroes.Count; i++)
                 {
-                    Hero hero2 = this.hero.ui.gameInfo.heroes[i];
-                    if (hero2.isAlive && hero2.IsInViewFromPosition(base.transform.position))
+                    Hero otherHero = this.hero.ui.gameInfo.heroes[i];
+                    if (otherHero.isAlive && otherHero.IsInViewFromPosition(base.transform.position))
                     {
-                        float num2 = UnityEngine.Vector2.Distance(hero2.transform.position, base.transform.position);
+                        float distance = UnityEngine.Vector2.Distance(otherHero.transform.position, base.transform.position);
                         // A distance of 0 also stands for "none chosen yet", so a hero at distance
                         // exactly 0 can be replaced.
-                        if (num == 0f || num2 < num)
+                        if (closestDistance == 0f || distance < closestDistance)
                         {
-                            hero = hero2;
-                            num = num2;
+                            closestHero = otherHero;
+                            closestDistance = distance;
                         }
                     }
                 }
-                if (hero != null && this.hero != hero)
+                if (closestHero != null && this.hero != closestHero)
                 {
-                    this.hero = hero;
+                    this.hero = closestHero;
                     this.monster.hero = this.hero;
                 }
             }
-            bool flag = this.hero.IsInViewFromPosition(base.transform.position);
-            if (flag)
+            bool heroIsInView = this.hero.IsInViewFromPosition(base.transform.position);
+            if (heroIsInView)
             {
                 this.timeLastSawHero = Time.time;
                 if (this.monsterIsPatrolling.enabled)
@@ -105,7 +105,7 @@ public class FireMage : MonoBehaviour
                     this.monsterIsPatrolling.enabled = false;
                 }
             }
-            if (flag && !this.canSeeHero)
+            if (heroIsInView && !this.canSeeHero)
             {
                 this.canSeeHero = true;
                 // Clears pending invokes before starting a fresh raise cycle, so no stale lowering
@@ -119,7 +119,7 @@ public class FireMage : MonoBehaviour
                 base.GetComponent<MonsterAlwaysFacesHero>().enabled = true;
                 return;
             }
-            if (!flag && this.canSeeHero)
+            if (!heroIsInView && this.canSeeHero)
             {
                 this.canSeeHero = false;
                 base.GetComponent<MonsterAlwaysFacesHero>().enabled = false;
@@ -127,7 +127,7 @@ public class FireMage : MonoBehaviour
             }
             // Goes back to patrolling only after the hero has been out of sight for 2 ×
             // attackSpeed seconds and the patrol is not mid-turn.
-            if (!this.monsterIsPatrolling.enabled && !flag && !this.canSeeHero && this.timeLastSawHero > 0f && Time.time >= this.timeLastSawHero + 2f * attackSpeed && !this.monsterIsPatrolling.isTurning)
+            if (!this.monsterIsPatrolling.enabled && !heroIsInView && !this.canSeeHero && this.timeLastSawHero > 0f && Time.time >= this.timeLastSawHero + 2f * attackSpeed && !this.monsterIsPatrolling.isTurning)
             {
                 base.CancelInvoke();
                 this.BeginLoweringArms();
@@ -182,19 +182,19 @@ public class FireMage : MonoBehaviour
             // When the sprite is flipped, the shoulders' y rotation is set to 90 after LookAt.
             if (base.transform.localScale.x < 0f)
             {
-                Vector3 localEulerAngles = this.leftShoulder.transform.localEulerAngles;
-                localEulerAngles.y = 90f;
-                this.leftShoulder.transform.localEulerAngles = localEulerAngles;
-                Vector3 localEulerAngles2 = this.rightShoulder.transform.localEulerAngles;
-                localEulerAngles2.y = 90f;
-                this.rightShoulder.transform.localEulerAngles = localEulerAngles2;
+                Vector3 leftShoulderEulers = this.leftShoulder.transform.localEulerAngles;
+                leftShoulderEulers.y = 90f;
+                this.leftShoulder.transform.localEulerAngles = leftShoulderEulers;
+                Vector3 rightShoulderEulers = this.rightShoulder.transform.localEulerAngles;
+                rightShoulderEulers.y = 90f;
+                this.rightShoulder.transform.localEulerAngles = rightShoulderEulers;
             }
-            FireMageFlameBall component = ((GameObject)UnityEngine.Object.Instantiate(this.flameBallPrefab.gameObject, base.transform.position, Quaternion.identity)).GetComponent<FireMageFlameBall>();
-            component.damage = this.monster.baseDamage;
+            FireMageFlameBall flameBall = ((GameObject)UnityEngine.Object.Instantiate(this.flameBallPrefab.gameObject, base.transform.position, Quaternion.identity)).GetComponent<FireMageFlameBall>();
+            flameBall.damage = this.monster.baseDamage;
             // The ball homes on a carrot fixed at the hero's position when cast, not on the moving
             // hero.
-            component.carrot.transform.position = this.hero.transform.position;
-            component.Init(this.hero);
+            flameBall.carrot.transform.position = this.hero.transform.position;
+            flameBall.Init(this.hero);
         }
         // Lowering is scheduled even when the mage is inactive, so the cycle keeps going.
         base.Invoke("BeginLoweringArms", 0.35f * attackSpeed);

@@ -14,15 +14,15 @@ public class FireMageBody : MonoBehaviour
         this.fireMage.canSeeHero = false;
         this.fireMage.GetComponent<MonsterAlwaysFacesHero>().enabled = false;
         this.fireMage.enabled = true;
-        MonsterIsPatrolling component = this.fireMage.GetComponent<MonsterIsPatrolling>();
-        FireMageIsFloating component2 = this.fireMage.GetComponent<FireMageIsFloating>();
-        if (!component.enabled)
+        MonsterIsPatrolling monsterIsPatrolling = this.fireMage.GetComponent<MonsterIsPatrolling>();
+        FireMageIsFloating fireMageIsFloating = this.fireMage.GetComponent<FireMageIsFloating>();
+        if (!monsterIsPatrolling.enabled)
         {
-            component.enabled = true;
+            monsterIsPatrolling.enabled = true;
         }
-        if (!component2.enabled)
+        if (!fireMageIsFloating.enabled)
         {
-            component2.enabled = true;
+            fireMageIsFloating.enabled = true;
         }
         this.fireMage.SetArmsAsLowered();
     }

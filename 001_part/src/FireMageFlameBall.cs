@@ -47,11 +47,11 @@ public class FireMageFlameBall : MonoBehaviour
         if (!this.hasHitSomething && coll.gameObject.GetComponent<Hero>() != null)
         {
             this.hasHitSomething = true;
-            FireMageFlameBallExplosion component = ((GameObject)UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity)).GetComponent<FireMageFlameBallExplosion>();
-            component.Init(this.hero);
-            Collider2D[] array = Physics2D.OverlapCircleAll(base.transform.position, 0.8f, 5384704);
+            FireMageFlameBallExplosion explosion = ((GameObject)UnityEngine.Object.Instantiate(this.explosionPrefab, base.transform.position, Quaternion.identity)).GetComponent<FireMageFlameBallExplosion>();
+            explosion.Init(this.hero);
+            Collider2D[] collidersHit = Physics2D.OverlapCircleAll(base.transform.position, 0.8f, 5384704);
             hero.ui.prefabMaster.CreateScorchMark(base.transform.position);
-            PrefabMaster.PushRigidbodiesFromExplosion(array, base.gameObject, this.damage, this.hero, false, false, false); ;
+            PrefabMaster.PushRigidbodiesFromExplosion(collidersHit, base.gameObject, this.damage, this.hero, false, false, false); ;
             base.enabled = false;
             // The particles get their own level parent and fade out before being destroyed, so the
             // trail outlives the ball.

@@ -40,20 +40,20 @@ public class Fireball : MonoBehaviour
         LayerMask layerMask = (LayerMask)LayerMask.NameToLayer("Monster");
         // NameToLayer gives a layer index, which is shifted into a mask. The radius is the
         // collider radius × 1.1.
-        Collider2D[] array = Physics2D.OverlapCircleAll(this.transform.position, base.GetComponent<CircleCollider2D>().radius * 1.1f, 1 << layerMask.value);
-        if (array.Length != 0)
+        Collider2D[] collidersHit = Physics2D.OverlapCircleAll(this.transform.position, base.GetComponent<CircleCollider2D>().radius * 1.1f, 1 << layerMask.value);
+        if (collidersHit.Length != 0)
         {
             // Credit goes to the first object tagged Hero, whoever is playing.
-            Hero component = GameObject.FindGameObjectWithTag("Hero").GetComponent<Hero>();
-            foreach (Collider2D collider2D in array)
+            Hero hero = GameObject.FindGameObjectWithTag("Hero").GetComponent<Hero>();
+            foreach (Collider2D monsterCollider in collidersHit)
             {
                 // Monsters are knocked 200 to the right or 100 to the left, always with 200
                 // upward. Damage is 1 to 3.
-                Vector2 force = new Vector2((float)((this.transform.position.x < collider2D.transform.position.x) ? 200 : -100), 200f);
+                Vector2 force = new Vector2((float)((this.transform.position.x < monsterCollider.transform.position.x) ? 200 : -100), 200f);
                 int damage = UnityEngine.Random.Range(1, 4);
-                collider2D.GetComponent<Monster>().DealDamage(damage, DamageImpactType.Ranged, this.gameObject, false, component);
-                collider2D.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(force, new Vector2(this.transform.position.x, this.transform.position.y));
-                collider2D.gameObject.AddComponent<MonsterIsFlinching>();
+                monsterCollider.GetComponent<Monster>().DealDamage(damage, DamageImpactType.Ranged, this.gameObject, false, hero);
+                monsterCollider.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(force, new Vector2(this.transform.position.x, this.transform.position.y));
+                monsterCollider.gameObject.AddComponent<MonsterIsFlinching>();
             }
         }
         // The ball is destroyed on any trigger, even one that hits no monster.
