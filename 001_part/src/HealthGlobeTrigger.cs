@@ -30,12 +30,12 @@ public class HealthGlobeTrigger : MonoBehaviour
                     globe.hasBeenPickedUp = true;
                     // Each hero rolls an own amount of about a quarter to a third of max health,
                     // e.g. maxHealth 12 gives 3 or 4.
-                    int num = Mathf.RoundToInt((float)hero.maxHealth * UnityEngine.Random.Range(0.25f, 0.333f));
-                    hero.ui.combatLog.AddEntryWithTextures("You picked up a <color=" + HealthGlobe.fontColor + ">Health Globe</color> and recovered <color=" + Heart.healingFontColor + ">" + num + " health</color>.", hero.ui.combatLog.healthGlobeTexture, null, null);
-                    hero.health += num;
+                    int healthGiven = Mathf.RoundToInt((float)hero.maxHealth * UnityEngine.Random.Range(0.25f, 0.333f));
+                    hero.ui.combatLog.AddEntryWithTextures("You picked up a <color=" + HealthGlobe.fontColor + ">Health Globe</color> and recovered <color=" + Heart.healingFontColor + ">" + healthGiven + " health</color>.", hero.ui.combatLog.healthGlobeTexture, null, null);
+                    hero.health += healthGiven;
                     // Stats are updated before the clamp, so healthRecovered counts the full
                     // rolled amount even past max.
-                    hero.stats.healthRecovered += num;
+                    hero.stats.healthRecovered += healthGiven;
                     if (hero.health > hero.maxHealth)
                     {
                         hero.health = hero.maxHealth;
@@ -47,7 +47,7 @@ public class HealthGlobeTrigger : MonoBehaviour
                     // if it is already active.
                     hero.heartGradient.gameObject.SetActive(false);
                     hero.heartGradient.gameObject.SetActive(true);
-                    FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+" + num + " Health", FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, hero);
+                    FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+" + healthGiven + " Health", FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, hero);
                     UnityEngine.Object.Destroy(this.globe.gameObject);
                 }
             }

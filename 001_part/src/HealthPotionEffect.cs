@@ -56,10 +56,10 @@ public class HealthPotionEffect : MonoBehaviour
         if (this.hero.isAlive && this.hero.health > 0)
         {
             float percentage = this.ssh.GetPercentage();
-            float num = Mathf.SmoothStep(0f, 1f, percentage);
+            float curvePercentage = Mathf.SmoothStep(0f, 1f, percentage);
             // At most one step is consumed per frame, so with few frames the payout can finish
             // after the curve reaches 1.
-            if (this.percentageSteps[0] <= num)
+            if (this.percentageSteps[0] <= curvePercentage)
             {
                 this.percentageSteps.RemoveAt(0);
                 this.hero.health++;

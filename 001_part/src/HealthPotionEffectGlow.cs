@@ -39,13 +39,13 @@ public class HealthPotionEffectGlow : MonoBehaviour
         {
             case 0:
                 {
-                    Color color = this.glow.color;
-                    color.a = Mathf.SmoothStep(this.initialAlpha, this.maxAlpha, percentage);
-                    this.glow.color = color;
-                    Color color2 = this.hero.ui.heartIconGlow.color;
+                    Color glowColor = this.glow.color;
+                    glowColor.a = Mathf.SmoothStep(this.initialAlpha, this.maxAlpha, percentage);
+                    this.glow.color = glowColor;
+                    Color iconColor = this.hero.ui.heartIconGlow.color;
                     // The icon fades up from the glow's starting alpha, not its own.
-                    color2.a = Mathf.SmoothStep(this.initialAlpha, 0.5f, percentage);
-                    this.hero.ui.heartIconGlow.color = color2;
+                    iconColor.a = Mathf.SmoothStep(this.initialAlpha, 0.5f, percentage);
+                    this.hero.ui.heartIconGlow.color = iconColor;
                     if (this.ssh.IsDone())
                     {
                         this.phase = 1;
@@ -55,14 +55,14 @@ public class HealthPotionEffectGlow : MonoBehaviour
                 }
             case 1:
                 {
-                    Color color3 = this.glow.color;
-                    color3.a = Mathf.SmoothStep(this.maxAlpha, 0f, percentage);
-                    this.glow.color = color3;
-                    Color color4 = this.hero.ui.heartIconGlow.color;
+                    Color glowColor = this.glow.color;
+                    glowColor.a = Mathf.SmoothStep(this.maxAlpha, 0f, percentage);
+                    this.glow.color = glowColor;
+                    Color iconColor = this.hero.ui.heartIconGlow.color;
                     // Aiming below zero lets the icon reach full transparency shortly before the
                     // curve ends.
-                    color4.a = Mathf.SmoothStep(0.5f, -0.1f, percentage);
-                    this.hero.ui.heartIconGlow.color = color4;
+                    iconColor.a = Mathf.SmoothStep(0.5f, -0.1f, percentage);
+                    this.hero.ui.heartIconGlow.color = iconColor;
                     if (this.ssh.IsDone())
                     {
                         this.hero.ui.heartIconGlow.gameObject.SetActive(false);

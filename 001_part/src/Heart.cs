@@ -45,14 +45,14 @@ public class Heart : MonoBehaviour
     {
         if (coll.gameObject.CompareTag("Hero"))
         {
-            Hero component = coll.gameObject.GetComponent<Hero>();
+            Hero touchingHero = coll.gameObject.GetComponent<Hero>();
             // Taken from the touching hero, so entries for every healed hero go to this one log.
-            CombatLog combatLog = component.ui.combatLog;
+            CombatLog combatLog = touchingHero.ui.combatLog;
             // Destroy is deferred to frame end, so the loop still runs for each living hero, each
             // getting its own sound, log entry and pickup effect instance.
-            for (int i = 0; i < component.ui.gameInfo.heroes.Count; i++)
+            for (int i = 0; i < touchingHero.ui.gameInfo.heroes.Count; i++)
             {
-                Hero hero = component.ui.gameInfo.heroes[i];
+                Hero hero = touchingHero.ui.gameInfo.heroes[i];
                 if (hero.isAlive)
                 {
                     OneShotAudioPlayer.Global.PlayAudioClip(this.pickupSound, (float)hero.ui.vm.sfxLevel * 0.1f, hero);
@@ -86,17 +86,17 @@ public class Heart : MonoBehaviour
                     hero.heartSparkles.Emit(this.isSuperHeart ? 60 : 20);
                     hero.heartGradient.gameObject.SetActive(false);
                     hero.heartGradient.gameObject.SetActive(true);
-                    GameObject gameObject = (GameObject)UnityEngine.Object.Instantiate(this.pickupPrefab, base.transform.position, Quaternion.identity);
+                    GameObject pickup = (GameObject)UnityEngine.Object.Instantiate(this.pickupPrefab, base.transform.position, Quaternion.identity);
                     if (this.isSuperHeart)
                     {
-                        gameObject.GetComponent<ParticleSystem>().Emit(35);
+                        pickup.GetComponent<ParticleSystem>().Emit(35);
                         // Shows maxHealth, not the amount actually restored.
                         FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+" + hero.maxHealth.ToString() + " Health", FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, hero);
                     }
                     else
                     {
                         FloatingText.CreateFloatingText(hero.floatingTextSpawnPoint.transform.position, "+" + this.amountToHeal.ToString() + " Health", FloatingText.HeartColor, FloatingText.HealthReceivedFontSize, hero);
-                        gameObject.GetComponent<ParticleSystem>().Emit(10);
+                        pickup.GetComponent<ParticleSystem>().Emit(10);
                     }
                     UnityEngine.Object.Destroy(base.gameObject);
                 }
