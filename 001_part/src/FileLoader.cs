@@ -20,13 +20,13 @@ public class FileLoader
     /// </summary>
     public static string GetCipheredSteamMonthlyLeaderboardID()
     {
-        string text = "null";
+        string cipheredID = "null";
         Debug.Log("Streaming assets path is: " + Application.streamingAssetsPath);
         if (File.Exists(Application.streamingAssetsPath + "/SteamMonthlyLeaderboardID"))
         {
-            text = File.ReadAllText(Application.streamingAssetsPath + "/SteamMonthlyLeaderboardID");
+            cipheredID = File.ReadAllText(Application.streamingAssetsPath + "/SteamMonthlyLeaderboardID");
         }
-        return text;
+        return cipheredID;
     }
 
     public static SavedChallenges GetSavedChallenges()
@@ -92,19 +92,19 @@ public class FileLoader
             players,
             (players != 1) ? "Players" : "Player"
         });
-        string text = path + ".tallowmere";
-        string text2 = path + "." + SaveLoad.FileExtension + ".tallowmere";
-        if (File.Exists(text2))
+        string unityScriptSavePath = path + ".tallowmere";
+        string savePath = path + "." + SaveLoad.FileExtension + ".tallowmere";
+        if (File.Exists(savePath))
         {
-            Debug.Log("C# SavedGame file exists @ " + text2);
-            savedGame = (SavedGame)SaveLoad.LoadFile(text2, SavedFileType.SavedGame);
+            Debug.Log("C# SavedGame file exists @ " + savePath);
+            savedGame = (SavedGame)SaveLoad.LoadFile(savePath, SavedFileType.SavedGame);
         }
-        else if (File.Exists(text))
+        else if (File.Exists(unityScriptSavePath))
         {
-            Debug.Log("UnityScript SavedGame file exists @ " + text);
+            Debug.Log("UnityScript SavedGame file exists @ " + unityScriptSavePath);
             List<string> messageArgs = new List<string>();
             messageArgs.Add(players.ToString());
-            messageArgs.Add(text);
+            messageArgs.Add(unityScriptSavePath);
             // The legacy handler takes a list of [player count, path] because SendMessage passes
             // only one argument.
             GameObject.FindWithTag("SavedJSMessageHandler").SendMessage("GetSavedGame", messageArgs);

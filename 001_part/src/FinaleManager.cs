@@ -48,18 +48,18 @@ public class FinaleManager : MonoBehaviour
         monsterPrefab = monsterPrefabs[UnityEngine.Random.Range(0, monsterPrefabs.Count)];
         monsterPrefabs.Remove(monsterPrefab);
         // Spawn points are stored in level units and scaled to world space.
-        GameObject gameObject = UnityEngine.Object.Instantiate<GameObject>(monsterPrefab, spawnPoint * hero.levelCreator.scale, Quaternion.identity);
-        gameObject.GetComponent<Monster>().isForFinale = true;
-        Monster.InitMonster(gameObject.GetComponent<Monster>(), this.hero, true);
-        this.hero.levelCreator.AddToCurrentLevel(gameObject);
-        this.hero.ui.monsterRespawnSmoke.transform.position = gameObject.transform.position;
+        GameObject spawnedMonster = UnityEngine.Object.Instantiate<GameObject>(monsterPrefab, spawnPoint * hero.levelCreator.scale, Quaternion.identity);
+        spawnedMonster.GetComponent<Monster>().isForFinale = true;
+        Monster.InitMonster(spawnedMonster.GetComponent<Monster>(), this.hero, true);
+        this.hero.levelCreator.AddToCurrentLevel(spawnedMonster);
+        this.hero.ui.monsterRespawnSmoke.transform.position = spawnedMonster.transform.position;
         this.hero.ui.monsterRespawnSmoke.Emit(UnityEngine.Random.Range(35, 46));
         this.hero.ui.vm.PlaySoundEffect(this.eliteSpawnSound);
         // Leapers get angry after a short delay so they attack at once instead of idling.
-        Leaper component = gameObject.GetComponent<Leaper>();
-        if (component != null)
+        Leaper leaper = spawnedMonster.GetComponent<Leaper>();
+        if (leaper != null)
         {
-            component.Invoke("BecomeAngry", 0.5f);
+            leaper.Invoke("BecomeAngry", 0.5f);
         }
     }
 }

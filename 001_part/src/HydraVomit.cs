@@ -70,7 +70,7 @@ public class HydraVomit : MonoBehaviour
 				hero = Hero.GetHero();
 			}
 
-			Vector2 vector = Vector2.zero;
+			Vector2 force = Vector2.zero;
 			Vector3 textSpawn = Vector3.zero;
 			
 			switch (coll.gameObject.tag)
@@ -79,10 +79,10 @@ public class HydraVomit : MonoBehaviour
 					hero = coll.gameObject.GetComponent<Hero>();
 					// Knockback pushes away from the blob: -300 or 300 on x and 140 up; a shield
 					// block halves it to -150 or 150 and 70.
-					vector = new Vector2(transform.position.x >= hero.transform.position.x ? -300 : 300, 140);
+					force = new Vector2(transform.position.x >= hero.transform.position.x ? -300 : 300, 140);
 					if (hero.CanBlockExplosion(transform.position))
 					{
-						vector *= 0.5f;
+						force *= 0.5f;
 						hero.ShakeScreen();
 						hero.stats.shieldBlocks++;
 						// COMBATLOG
@@ -110,7 +110,7 @@ public class HydraVomit : MonoBehaviour
 							hero.ui.combatLog.AddEntryWithTextures(CombatLog.WrapTextWithDamageReceivedColor("<color=" + Hydra.fontColor + ">Hydra's Vomit</color> singed you for " + damageDealt + " damage."), hero.ui.combatLog.hydraTexture);
 						}
 					}
-					hero.GetComponent<Rigidbody2D>().AddForceAtPosition(vector, transform.position);
+					hero.GetComponent<Rigidbody2D>().AddForceAtPosition(force, transform.position);
 					FinishColliding();
 					break;
 				case "Monster":
@@ -146,14 +146,14 @@ public class HydraVomit : MonoBehaviour
 						}
 						hydraVomit.StartDripping();
 						
-						vector = new Vector2(transform.position.x >= monster.transform.position.x ? -300 : 300, 140);
-						monster.GetComponent<Rigidbody2D>().AddForceAtPosition(vector, transform.position);
+						force = new Vector2(transform.position.x >= monster.transform.position.x ? -300 : 300, 140);
+						monster.GetComponent<Rigidbody2D>().AddForceAtPosition(force, transform.position);
 					}
 					FinishColliding();
 					break;
 				case "Shield":
-					vector = new Vector2(transform.position.x >= hero.transform.position.x ? -150 : 150, 70);
-					hero.GetComponent<Rigidbody2D>().AddForceAtPosition(vector, transform.position);
+					force = new Vector2(transform.position.x >= hero.transform.position.x ? -150 : 150, 70);
+					hero.GetComponent<Rigidbody2D>().AddForceAtPosition(force, transform.position);
 					hero.ShakeScreen();
 					hero.stats.shieldBlocks++;
 					hero.shield.Vibrate();

@@ -37,8 +37,8 @@ public class ZaerieHandSaw : MonoBehaviour
                 // saw's position.
                 if (hero.CanTakeDamage() && Time.time >= zaerie.lastTimeHitHero + 0.85f && !hero.CanBlockExplosion(transform.position))
                 {
-                    int num = zaerie.GetComponent<Monster>().baseDamage;
-                    int d = hero.DealDamage(num, ElementType.Physical);
+                    int damage = zaerie.GetComponent<Monster>().baseDamage;
+                    int d = hero.DealDamage(damage, ElementType.Physical);
                     hero.ui.prefabMaster.CreateBloodSplat(p);
                     hero.ui.EmitBloodSplashAtPosition(p);
                     FloatingText.CreateFloatingText(p, FloatingText.FormatDamageForText(d), Color.white, FloatingText.HeroTookDamageFontSize, hero);
