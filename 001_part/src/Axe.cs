@@ -115,7 +115,7 @@ public class Axe : Weapon2
                                             floatingTarget, 
                                             FloatingText.FormatDamageForText( adjustedAttackDamage ), 
                                             Color.white, 
-											isDoubleDamage ? (int)((float)FloatingText.DamageDealtFontSize * 1.25f) : FloatingText.DamageDealtFontSize,
+											isDoubleDamage ? (int)(FloatingText.DamageDealtFontSize * 1.25f) : FloatingText.DamageDealtFontSize,
                                             hero );
 									}
 

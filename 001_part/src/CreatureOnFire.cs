@@ -36,11 +36,11 @@ public class CreatureOnFire : MonoBehaviour {
 		{
 			// Emission ramps from 0 to 120 over 0.25 s when lit, and from 120 to 0 over 0.5 s when
 			// going out.
-			ps.emissionRate = (float)Mathf.RoundToInt(Mathf.SmoothStep(0.0f, 120.0f, ssh.GetPercentage()));
+			ps.emissionRate = Mathf.RoundToInt(Mathf.SmoothStep(0.0f, 120.0f, ssh.GetPercentage()));
 		}
 		else
 		{
-			ps.emissionRate = (float)Mathf.RoundToInt(Mathf.SmoothStep(120.0f, 0.0f, ssh.GetPercentage()));
+			ps.emissionRate = Mathf.RoundToInt(Mathf.SmoothStep(120.0f, 0.0f, ssh.GetPercentage()));
 		}
 		// Damage ticks while any flame is emitting, limited by the monster's 0.6 s fire cooldown.
 		if (ps.emissionRate > 0 && creature != null)

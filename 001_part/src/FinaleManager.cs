@@ -34,7 +34,7 @@ public class FinaleManager : MonoBehaviour
         this.monstersSpawnedThisWave = 0;
         for (int i = 0; i < 6; i++)
         {
-            base.Invoke("SpawnAMonster", 0.5f + 0.2f * (float)i);
+            base.Invoke("SpawnAMonster", 0.5f + 0.2f * i);
         }
     }
 

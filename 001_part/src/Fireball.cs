@@ -21,7 +21,7 @@ public class Fireball : MonoBehaviour
         if (this.targetTransform != null)
         {
             // The spin direction follows the target's side, at 720 degrees per second.
-            this.transform.Rotate(0f, 0f, (float)((this.targetTransform.position.x >= this.transform.position.x) ? -360 : 360) * Time.deltaTime * 2f);
+            this.transform.Rotate(0f, 0f, ((this.targetTransform.position.x >= this.transform.position.x) ? -360 : 360) * Time.deltaTime * 2f);
             this.transform.position = Vector3.MoveTowards(this.transform.position, this.targetTransform.position, 8f * Time.deltaTime);
             return;
         }
@@ -49,7 +49,7 @@ public class Fireball : MonoBehaviour
             {
                 // Monsters are knocked 200 to the right or 100 to the left, always with 200
                 // upward. Damage is 1 to 3.
-                Vector2 force = new Vector2((float)((this.transform.position.x < monsterCollider.transform.position.x) ? 200 : -100), 200f);
+                Vector2 force = new Vector2((this.transform.position.x < monsterCollider.transform.position.x) ? 200 : -100, 200f);
                 int damage = UnityEngine.Random.Range(1, 4);
                 monsterCollider.GetComponent<Monster>().DealDamage(damage, DamageImpactType.Ranged, this.gameObject, false, hero);
                 monsterCollider.gameObject.GetComponent<Rigidbody2D>().AddForceAtPosition(force, new Vector2(this.transform.position.x, this.transform.position.y));

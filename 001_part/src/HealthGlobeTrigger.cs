@@ -30,7 +30,7 @@ public class HealthGlobeTrigger : MonoBehaviour
                     globe.hasBeenPickedUp = true;
                     // Each hero rolls an own amount of about a quarter to a third of max health,
                     // e.g. maxHealth 12 gives 3 or 4.
-                    int healthGiven = Mathf.RoundToInt((float)hero.maxHealth * UnityEngine.Random.Range(0.25f, 0.333f));
+                    int healthGiven = Mathf.RoundToInt(hero.maxHealth * UnityEngine.Random.Range(0.25f, 0.333f));
                     hero.ui.combatLog.AddEntryWithTextures("You picked up a <color=" + HealthGlobe.fontColor + ">Health Globe</color> and recovered <color=" + Heart.healingFontColor + ">" + healthGiven + " health</color>.", hero.ui.combatLog.healthGlobeTexture, null, null);
                     hero.health += healthGiven;
                     // Stats are updated before the clamp, so healthRecovered counts the full

@@ -27,12 +27,12 @@ public class HealthPotionEffect : MonoBehaviour
         this.prefabMaster = this.hero.ui.prefabMaster;
         // The int Random.Range excludes its max, so the +1 makes maxHealth reachable; maxHealth 10
         // gives 4 to 10.
-        this.healthPointsToGive = UnityEngine.Random.Range(Mathf.CeilToInt((float)this.hero.maxHealth * 0.33f), this.hero.maxHealth + 1);
-        this.fraction = 1f / (float)this.healthPointsToGive;
+        this.healthPointsToGive = UnityEngine.Random.Range(Mathf.CeilToInt(this.hero.maxHealth * 0.33f), this.hero.maxHealth + 1);
+        this.fraction = 1f / this.healthPointsToGive;
         // Thresholds are fraction times i, e.g. 4 points give 0.25, 0.5, 0.75, 1.0.
         for (int i = 1; i <= this.healthPointsToGive; i++)
         {
-            this.percentageSteps.Add(this.fraction * (float)i);
+            this.percentageSteps.Add(this.fraction * i);
         }
         // Fixed screen point mapped into the GUI camera's world; z is zeroed afterwards to keep it
         // on the GUI plane.
@@ -42,7 +42,7 @@ public class HealthPotionEffect : MonoBehaviour
         this.hero.ui.healthPotionEffectForGui.transform.localPosition = localPosition;
         this.ssh = SmoothStepHelper.CreateWithDuration(UnityEngine.Random.Range(2.75f, 3f));
         base.GetComponent<HealthPotionEffect>().enabled = true;
-        this.hero.ui.healthPotionEffectForGui.emissionRate = (float)HealthPotionEffect.maxEmissionRate;
+        this.hero.ui.healthPotionEffectForGui.emissionRate = HealthPotionEffect.maxEmissionRate;
         this.hero.ui.healthPotionEffectForGui.enableEmission = true;
         this.hero.ui.vm.PlaySoundEffect(this.hero.ui.healthPotionEffectForGui.GetComponent<AudioSource>());
         this.hero.healthPotionSwirls.EnableSwirls();

@@ -55,7 +55,7 @@ public class Heart : MonoBehaviour
                 Hero hero = touchingHero.ui.gameInfo.heroes[i];
                 if (hero.isAlive)
                 {
-                    OneShotAudioPlayer.Global.PlayAudioClip(this.pickupSound, (float)hero.ui.vm.sfxLevel * 0.1f, hero);
+                    OneShotAudioPlayer.Global.PlayAudioClip(this.pickupSound, hero.ui.vm.sfxLevel * 0.1f, hero);
                     if (this.isSuperHeart)
                     {
                         // Only the missing health is counted, e.g. 8 of 10 records 2.

@@ -28,7 +28,7 @@ public class HeroHealthRegen : MonoBehaviour {
 				
 				if (ShrineEffectsManager.Global.healthRegenEffectIsActive) {
 					// The shrine adds 5% of max health, rounded up: max 150 gives 8.
-					healthRegenAmount += Mathf.CeilToInt((float) hero.maxHealth * .05f);
+					healthRegenAmount += Mathf.CeilToInt(hero.maxHealth * .05f);
 				}
 				
 				// Health is not clamped, so a tick can take health above maxHealth.

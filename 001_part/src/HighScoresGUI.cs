@@ -254,7 +254,7 @@ public class HighScoresGUI : MonoBehaviour {
 
 			row.roomsCleared.text = rec.roomsCleared.ToString();
 
-			HoursMinsSecs time = HoursMinsSecs.CreateFromFloat((float)rec.secondsPlayed);
+			HoursMinsSecs time = HoursMinsSecs.CreateFromFloat(rec.secondsPlayed);
 			int hours = time.hours;
 			int mins = time.mins;
 			int secs = time.secs;

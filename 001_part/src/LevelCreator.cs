@@ -272,11 +272,11 @@ public class LevelCreator : MonoBehaviour
 		int damageBase = hero.maxHealth;
 		damageBase = 10;
 		damageBase += (hero.soulGroups.Count + hero.soulGroupsTurnedIn) * UnityEngine.Random.Range(3, 11);
-		int damage = Mathf.CeilToInt((float)damageBase * UnityEngine.Random.Range(0.1f, 0.2f));
+		int damage = Mathf.CeilToInt(damageBase * UnityEngine.Random.Range(0.1f, 0.2f));
 		// Traps take half, rounded down, and the floor below keeps the result at least 1.
 		if (forTrap)
 		{
-			damage = Mathf.FloorToInt((float)damage * 0.5f);
+			damage = Mathf.FloorToInt(damage * 0.5f);
 		}
 		if (damage < 1)
 		{
@@ -306,7 +306,7 @@ public class LevelCreator : MonoBehaviour
 		}
 		else
 		{
-			health = (int)Mathf.Ceil((float)healthBase * UnityEngine.Random.Range(2.5f, 5.5f));
+			health = (int)Mathf.Ceil(healthBase * UnityEngine.Random.Range(2.5f, 5.5f));
 		}
 		// Health is never below 3, even with no soul groups.
 		if (health < 3)
@@ -341,8 +341,8 @@ public class LevelCreator : MonoBehaviour
 		ogreStats.damage = Mathf.Max(ogreStats.damage + 1, AssignRandomDamage(false, ElementType.Acid));
 		// Zaerie stats use a third of a normal roll, then are clamped to at least 1 damage and 3
 		// health.
-		zaerieStats.health = Mathf.Max(zaerieStats.health + 1, Mathf.FloorToInt((float)AssignRandomHealth(false) * 0.33f));
-		zaerieStats.damage = Mathf.Max(zaerieStats.damage + 1, Mathf.CeilToInt((float)AssignRandomDamage(false, ElementType.Physical) * 0.33f));
+		zaerieStats.health = Mathf.Max(zaerieStats.health + 1, Mathf.FloorToInt(AssignRandomHealth(false) * 0.33f));
+		zaerieStats.damage = Mathf.Max(zaerieStats.damage + 1, Mathf.CeilToInt(AssignRandomDamage(false, ElementType.Physical) * 0.33f));
 		if (zaerieStats.damage < 1)
 		{
 			zaerieStats.damage = 1;

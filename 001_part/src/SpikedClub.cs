@@ -242,7 +242,7 @@ public class SpikedClub : Weapon2
                                     // Healthier monsters get less impulse: full health gives a
                                     // quarter of maxKnockbackAmount, zero health the full amount,
                                     // plus the hero's horizontal speed.
-                                    float adjustedMaxKnockback = Mathf.Lerp(maxKnockbackAmount, maxKnockbackAmount * 0.25f, (float)targetMonsterHealthPercentage);
+                                    float adjustedMaxKnockback = Mathf.Lerp(maxKnockbackAmount, maxKnockbackAmount * 0.25f, targetMonsterHealthPercentage);
                                     float knockP = adjustedMaxKnockback;
 									if(hero.transform.localScale.x < 0f){
 										knockP = -adjustedMaxKnockback;
@@ -256,7 +256,7 @@ public class SpikedClub : Weapon2
 									// Bonus damage shrinks with health: at full health 0, at zero
 									// health half the hit. E.g. a 10 damage hit on a half-health
 									// monster adds round(SmoothStep(5, 0, 0.5)) = 3.
-									int secondDamage = Mathf.RoundToInt(Mathf.SmoothStep((float)(finalDamageAmount * 0.5f), 0, (float)targetMonsterHealthPercentage));
+									int secondDamage = Mathf.RoundToInt(Mathf.SmoothStep(finalDamageAmount * 0.5f, 0, targetMonsterHealthPercentage));
 									if (secondDamage > 0){
 										FloatingText.CreateFloatingText(position, FloatingText.FormatDamageForText(secondDamage), Color.white, (int)(isCrit ? FloatingText.DamageDealtFontSize * 1.25f - 2 : FloatingText.DamageDealtFontSize - 2), hero);
 									}

@@ -103,7 +103,7 @@ public class VolumeManager : MonoBehaviour
 	
 	public void UpdateMusicAudioSourceVolumes() {
 		// Level 6 gives 0.6 times each source's original volume.
-		float musicVolumeLevel = (float)musicLevel*0.1f;
+		float musicVolumeLevel = musicLevel*0.1f;
 		foreach(AudioSource a in this.musicAudioSources){
 			if(a != null){
 				// origMusicVolumes must stay index-aligned with musicAudioSources; both are only
@@ -115,7 +115,7 @@ public class VolumeManager : MonoBehaviour
 	}
 	
 	public void UpdateSoundEffectAudioSourceVolumes(){
-		float soundEffectVolumeLevel = (float)sfxLevel*0.1f;
+		float soundEffectVolumeLevel = sfxLevel*0.1f;
 		
 		LevelCreator levelCreator = LevelCreator.GetLevelCreator();
 		AudioSourceHelper[] audioSourceHelpers = levelCreator.gameObject.GetComponentsInChildren<AudioSourceHelper>();
@@ -134,7 +134,7 @@ public class VolumeManager : MonoBehaviour
 		if(!musicAudioSources.Contains(aSource)){
 			musicAudioSources.Add (aSource);
 			origMusicVolumes.Add (aSource.volume);
-			aSource.volume *= (((float)musicLevel)*0.1f);
+			aSource.volume *= (musicLevel*0.1f);
 		}
 
 
@@ -213,7 +213,7 @@ public class VolumeManager : MonoBehaviour
 		  if(willPlay && aSource.gameObject.activeInHierarchy){
 			  // Despite its name, pitchRandomizer scales volume: sfx 10 times 0.25 gives 0.25;
 			  // unlisted clips get the full level.
-			  aSource.volume = ((float)sfxLevel)*0.1f*pitchRandomizer;
+			  aSource.volume = sfxLevel*0.1f*pitchRandomizer;
 			  aSource.Play();
 		  }
         }

@@ -43,7 +43,7 @@ public static Byte[] StringToUTF8ByteArray(string pXmlString)
 {
 	// The parameterless UTF8Encoding writes no byte order mark.
 	UTF8Encoding encoding = new UTF8Encoding();
-	Byte[] byteArray = (Byte[])encoding.GetBytes( pXmlString );
+	Byte[] byteArray = encoding.GetBytes( pXmlString );
 	return byteArray;
 }
 }

@@ -345,7 +345,7 @@ public class YouHaveDied : MonoBehaviour
         score.secondsPlayed = x;
         // Splits into minutes and seconds. Example: 125 seconds gives "2 mins, 5 secs"; under a
         // minute the minutes part is left out.
-        int y = Mathf.FloorToInt((float)x / 60f);
+        int y = Mathf.FloorToInt(x / 60f);
         string s1 = null;
         if (y > 0)
         {
