@@ -77,8 +77,8 @@ public class Katana : Weapon2
 	{
 		BoxCollider2D heroBoxCollider = null;
 		
-		// The parent is read without a null check, so a LateUpdate with no parent throws.
-		if (Time.timeScale > 0 && transform.parent.gameObject.CompareTag("TreasureChestContents") == false)
+		// Like ResetHeroArmPositions, a katana with no parent or inside a treasure chest is left alone.
+		if (Time.timeScale > 0 && transform.parent != null && transform.parent.gameObject.CompareTag("TreasureChestContents") == false)
 		{
 			// in case one of the other arms is attached to the helmet
 			transform.localPosition = localPosition;

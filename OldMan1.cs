@@ -254,13 +254,13 @@ public class OldMan1 : MonoBehaviour
 		sayWellDone = false;
 
 		// An open speech bubble is ended immediately, and the collider that SayWellDone disabled
-		// is turned back on.
+		// is turned back on whether or not its line has already ended.
 		if(conversation.currentSpeechBubble != null)
 		{
 			conversation.EndImmediately();
 			conversation.sentences.Clear();
-			conversation.GetComponent<CircleCollider2D>().enabled = true;
 		}
+		conversation.GetComponent<CircleCollider2D>().enabled = true;
 
 
 		// While the laxative quest is unresolved, leaving shows a reminder instruction, unless one

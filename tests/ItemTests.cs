@@ -170,4 +170,13 @@ public class ItemTests
 		Assert.False(hero.isStealthed);
 		Assert.Empty(StandIn.Exceptions);
 	}
+
+	[Fact]
+	public void AKatanaLyingLooseWithNoParentRunsItsFramesWithoutAnError()
+	{
+		Hero hero = GameStart.Run();
+		Object.Instantiate(hero.ui.prefabMaster.katana).SetActive(true);
+		StandIn.RunFrames(0.1f);
+		Assert.Empty(StandIn.Exceptions);
+	}
 }

@@ -63,4 +63,21 @@ public class TownTests
 		Assert.Equal(maxHealth + 10, hero.maxHealth);
 		Assert.Equal(damage + 1, hero.baseDamage);
 	}
+
+	[Fact]
+	public void TheOldManCanBeTalkedToAgainOnceHisWellDoneLineHasEndedAndTheHeroLeftHome()
+	{
+		Hero hero = GameStart.Run();
+		OldMan1 oldMan = Object.FindObjectOfType<OldMan1>();
+		hero.transform.position = oldMan.transform.position;
+		Press(KeyCode.E);
+		oldMan.SayWellDone();
+		for (int i = 0; i < 10 && hero.currentConversation != null; i++) Press(KeyCode.E);
+		Assert.Null(oldMan.conversation.currentSpeechBubble);
+		GameStart.WalkIntoRightPassage(hero);
+		GameStart.WalkIntoLeftPassage(hero);
+		hero.transform.position = oldMan.transform.position;
+		Press(KeyCode.E);
+		Assert.Same(oldMan.conversation, hero.currentConversation);
+	}
 }
