@@ -181,8 +181,8 @@ namespace UnityEngine
 			if (o.destroyed) return;
 			if (o is GameObject g)
 			{
-				foreach (Transform t in g.transform.children.ToArray()) Kill(t.gameObject);
 				foreach (Component c in g.components.ToArray()) if (c is MonoBehaviour b && b.on && g.live) { b.on = false; Call(b, Msgs(b).OnDisable); }
+				foreach (Transform t in g.transform.children.ToArray()) Kill(t.gameObject);
 				foreach (Component c in g.components.ToArray()) End(c);
 				g.destroyed = true;
 				g.transform._parent?.children.Remove(g.transform);
